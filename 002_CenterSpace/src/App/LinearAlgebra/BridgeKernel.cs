@@ -207,7 +207,7 @@ namespace App.LinearAlgebra
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: sgesvd");
       // The return value is discarded; errors are reported to the caller through *info only.
-      int result = LapackNativeBindings.sgesvd_(jobu,jobvt,m,n,a,lda,s,u,ldu,vt,ldvt,work,lwork,info);
+      int result = LapackNativeBindings.Sgesvd(jobu,jobvt,m,n,a,lda,s,u,ldu,vt,ldvt,work,lwork,info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -216,7 +216,7 @@ namespace App.LinearAlgebra
         NMathConfiguration.Log("Native call: sgemm");
       }
 
-      int result = LapackNativeBindings.sgemm_(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
+      int result = LapackNativeBindings.Sgemm(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
 
       return result;
     }
@@ -250,7 +250,7 @@ namespace App.LinearAlgebra
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: sgeev");
 
-      int result = LapackNativeBindings.sgeev_(jobvl, jobvr, n, a, lda,wr,wi,vl,ldvl,vr,ldvr,work,lwork,info);
+      int result = LapackNativeBindings.Sgeev(jobvl, jobvr, n, a, lda,wr,wi,vl,ldvl,vr,ldvr,work,lwork,info);
       return result;
     }
 
@@ -258,7 +258,7 @@ namespace App.LinearAlgebra
     unsafe public void Sorgqr(int *m, int *n, int *k, float *a, int *lda, float *tau, float *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: sorgqr");
-      int result = LapackNativeBindings.sorgqr_(m, n, k, a, lda, tau, work, lwork, info);
+      int result = LapackNativeBindings.Sorgqr(m, n, k, a, lda, tau, work, lwork, info);
   
     }
 
@@ -266,14 +266,14 @@ namespace App.LinearAlgebra
     unsafe public void Sgeqrf(int *m, int *n, float *a, int *lda, float *tau, float *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: sgeqrf");
-      int result = LapackNativeBindings.sgeqrf_(m, n, a, lda, tau, work, lwork, info);
+      int result = LapackNativeBindings.Sgeqrf(m, n, a, lda, tau, work, lwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
     unsafe public void Sgetrf(int *m, int *n, float *a, int *lda, int *ipiv, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: sgetrf");
-      int result = LapackNativeBindings.sgetrf_(m, n, a, lda, ipiv, info);
+      int result = LapackNativeBindings.Sgetrf(m, n, a, lda, ipiv, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -282,7 +282,7 @@ namespace App.LinearAlgebra
         int *ldvt, double *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: dgesvd");
-      int result = LapackNativeBindings.dgesvd_(jobu, jobvt, m, n, a, lda, s, u, ldu, vt, ldvt, work, lwork, info);
+      int result = LapackNativeBindings.Dgesvd(jobu, jobvt, m, n, a, lda, s, u, ldu, vt, ldvt, work, lwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -318,7 +318,7 @@ namespace App.LinearAlgebra
         NMathConfiguration.Log("Native call: dgemm");
 
 
-      int result = LapackNativeBindings.dgemm_(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
+      int result = LapackNativeBindings.Dgemm(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
 
       return result;
     }
@@ -329,7 +329,7 @@ namespace App.LinearAlgebra
         int *ldvr, double *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: dgeev");
-      int result = LapackNativeBindings.dgeev_(jobvl, jobvr, n, a, lda, wr, wi, vl, ldvl, vr, ldvr, work, lwork, info);
+      int result = LapackNativeBindings.Dgeev(jobvl, jobvr, n, a, lda, wr, wi, vl, ldvl, vr, ldvr, work, lwork, info);
       return result;
     }
 
@@ -337,7 +337,7 @@ namespace App.LinearAlgebra
     unsafe public void Dorgqr(int *m, int *n, int *k, double *a, int *lda, double *tau, double *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: dorgqr");
-      int result = LapackNativeBindings.dorgqr_(m, n, k, a, lda, tau, work, lwork, info);
+      int result = LapackNativeBindings.Dorgqr(m, n, k, a, lda, tau, work, lwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -346,7 +346,7 @@ namespace App.LinearAlgebra
         NMathConfiguration.Log("Native call: dgeqrf");
       // No result is captured here; the outcome is returned through *info and the factored a and
       // tau.
-      LapackNativeBindings.dgeqrf_(m, n, a, lda, tau, work, lwork, info);
+      LapackNativeBindings.Dgeqrf(m, n, a, lda, tau, work, lwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -355,7 +355,7 @@ namespace App.LinearAlgebra
         NMathConfiguration.Log("Native call: dgetrf");
       // On return, ipiv holds the 1-based pivot rows and *info is positive when U has an exactly
       // zero diagonal entry.
-      LapackNativeBindings.dgetrf_(m, n, a, lda, ipiv, info);
+      LapackNativeBindings.Dgetrf(m, n, a, lda, ipiv, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -366,7 +366,7 @@ namespace App.LinearAlgebra
       if (NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: cgesvd");
 
-      int result = LapackNativeBindings.cgesvd_(jobu, jobvt, m, n, a, lda, s, u, ldu, vt, ldvt, work, lwork, rwork,
+      int result = LapackNativeBindings.Cgesvd(jobu, jobvt, m, n, a, lda, s, u, ldu, vt, ldvt, work, lwork, rwork,
       info);
     }
 
@@ -374,7 +374,7 @@ namespace App.LinearAlgebra
     unsafe public int Cgemm(char *transa, char *transb, int *m, int *n, int *k, FloatComplex *alpha, FloatComplex *a, int *lda, FloatComplex *b, int *ldb, FloatComplex *beta, FloatComplex *c, int *ldc) {
       if (NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: cgemm");
-      int result = LapackNativeBindings.cgemm_(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
+      int result = LapackNativeBindings.Cgemm(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
 
       return result;
     }
@@ -387,7 +387,7 @@ namespace App.LinearAlgebra
       if (NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: cgeev");
 
-      int result =LapackNativeBindings.cgeev_(jobvl, jobvr, n, a, lda, w, vl, ldvl, vr, ldvr, work, lwork,
+      int result =LapackNativeBindings.Cgeev(jobvl, jobvr, n, a, lda, w, vl, ldvl, vr, ldvr, work, lwork,
         rwork, info);
 
       return result;
@@ -397,21 +397,21 @@ namespace App.LinearAlgebra
     unsafe public void Cgeqrf(int *m, int *n, FloatComplex *a, int *lda, FloatComplex *tau, FloatComplex *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: cgeqrf");
-      int result = LapackNativeBindings.cgeqrf_(m, n, a, lda, tau, work, lwork, info);
+      int result = LapackNativeBindings.Cgeqrf(m, n, a, lda, tau, work, lwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
     unsafe public void Cgetrf(int *m, int *n, FloatComplex *a, int *lda, int *ipiv, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: cgetrf");
-      int result = LapackNativeBindings.cgetrf_(m, n, a, lda, ipiv, info);
+      int result = LapackNativeBindings.Cgetrf(m, n, a, lda, ipiv, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
     unsafe public void Zgesvd(char *jobu, char *jobvt, int *m, int *n, DoubleComplex *a, int *lda, double *s, DoubleComplex *u, int *ldu, DoubleComplex *vt, int *ldvt, DoubleComplex *work, int *lwork, double *rwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: zgesvd");
-      int result = LapackNativeBindings.zgesvd_(jobu, jobvt, m, n, a, lda, s, u, ldu, vt, ldvt, work, lwork, rwork, info);
+      int result = LapackNativeBindings.Zgesvd(jobu, jobvt, m, n, a, lda, s, u, ldu, vt, ldvt, work, lwork, rwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
@@ -419,7 +419,7 @@ namespace App.LinearAlgebra
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: zgemm");
 
-      int result = LapackNativeBindings.zgemm_(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
+      int result = LapackNativeBindings.Zgemm(transa, transb, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
            
       return result;
     }
@@ -429,7 +429,7 @@ namespace App.LinearAlgebra
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: zgeev");
 
-      int result = LapackNativeBindings.zgeev_(jobvl, jobvr, n, a, lda, w, vl, ldvl, vr, ldvr, work, lwork, rwork,
+      int result = LapackNativeBindings.Zgeev(jobvl, jobvr, n, a, lda, w, vl, ldvl, vr, ldvr, work, lwork, rwork,
         info);
 
       return result;
@@ -439,14 +439,14 @@ namespace App.LinearAlgebra
     unsafe public void Zgeqrf(int *m, int *n, DoubleComplex *a, int *lda, DoubleComplex *tau, DoubleComplex *work, int *lwork, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: zgeqrf");
-      int result = LapackNativeBindings.zgeqrf_(m, n, a, lda, tau, work, lwork, info);
+      int result = LapackNativeBindings.Zgeqrf(m, n, a, lda, tau, work, lwork, info);
     }
 
     [HandleProcessCorruptedStateExceptions]
     unsafe public void Zgetrf(int *m, int *n, DoubleComplex *a, int *lda, int *ipiv, int *info) {
       if(NMathConfiguration.LogVerbose)
         NMathConfiguration.Log("Native call: zgetrf");
-      LapackNativeBindings.zgetrf_(m, n, a, lda, ipiv, info);
+      LapackNativeBindings.Zgetrf(m, n, a, lda, ipiv, info);
     }
     #endregion
   }

@@ -2733,7 +2733,7 @@ namespace CenterSpace.NMath.Kernel
         {
           if( NMathConfiguration.LogVerbose )
             NMathConfiguration.Log( "Native call: dgetrs" );
-          LapackNativeBindings.dgetrs_( &trans, &n, &nrhs, aptr, &lda, iptr, bptr, &ldb, &info );
+          LapackNativeBindings.Dgetrs( &trans, &n, &nrhs, aptr, &lda, iptr, bptr, &ldb, &info );
         }
       }
       AdjustIndicesDown( ipvt );

@@ -19,7 +19,7 @@ namespace CenterSpace.NMath.Kernel
             // routine fails.
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cpptrs" );
 
-            LapackNativeBindings.c8ff843f6584193fb36269aedbb150730( uplo, n, nrhs, ap, b, ldb, info );
+            LapackNativeBindings.Cpptrs( uplo, n, nrhs, ap, b, ldb, info );
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cppcon" );
 
-                LapackNativeBindings.c867437906fbd4a03f64f9c363ac260c8( uplo, n, ap, anorm, rcond, _work, rwork, info );
+                LapackNativeBindings.Cppcon( uplo, n, ap, anorm, rcond, _work, rwork, info );
             }
         }
 
@@ -49,7 +49,7 @@ namespace CenterSpace.NMath.Kernel
 
                 // The native return value is kept in a local but never used; errors reach the
                 // caller only through info.
-                int result = LapackNativeBindings.c1fefa7b24278c1180e6e51a7a22fbcfd( uplo, n, ap, ipiv, anorm, rcond, _work, info );
+                int result = LapackNativeBindings.Chpcon( uplo, n, ap, ipiv, anorm, rcond, _work, info );
             }
         }
 
@@ -65,7 +65,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: chptri" );
 
-                int result = LapackNativeBindings.c741f54f9b963ed5d655dc29959f869fa( uplo, n, ap, ipiv, _work, info );
+                int result = LapackNativeBindings.Chptri( uplo, n, ap, ipiv, _work, info );
             }
         }
 
@@ -77,21 +77,21 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: csptrf" );
 
-            int result = LapackNativeBindings.c71f76520ab59bd498e21a1089de02245( uplo, n, ap, ipiv, info );
+            int result = LapackNativeBindings.Csptrf( uplo, n, ap, ipiv, info );
         }
 
         private static unsafe void SymmetricSolvePacked( char* uplo, int* n, int* nrhs, FloatComplex* ap, int* ipiv, FloatComplex* b, int* ldb, int* info )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: csptrs" );
 
-            int result = LapackNativeBindings.c15befdd0156f743116a6765edcc13e7f( uplo, n, nrhs, ap, ipiv, b, ldb, info );
+            int result = LapackNativeBindings.Csptrs( uplo, n, nrhs, ap, ipiv, b, ldb, info );
         }
 
         private static unsafe void CholeskyInvertPacked( char* uplo, int* n, FloatComplex* ap, int* info )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cpptri" );
 
-            LapackNativeBindings.c12793fd6f604251db4a464ecc2637ec7( uplo, n, ap, info );
+            LapackNativeBindings.Cpptri( uplo, n, ap, info );
         }
 
         /// <summary>
@@ -102,28 +102,28 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: chbmv" );
 
-            int result = LapackNativeBindings.cead2caf348cdfb172818d235632223e9( uplo, n, k, alpha, a, lda, x, incx, beta, y, incy );
+            int result = LapackNativeBindings.Chbmv( uplo, n, k, alpha, a, lda, x, incx, beta, y, incy );
         }
 
         private static unsafe void HermitianFactorPacked( char* uplo, int* n, FloatComplex* ap, int* ipiv, int* info )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: chptrf" );
 
-            int result = LapackNativeBindings.c2f0becb64daa8df4f163294b57851388( uplo, n, ap, ipiv, info );
+            int result = LapackNativeBindings.Chptrf( uplo, n, ap, ipiv, info );
         }
 
         private static unsafe void HermitianPackedMultiply( char* uplo, int* n, FloatComplex* alpha, FloatComplex* ap, FloatComplex* x, int* incx, FloatComplex* beta, FloatComplex* y, int* incy )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: chpmv" );
 
-            LapackNativeBindings.cf983c42976bbc4b32c95422b2eabcaf5( uplo, n, alpha, ap, x, incx, beta, y, incy );
+            LapackNativeBindings.Chpmv( uplo, n, alpha, ap, x, incx, beta, y, incy );
         }
 
         private static unsafe void HermitianSolvePacked( char* uplo, int* n, int* nrhs, FloatComplex* ap, int* ipiv, FloatComplex* b, int* ldb, int* info )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: chptrs" );
 
-            LapackNativeBindings.c49653ac11b45998b21216d7426bc1feb( uplo, n, nrhs, ap, ipiv, b, ldb, info );
+            LapackNativeBindings.Chptrs( uplo, n, nrhs, ap, ipiv, b, ldb, info );
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cgbtrf" );
 
-            int result = LapackNativeBindings.c980c53ee015cf2aaf9c045f61cade5da( m, n, kl, ku, ab, ldab, ipiv, info );
+            int result = LapackNativeBindings.Cgbtrf( m, n, kl, ku, ab, ldab, ipiv, info );
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cgbtrs" );
 
-            int result = LapackNativeBindings.c4c46aceca1453608384b1b61772fa2f9( trans, n, kl, ku, nrhs, ab, ldab, ipiv, b, ldb, info );
+            int result = LapackNativeBindings.Cgbtrs( trans, n, kl, ku, nrhs, ab, ldab, ipiv, b, ldb, info );
         }
 
         private static unsafe void GeneralBandCondition( char* norm, int* n, int* kl, int* ku, FloatComplex* ab, int* ldab, int* ipiv, float* anorm, float* rcond, float* rwork, int* info )
@@ -155,7 +155,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cgbcon" );
 
-                int result = LapackNativeBindings.c0fe30d38f23b9813311750b643fadb11( norm, n, kl, ku, ab, ldab, ipiv, anorm, rcond, _work, rwork, info );
+                int result = LapackNativeBindings.Cgbcon( norm, n, kl, ku, ab, ldab, ipiv, anorm, rcond, _work, rwork, info );
             }
         }
 
@@ -167,14 +167,14 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cpbtrf" );
 
-            int result = LapackNativeBindings.c7ffd6c6bb5570a5fc7b7f10f2d3a38d4( uplo, n, kd, ab, ldab, info );
+            int result = LapackNativeBindings.Cpbtrf( uplo, n, kd, ab, ldab, info );
         }
 
         private static unsafe void PositiveDefiniteBandSolve( char* uplo, int* n, int* kd, int* nrhs, FloatComplex* ab, int* ldab, FloatComplex* b, int* ldb, int* info )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cpbtrs" );
 
-            int result = LapackNativeBindings.c61afbd77f39efec0ddadf2b164a0b527( uplo, n, kd, nrhs, ab, ldab, b, ldb, info );
+            int result = LapackNativeBindings.Cpbtrs( uplo, n, kd, nrhs, ab, ldab, b, ldb, info );
         }
 
         /// <summary>
@@ -184,14 +184,14 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: ctrmv" );
 
-            int result = LapackNativeBindings.cabbef5b9fc5fde8f4e68e6d19ea0f387( uplo, trans, diag, n, a, lda, x, incx );
+            int result = LapackNativeBindings.Ctrmv( uplo, trans, diag, n, a, lda, x, incx );
         }
 
         private static unsafe void TriangularPackedSolve( char* uplo, char* trans, char* diag, int* n, int* nrhs, FloatComplex* ap, FloatComplex* b, int* ldb, int* info )
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: ctptrs" );
 
-            int result = LapackNativeBindings.cc43beafbcdc24506cfcab61c2abd3739( uplo, trans, diag, n, nrhs, ap, b, ldb, info );
+            int result = LapackNativeBindings.Ctptrs( uplo, trans, diag, n, nrhs, ap, b, ldb, info );
         }
 
         private static unsafe void TriangularPackedCondition( char* norm, char* uplo, char* diag, int* n, FloatComplex* ap, float* rcond, float* rwork, int* info )
@@ -200,7 +200,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: ctpcon" );
 
-                int result = LapackNativeBindings.c6f3b705c244f7323fa0fff398f770725( norm, uplo, diag, n, ap, rcond, _work, rwork, info );
+                int result = LapackNativeBindings.Ctpcon( norm, uplo, diag, n, ap, rcond, _work, rwork, info );
             }
         }
 
@@ -212,7 +212,7 @@ namespace CenterSpace.NMath.Kernel
         {
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: ctptri" );
 
-            LapackNativeBindings.c6c24017e5d70dc64f3079d88878161b7( uplo, diag, n, ap, info );
+            LapackNativeBindings.Ctptri( uplo, diag, n, ap, info );
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: cpbcon" );
 
-                LapackNativeBindings.cb815e5d3f7b8a5b536bdf0d100e1490a( uplo, n, kd, ab, ldab, anorm, rcond, _work, rwork, info );
+                LapackNativeBindings.Cpbcon( uplo, n, kd, ab, ldab, anorm, rcond, _work, rwork, info );
             }
         }
 
@@ -239,7 +239,7 @@ namespace CenterSpace.NMath.Kernel
             if( NMathConfiguration.LogVerbose ) NMathConfiguration.Log( "Native call: zgebal" );
 
             // ilo and ihi are output bounds of the balanced submatrix; a is modified in place.
-            int result = LapackNativeBindings.c5e8ccfbc0e008df86e7db1a018ca6e36( job, n, a, lda, ilo, ihi, scale, info );
+            int result = LapackNativeBindings.Zgebal( job, n, a, lda, ilo, ihi, scale, info );
         }
     }
 }

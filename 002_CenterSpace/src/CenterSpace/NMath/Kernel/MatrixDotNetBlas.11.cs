@@ -43,7 +43,7 @@ namespace CenterSpace.NMath.Kernel
 
           // Results come back through vl, vr, m and info; the returned status is not inspected
           // here, so callers must read info.
-          int result = LapackNativeBindings.ztrevc(__side, __howmny, __select, __n, __t, __ldt, __vl, __ldvl, __vr, __ldvr, __mm, __m, work, rwork, __info);
+          int result = LapackNativeBindings.Ztrevc(__side, __howmny, __select, __n, __t, __ldt, __vl, __ldvl, __vr, __ldvr, __mm, __m, work, rwork, __info);
 
         }
       }
@@ -75,7 +75,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zgees");
       }
 
-      int result = LapackNativeBindings.zgees(__jobvs, __sort, __select_bits, __n, __a, __lda, __sdim, __w, __vs,
+      int result = LapackNativeBindings.Zgees(__jobvs, __sort, __select_bits, __n, __a, __lda, __sdim, __w, __vs,
         __ldvs, __work, __lwork, __rwork, __bwork, __info);
 
     }
@@ -121,7 +121,7 @@ namespace CenterSpace.NMath.Kernel
 
         // nWork is passed by address as lwork, so the native side sees the size actually
         // allocated. The caller's real __work buffer is passed as rwork.
-        int result = LapackNativeBindings.zgeevx(__balanc, __jobvl, __jobvr, __sense, __n, __a, __lda, __w, __vl,
+        int result = LapackNativeBindings.Zgeevx(__balanc, __jobvl, __jobvr, __sense, __n, __a, __lda, __w, __vl,
           __ldvl, __vr, __ldvr, __ilo, __ihi, __scale, __abnrm, __rconde, __rcondv, tempWork, &nWork, __work, __info);
       }
     }
@@ -159,7 +159,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zgebak");
       }
 
-      LapackNativeBindings.zgebak(__job, __side, __n, __ilo, __ihi, __scale, __m, __v, __ldv, __info);
+      LapackNativeBindings.Zgebak(__job, __side, __n, __ilo, __ihi, __scale, __m, __v, __ldv, __info);
     }
 
     /// <summary>
@@ -194,7 +194,7 @@ namespace CenterSpace.NMath.Kernel
           NMathConfiguration.Log("Native call: zhpevx");
         }
 
-        int result = LapackNativeBindings.zhpevx(__jobz, __range, __uplo, __n, __ap, __vl, __vu, __il, __iu,
+        int result = LapackNativeBindings.Zhpevx(__jobz, __range, __uplo, __n, __ap, __vl, __vu, __il, __iu,
           __abstol, __m, __w, __z, __ldz, work, __rwork, __iwork, __ifail, __info);
       }
     }
@@ -213,7 +213,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: ztpmv");
       }
 
-      LapackNativeBindings.ztpmv(__uplo, __trans, __diag, __n, __ap, __x, __incx);
+      LapackNativeBindings.Ztpmv(__uplo, __trans, __diag, __n, __ap, __x, __incx);
 
     }
 
@@ -230,7 +230,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zaxpy");
       }
 
-      int result = LapackNativeBindings.zaxpy(__n, __alpha, __x, __incx, __y, __incy);
+      int result = LapackNativeBindings.Zaxpy(__n, __alpha, __x, __incx, __y, __incy);
 
     }
 
@@ -250,7 +250,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zspmv");
       }
 
-      int result = LapackNativeBindings.zspmv(__uplo, __n, __alpha, __ap, __x, __incx, __beta, __y, __incy);
+      int result = LapackNativeBindings.Zspmv(__uplo, __n, __alpha, __ap, __x, __incx, __beta, __y, __incy);
 
     }
 
@@ -274,7 +274,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zgbmv");
       }
 
-      LapackNativeBindings.zgbmv(__trans, __m, __n, __kl, __ku, __alpha, __a, __lda, __x, __incx, __beta, __y, __incy);
+      LapackNativeBindings.Zgbmv(__trans, __m, __n, __kl, __ku, __alpha, __a, __lda, __x, __incx, __beta, __y, __incy);
 
     }
 
@@ -295,7 +295,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zdotu");
       }
 
-      LapackNativeBindings.zdotu(__zdotu, __n, __zx, __incx, __zy, __incy);
+      LapackNativeBindings.Zdotu(__zdotu, __n, __zx, __incx, __zy, __incy);
 
     }
 
@@ -317,7 +317,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zgttrf");
       }
 
-      LapackNativeBindings.zgttrf(__n, __dl, __d, __du, __du2, __ipiv, __info);
+      LapackNativeBindings.Zgttrf(__n, __dl, __d, __du, __du2, __ipiv, __info);
 
     }
 
@@ -339,7 +339,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zgttrs");
       }
 
-      int result = LapackNativeBindings.zgttrs(__trans, __n, __nrhs, __dl, __d, __du, __du2, __ipiv, __b, __ldb, __info);
+      int result = LapackNativeBindings.Zgttrs(__trans, __n, __nrhs, __dl, __d, __du, __du2, __ipiv, __b, __ldb, __info);
 
     }
 
@@ -366,7 +366,7 @@ namespace CenterSpace.NMath.Kernel
 
         // anorm must be the norm of the original matrix, taken before factoring and of the kind
         // named by norm, or rcond is meaningless.
-        LapackNativeBindings.zgtcon(__norm, __n, __dl, __d, __du, __du2, __ipiv, __anorm, __rcond, work, __info);
+        LapackNativeBindings.Zgtcon(__norm, __n, __dl, __d, __du, __du2, __ipiv, __anorm, __rcond, work, __info);
       }
     }
 
@@ -381,7 +381,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zpttrf");
       }
 
-      int result = LapackNativeBindings.zpttrf(__n, __d, __e, __info);
+      int result = LapackNativeBindings.Zpttrf(__n, __d, __e, __info);
 
     }
 
@@ -400,7 +400,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zpttrs");
       }
 
-      int result = LapackNativeBindings.zpttrs(__uplo, __n, __nrhs, __d, __e, __b, __ldb, __info);
+      int result = LapackNativeBindings.Zpttrs(__uplo, __n, __nrhs, __d, __e, __b, __ldb, __info);
 
     }
 
@@ -422,7 +422,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zptcon");
       }
 
-      int result = LapackNativeBindings.zptcon(__n, __d, __trans, __anorm, __rcond, __work, __info);
+      int result = LapackNativeBindings.Zptcon(__n, __d, __trans, __anorm, __rcond, __work, __info);
     }
 
     private static unsafe void PackedCholeskyFactor(
@@ -436,7 +436,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log("Native call: zpptrf");
       }
 
-      int result = LapackNativeBindings.zpptrf(__uplo, __n, __ap, __info);
+      int result = LapackNativeBindings.Zpptrf(__uplo, __n, __ap, __info);
 
     }
   }

@@ -17,7 +17,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zpptrs");
       }
-      int __ret_code__ = LapackNativeBindings.zpptrs_(uplo, order, numCols, apFactored, b, ldb, info);
+      int __ret_code__ = LapackNativeBindings.Zpptrs(uplo, order, numCols, apFactored, b, ldb, info);
     }
     static unsafe void EstimateComplexPackedCholeskyCondition( char* uplo, int* order, DoubleComplex* a, double* anorm, double* rcond, double* rwork, int* info )
     {
@@ -29,7 +29,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zppcon");
       }
-      int __ret_code__ = LapackNativeBindings.zppcon_(uplo, order, a, anorm, rcond, work_, rwork, info);
+      int __ret_code__ = LapackNativeBindings.Zppcon(uplo, order, a, anorm, rcond, work_, rwork, info);
       }
     }
     static unsafe void EstimateComplexHermitianPackedCondition( char* uplo, int* order, DoubleComplex* a, int* ipiv, double* anorm, double* rcond, int* info )
@@ -40,7 +40,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zhpcon");
       }
-      int __ret_code__ = LapackNativeBindings.zhpcon_(uplo, order, a, ipiv, anorm, rcond, work_, info);
+      int __ret_code__ = LapackNativeBindings.Zhpcon(uplo, order, a, ipiv, anorm, rcond, work_, info);
       }
     }
     /// <summary>
@@ -57,7 +57,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zhptri");
       }
-      int __ret_code__ = LapackNativeBindings.zhptri_(uplo, order, ap, ipiv, work_, info);
+      int __ret_code__ = LapackNativeBindings.Zhptri(uplo, order, ap, ipiv, work_, info);
       }
     }
     /// <summary>
@@ -70,7 +70,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zsptrf");
       }
-      LapackNativeBindings.zsptrf_(uplo, order, ap, ipiv, info);
+      LapackNativeBindings.Zsptrf(uplo, order, ap, ipiv, info);
     }
     static unsafe void SolveComplexSymmetricPacked( char* uplo, int* order, int* numCols, DoubleComplex* factored, int* ipiv, DoubleComplex* b, int* ldb, int* info )
     {
@@ -78,7 +78,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zsptrs");
       }
-      LapackNativeBindings.zsptrs_(uplo, order, numCols, factored, ipiv, b, ldb, info);
+      LapackNativeBindings.Zsptrs(uplo, order, numCols, factored, ipiv, b, ldb, info);
     }
     static unsafe void InvertComplexPositiveDefinitePacked( char* uplo, int* order, DoubleComplex* factored, int* info )
     {
@@ -86,7 +86,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zpptri");
       }
-      LapackNativeBindings.zpptri_(uplo, order, factored, info);
+      LapackNativeBindings.Zpptri(uplo, order, factored, info);
     }
     static unsafe void MultiplyComplexHermitianBanded( char* uplo, int* order, int* numSuperDiags, DoubleComplex* alpha, DoubleComplex* a, int* lda, DoubleComplex* x, int* incx, DoubleComplex* beta, DoubleComplex* y, int* incy )
     {
@@ -94,7 +94,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zhbmv");
       }
-      int __ret_code__ = LapackNativeBindings.zhbmv_(uplo, order, numSuperDiags, alpha, a, lda, x, incx, beta, y, incy);
+      int __ret_code__ = LapackNativeBindings.Zhbmv(uplo, order, numSuperDiags, alpha, a, lda, x, incx, beta, y, incy);
     }
     static unsafe void FactorComplexHermitianPacked( char* uplo, int* order, DoubleComplex* ap, int* ipiv, int* info )
     {
@@ -102,7 +102,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zhptrf");
       }
-      int __ret_code__ = LapackNativeBindings.zhptrf_(uplo, order, ap, ipiv, info);
+      int __ret_code__ = LapackNativeBindings.Zhptrf(uplo, order, ap, ipiv, info);
     }
     static unsafe void MultiplyComplexHermitianPacked( char* uplo, int* order, DoubleComplex* alpha, DoubleComplex* ap, DoubleComplex* x, int* incx, DoubleComplex* beta, DoubleComplex* y, int* incy )
     {
@@ -110,7 +110,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zhpmv");
       }
-      LapackNativeBindings.zhpmv_(uplo, order, alpha, ap, x, incx, beta, y, incy);
+      LapackNativeBindings.Zhpmv(uplo, order, alpha, ap, x, incx, beta, y, incy);
     }
     static unsafe void SolveComplexHermitianPacked( char* uplo, int* order, int* numCols, DoubleComplex* factored, int* ipiv, DoubleComplex* b, int* ldb, int* info )
     {
@@ -118,7 +118,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zhptrs");
       }
-      int __ret_code__ = LapackNativeBindings.zhptrs_(uplo, order, numCols, factored, ipiv, b, ldb, info);
+      int __ret_code__ = LapackNativeBindings.Zhptrs(uplo, order, numCols, factored, ipiv, b, ldb, info);
     }
     /// <summary>
     /// anorm must be the norm of the original matrix, computed before factoring, because the
@@ -132,7 +132,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zspcon");
       }
-      int __ret_code__ = LapackNativeBindings.zspcon_(uplo, order, factored, ipiv, norm, rcond, work_, info);
+      int __ret_code__ = LapackNativeBindings.Zspcon(uplo, order, factored, ipiv, norm, rcond, work_, info);
       }
     }
     static unsafe void InvertComplexSymmetricPacked( char* uplo, int* order, DoubleComplex* factored, int* ipiv, int* info )
@@ -143,7 +143,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zsptri");
       }
-      int __ret_code__ = LapackNativeBindings.zsptri_(uplo, order, factored, ipiv, work_, info);
+      int __ret_code__ = LapackNativeBindings.Zsptri(uplo, order, factored, ipiv, work_, info);
       }
     }
     /// <summary>
@@ -156,7 +156,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zgbtrf");
       }
-      int __ret_code__ = LapackNativeBindings.zgbtrf_(numRows, order, numSuperDiags, numSubDiags, factored, id, ipiv, info);
+      int __ret_code__ = LapackNativeBindings.Zgbtrf(numRows, order, numSuperDiags, numSubDiags, factored, id, ipiv, info);
     }
     static unsafe void SolveComplexGeneralBanded( char* trans, int* order, int* numSuperDiags, int* numSubDiags, int* numCols, DoubleComplex* factored, int* id, int* ipiv, DoubleComplex* b, int* ldb, int* info )
     {
@@ -164,7 +164,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zgbtrs");
       }
-      int __ret_code__ = LapackNativeBindings.zgbtrs_(trans, order, numSuperDiags, numSubDiags, numCols, factored, id, ipiv, b, ldb, info);
+      int __ret_code__ = LapackNativeBindings.Zgbtrs(trans, order, numSuperDiags, numSubDiags, numCols, factored, id, ipiv, b, ldb, info);
     }
     /// <summary>
     /// rwork is supplied by the caller, while work is allocated here; both must cover order
@@ -178,7 +178,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zgbcon");
       }
-      LapackNativeBindings.zgbcon_(norm, order, numSuperDiags, numSubDiags, factored, id, ipiv, anorm, rcond, work_, rwork, info);
+      LapackNativeBindings.Zgbcon(norm, order, numSuperDiags, numSubDiags, factored, id, ipiv, anorm, rcond, work_, rwork, info);
       }
     }
     /// <summary>
@@ -191,7 +191,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zpbtrf");
       }
-      int __ret_code__ = LapackNativeBindings.zpbtrf_(uplo, order, numSuperDiags, factored, id, info);
+      int __ret_code__ = LapackNativeBindings.Zpbtrf(uplo, order, numSuperDiags, factored, id, info);
     }
     static unsafe void SolveComplexPositiveDefiniteBanded( char* uplo, int* order, int* numSuperDiags, int* numCols, DoubleComplex* factored, int* id, DoubleComplex* b, int* ldb, int* info )
     {
@@ -199,7 +199,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zpbtrs");
       }
-      LapackNativeBindings.zpbtrs_(uplo, order, numSuperDiags, numCols, factored, id, b, ldb, info);
+      LapackNativeBindings.Zpbtrs(uplo, order, numSuperDiags, numCols, factored, id, b, ldb, info);
     }
     /// <summary>
     /// x is overwritten with the product; no info value exists, so argument errors are not reported
@@ -211,7 +211,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: ztrmv");
       }
-      LapackNativeBindings.ztrmv_(uplo, trans, diag, order, a, lda, x, incx);
+      LapackNativeBindings.Ztrmv(uplo, trans, diag, order, a, lda, x, incx);
     }
     static unsafe void ApplyComplexQFactor( char* side, char* trans, int* numRows, int* numCols, int* order, DoubleComplex* work1, int* ld1, DoubleComplex* tau, DoubleComplex* work2, int* ld2, int* info )
     {
@@ -238,7 +238,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: zunmqr");
       }
-      int __ret_code__ = LapackNativeBindings.zunmqr_(side, trans, numRows, numCols, order, work1, ld1, tau, work2, ld2, work, &lwork, info);
+      int __ret_code__ = LapackNativeBindings.Zunmqr(side, trans, numRows, numCols, order, work1, ld1, tau, work2, ld2, work, &lwork, info);
       }
     }
     /// <summary>
@@ -251,7 +251,7 @@ namespace CenterSpace.NMath.Kernel
       {
           NMathConfiguration.Log("Native call: ztptrs");
       }
-      int __ret_code__ = LapackNativeBindings.ztptrs_(uplo, trans, diag, order, numCols, ap, b, ldb, info);
+      int __ret_code__ = LapackNativeBindings.Ztptrs(uplo, trans, diag, order, numCols, ap, b, ldb, info);
     }
 	}
 }

@@ -269,7 +269,7 @@ namespace CenterSpace.NMath.Kernel
       fixed (float* betaPtr = &beta[0])
       fixed (int* kPtr = &k, lPtr = &l)
       {
-        GeneralizedSingularValueDecomposition(&jobu, &jobv, &jobq, &m, &n, &p, kPtr, lPtr,
+        ComplexFloatGeneralizedSvd(&jobu, &jobv, &jobq, &m, &n, &p, kPtr, lPtr,
           aPtr, &lda, bPtr, &ldb, alphaPtr, betaPtr,
           uPtr, &ldu, vPtr, &ldv, qPtr, &ldq, workPtr, rworkPtr,
           iworkPtr, &info);

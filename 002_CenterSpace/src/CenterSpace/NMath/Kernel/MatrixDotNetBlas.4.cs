@@ -658,7 +658,7 @@ namespace CenterSpace.NMath.Kernel
 			{
 				Int32 info = 0;
 
-				ComplexGeneralizedSvd(
+				ComplexDoubleGeneralizedSvd(
 					&jobu, &jobv, &jobq, &m, &n, &p, k2, l2, pa, &lda, pb, &ldb,
 					palpha, pbeta, pu, &ldu, pv, &ldv, pq, &ldq, pwork, ptemprwork,
 					piwork, &info );

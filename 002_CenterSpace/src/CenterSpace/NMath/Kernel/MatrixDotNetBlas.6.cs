@@ -33,7 +33,7 @@ namespace CenterSpace.NMath.Kernel
 
             // Factors in place. ldab must be at least kd+1. A positive info k means the leading
             // minor of order k is not positive definite.
-            LapackNativeBindings.spbtrf_(uplo, n, kd, ab, ldab, infoRef);
+            LapackNativeBindings.Spbtrf(uplo, n, kd, ab, ldab, infoRef);
         }
 
         #endregion Cholesky Factorization
@@ -55,7 +55,7 @@ namespace CenterSpace.NMath.Kernel
 
             // The pivot indices are 1-based. A positive info means an exactly zero U(i,i), and
             // solving with that factor would divide by zero.
-            LapackNativeBindings.sgbtrf_(m, n, kl, ku, ab, ldab, pivotArray, infoRef);
+            LapackNativeBindings.Sgbtrf(m, n, kl, ku, ab, ldab, pivotArray, infoRef);
         }
 
         #endregion LU Factorization with Partial Pivoting
@@ -75,7 +75,7 @@ namespace CenterSpace.NMath.Kernel
 
             // ab must hold the spbtrf factor with the same uplo and kd. b is overwritten with the
             // solution.
-            LapackNativeBindings.spbtrs_(uplo, n, kd, nrhs, ab, ldab, b, ldb, infoRef);
+            LapackNativeBindings.Spbtrs(uplo, n, kd, nrhs, ab, ldab, b, ldb, infoRef);
         }
 
         #endregion Cholesky Solve
@@ -91,7 +91,7 @@ namespace CenterSpace.NMath.Kernel
             }
 
             // ab and pivotArray must come unchanged from sgbtrf with the same kl and ku.
-            LapackNativeBindings.sgbtrs_(trans, n, kl, ku, nrhs, ab, ldab, pivotArray, b, ldb, infoRef);
+            LapackNativeBindings.Sgbtrs(trans, n, kl, ku, nrhs, ab, ldab, pivotArray, b, ldb, infoRef);
         }
         #endregion LU Solve
         #endregion General Linear Equation Solvers
@@ -112,7 +112,7 @@ namespace CenterSpace.NMath.Kernel
             // anorm is the 1-norm of the original matrix, so it has to be computed before
             // factoring overwrites ab. rcond lies between 0 and 1, and values near 0 mean
             // near-singular.
-            LapackNativeBindings.spbcon_(uplo, n, kd, ab, ldab, anorm, rcond, work, iwork, infoRef);
+            LapackNativeBindings.Spbcon(uplo, n, kd, ab, ldab, anorm, rcond, work, iwork, infoRef);
         }
 
         #endregion Condition Number for Cholesky
@@ -128,7 +128,7 @@ namespace CenterSpace.NMath.Kernel
             }
 
             // norm must match the norm used to compute anorm.
-            LapackNativeBindings.sgbcon_(norm, n, kl, ku, ab, ldab, ipiv, anorm, rcond, work, iwork, infoRef);
+            LapackNativeBindings.Sgbcon(norm, n, kl, ku, ab, ldab, ipiv, anorm, rcond, work, iwork, infoRef);
         }
 
         #endregion Condition Number for General
@@ -163,7 +163,7 @@ namespace CenterSpace.NMath.Kernel
             // On entry, a nonzero jpvt(j) fixes column j to the front and zero leaves it free. On
             // exit, jpvt holds 1-based column indices. Passing lwork of -1 only returns the
             // optimal size in work[0].
-            int a1 = LapackNativeBindings.sgeqp3_(mRef, nRef, a, ldaRef, jpvt, tau, work, lworkRef, infoRef);
+            int a1 = LapackNativeBindings.Sgeqp3(mRef, nRef, a, ldaRef, jpvt, tau, work, lworkRef, infoRef);
         }
 
         unsafe static void ApplyQToMatrix(char* side, char* trans, int* mRef, int* nRef, int* k, float* a,
@@ -176,7 +176,7 @@ namespace CenterSpace.NMath.Kernel
 
             // a and tau must be the reflectors from a QR factorization, with k no larger than the
             // count produced. c is overwritten.
-            LapackNativeBindings.sormqr_(side, trans, mRef, nRef, k, a, ldaRef, tau, c, ldcRef, work,
+            LapackNativeBindings.Sormqr(side, trans, mRef, nRef, k, a, ldaRef, tau, c, ldcRef, work,
                 lWorkRef, infoRef);
         }
 
@@ -197,7 +197,7 @@ namespace CenterSpace.NMath.Kernel
 
             // a must already hold the spotrf Cholesky factor, and anorm must be the 1-norm of the
             // unfactored matrix.
-            LapackNativeBindings.spocon_(uploRef, nRef, a, ldaRef, anorm, rcond, work, iWork, infoRef);
+            LapackNativeBindings.Spocon(uploRef, nRef, a, ldaRef, anorm, rcond, work, iWork, infoRef);
         }
 
         unsafe static void MultiplyTriangularVector(char* uploRef, char* transRef, char* diagRef, int* nRef,
@@ -209,7 +209,7 @@ namespace CenterSpace.NMath.Kernel
             }
 
             // x is overwritten with the product, and incx must not be zero.
-            LapackNativeBindings.strmv_(uploRef, transRef, diagRef, nRef, a, ldaRef, x,incxRef);
+            LapackNativeBindings.Strmv(uploRef, transRef, diagRef, nRef, a, ldaRef, x,incxRef);
         }
 
         unsafe static void MultiplyPackedTriangularDouble(char* uploRef, char* transRef, char* diagRef, int* nRef,
@@ -221,7 +221,7 @@ namespace CenterSpace.NMath.Kernel
             }
 
             // This is the double-precision packed form, and a holds n*(n+1)/2 elements.
-            LapackNativeBindings.dtpmv_(uploRef, transRef, diagRef, nRef, a, x, incxRef);
+            LapackNativeBindings.Dtpmv(uploRef, transRef, diagRef, nRef, a, x, incxRef);
         }
 
         unsafe static void SolvePackedTriangular(char* uploRef, char* trans, char* diagRef, int* nRef,
@@ -234,7 +234,7 @@ namespace CenterSpace.NMath.Kernel
 
             // Packed a holds n*(n+1)/2 elements, so n=4 gives 10. A positive info marks a zero
             // diagonal entry, in which case no solve is done.
-            LapackNativeBindings.stptrs_(uploRef, trans, diagRef, nRef, nrhsRef, a, b, ldbRef, infoRef);
+            LapackNativeBindings.Stptrs(uploRef, trans, diagRef, nRef, nrhsRef, a, b, ldbRef, infoRef);
         }
 
         unsafe static void EstimatePackedTriangularCondition(char* normRef, char* uploRef, char* diagRef, int* nRef,
@@ -245,7 +245,7 @@ namespace CenterSpace.NMath.Kernel
                 NMathConfiguration.Log("Native call: stpcon");
             }
 
-            LapackNativeBindings.stpcon_(normRef, uploRef, diagRef, nRef, a, rcond, work, iwork, infoRef);
+            LapackNativeBindings.Stpcon(normRef, uploRef, diagRef, nRef, a, rcond, work, iwork, infoRef);
         }
 
         unsafe static void InvertPackedTriangular(char* uploRef, char* diagRef, int* nRef,
@@ -257,7 +257,7 @@ namespace CenterSpace.NMath.Kernel
             }
 
             // Inverts in place, and a positive info means the matrix is singular.
-            LapackNativeBindings.stptri_(uploRef, diagRef, nRef, a, infoRef);
+            LapackNativeBindings.Stptri(uploRef, diagRef, nRef, a, infoRef);
         }
 
         unsafe static void EstimateTriangularCondition(char* normRef, char* uploRef, char* diagRef, int* nRef,
@@ -267,7 +267,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 NMathConfiguration.Log("Native call: strcon");
             }
-            LapackNativeBindings.strcon_(normRef, uploRef, diagRef, nRef, a, ldaRef, rcond, work, iwork, infoRef);
+            LapackNativeBindings.Strcon(normRef, uploRef, diagRef, nRef, a, ldaRef, rcond, work, iwork, infoRef);
         }
         #endregion Orthogonal and Triangular Routines
 
@@ -289,7 +289,7 @@ namespace CenterSpace.NMath.Kernel
 
             // iwork needs 8*min(m,n) entries. A positive info means the divide-and-conquer
             // iteration did not converge.
-            LapackNativeBindings.sgesdd_(jobzRef, mRef, nRef, a, ldaRef, s, u, lduRef, vt, ldvtRef,
+            LapackNativeBindings.Sgesdd(jobzRef, mRef, nRef, a, ldaRef, s, u, lduRef, vt, ldvtRef,
                 work, lWorkRef, iwork, infoRef);
         }
 
@@ -324,7 +324,7 @@ namespace CenterSpace.NMath.Kernel
             // selectFuncRef is used only when sort is 'S', and then the callback must stay alive
             // for the whole call. bwork needs n entries only in that case. Complex eigenvalue
             // pairs land in consecutive wr/wi slots, with the positive imaginary part first.
-            LapackNativeBindings.sgees_(jobVsRef,
+            LapackNativeBindings.Sgees(jobVsRef,
                                  sortRef,
                                  selectFuncRef,
                                  nRef,
@@ -357,7 +357,7 @@ namespace CenterSpace.NMath.Kernel
             }
 
             // Computes y := da*x + y in place, and n of zero or less leaves y unchanged.
-            LapackNativeBindings.daxpy_(n, da, x, incx, y, incy);
+            LapackNativeBindings.Daxpy(n, da, x, incx, y, incy);
         }
         #endregion BLAS
 

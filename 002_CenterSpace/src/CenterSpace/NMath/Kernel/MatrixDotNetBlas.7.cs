@@ -36,7 +36,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // Ap holds only one triangle of the symmetric matrix, packed column by column, selected by
       // uplo; for n = 4 that is 4 * 5 / 2 = 10 doubles.
-      LapackNativeBindings.dspmv( uplo, n, alpha, Ap, x, incx, beta, y, incy );
+      LapackNativeBindings.Dspmv( uplo, n, alpha, Ap, x, incx, beta, y, incy );
     }
 
     private static unsafe void GeneralBandMatrixVector( char* trans,
@@ -60,7 +60,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // The band storage needs lda of at least kl + ku + 1 rows; for kl = 1 and ku = 2 each column
       // keeps 4 entries.
-      LapackNativeBindings.dgbmv( trans, m, n, kl, ku, alpha, a, lda, x, incx, beta, y, incy );
+      LapackNativeBindings.Dgbmv( trans, m, n, kl, ku, alpha, a, lda, x, incx, beta, y, incy );
     }
 
     private static unsafe double DotProduct( int* n,
@@ -76,7 +76,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // The dot product is the only wrapper here that returns a value instead of writing through
       // an output pointer.
-      return LapackNativeBindings.ddot( n, dx, incx, dy, incy );
+      return LapackNativeBindings.Ddot( n, dx, incx, dy, incy );
     }
 
     private static unsafe void SymmetricBandMatrixVector( char* uplo,
@@ -97,7 +97,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log( "Native call: dsbmv" );
       }
       // Only the uplo triangle of the band is read, so lda must be at least k + 1.
-      LapackNativeBindings.dsbmv( uplo, n, k, alpha, A, lda, x, incx, beta, y, incy );
+      LapackNativeBindings.Dsbmv( uplo, n, k, alpha, A, lda, x, incx, beta, y, incy );
     }
 
     private static unsafe void GeneralTridiagonalFactor( int* n,
@@ -115,7 +115,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // The factor overwrites DL, D and DU and fills DU2 and IPIV, and the solve and condition
       // wrappers below expect exactly these outputs, so the arrays must be passed on unchanged.
-      LapackNativeBindings.dgttrf( n, DL, D, DU, DU2, IPIV, info );
+      LapackNativeBindings.Dgttrf( n, DL, D, DU, DU2, IPIV, info );
     }
 
     private static unsafe void GeneralTridiagonalSolve( char* trans,
@@ -135,7 +135,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dgttrs" );
       }
-      LapackNativeBindings.dgttrs( trans, n, nrhs, DL, D, DU, DU2, IPIV, B, ldb, info );
+      LapackNativeBindings.Dgttrs( trans, n, nrhs, DL, D, DU, DU2, IPIV, B, ldb, info );
     }
 
     private static unsafe void GeneralTridiagonalCondition( char* norm,
@@ -159,7 +159,7 @@ namespace CenterSpace.NMath.Kernel
       // The anorm passed in is the norm of the original matrix, taken before factoring, because
       // the factored arrays no longer hold it; rcond comes back as the reciprocal condition
       // estimate.
-      LapackNativeBindings.dgtcon( norm, n, DL, D, DU, DU2, IPIV, anorm, rcond, work, iwork, info );
+      LapackNativeBindings.Dgtcon( norm, n, DL, D, DU, DU2, IPIV, anorm, rcond, work, iwork, info );
     }
 
     private static unsafe void PositiveTridiagonalFactor( int* n,
@@ -174,7 +174,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // D and E are replaced by the factor, and a positive info means the matrix was not positive
       // definite.
-      LapackNativeBindings.dpttrf( n, D, E, info );
+      LapackNativeBindings.Dpttrf( n, D, E, info );
     }
 
     private static unsafe void PositiveTridiagonalSolve( int* n,
@@ -190,7 +190,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dpttrs" );
       }
-      LapackNativeBindings.dpttrs( n, nrhs, D, E, B, ldb, info );
+      LapackNativeBindings.Dpttrs( n, nrhs, D, E, B, ldb, info );
     }
 
     private static unsafe void PositiveTridiagonalCondition( int* n,
@@ -206,7 +206,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dptcon" );
       }
-      LapackNativeBindings.dptcon( n, D, E, anorm, rcond, work, info );
+      LapackNativeBindings.Dptcon( n, D, E, anorm, rcond, work, info );
     }
 
     private static unsafe void PositiveDefinitePackedFactor( char* uplo,
@@ -221,7 +221,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // AP is overwritten in place by its Cholesky factor, so a caller that still needs the
       // original matrix has to copy it first.
-      LapackNativeBindings.dpptrf( uplo, n, AP, info );
+      LapackNativeBindings.Dpptrf( uplo, n, AP, info );
     }
 
     private static unsafe void PositiveDefinitePackedSolve( char* uplo,
@@ -237,7 +237,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dpptrs" );
       }
-      LapackNativeBindings.dpptrs( uplo, n, nrhs, AP, B, ldb, info );
+      LapackNativeBindings.Dpptrs( uplo, n, nrhs, AP, B, ldb, info );
     }
 
     private static unsafe void PositiveDefinitePackedCondition( char* uplo,
@@ -254,7 +254,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dppcon" );
       }
-      LapackNativeBindings.dppcon( uplo, n, AP, anorm, rcond, work, iwork, info );
+      LapackNativeBindings.Dppcon( uplo, n, AP, anorm, rcond, work, iwork, info );
     }
 
     private static unsafe void SymmetricPackedFactor( char* uplo,
@@ -268,7 +268,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dsptrf" );
       }
-      LapackNativeBindings.dsptrf( uplo, n, AP, IPIV, info );
+      LapackNativeBindings.Dsptrf( uplo, n, AP, IPIV, info );
     }
 
     private static unsafe void SymmetricPackedSolve( char* uplo,
@@ -285,7 +285,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dsptrs" );
       }
-      LapackNativeBindings.dsptrs( uplo, n, nrhs, AP, IPIV, B, ldb, info );
+      LapackNativeBindings.Dsptrs( uplo, n, nrhs, AP, IPIV, B, ldb, info );
     }
 
     private static unsafe void PositiveDefinitePackedInverse( char* uplo,
@@ -299,7 +299,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log( "Native call: dpptri" );
       }
       // AP must already hold the dpptrf factor, and it is replaced by the packed inverse.
-      LapackNativeBindings.dpptri( uplo, n, AP, info );
+      LapackNativeBindings.Dpptri( uplo, n, AP, info );
     }
 
     private static unsafe void SymmetricPackedCondition( char* uplo,
@@ -317,7 +317,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dspcon" );
       }
-      LapackNativeBindings.dspcon( uplo, n, ap, ipiv, anorm, rcond, work, iwork, info );
+      LapackNativeBindings.Dspcon( uplo, n, ap, ipiv, anorm, rcond, work, iwork, info );
     }
 
     private static unsafe void SymmetricPackedInverse( char* uplo,
@@ -333,7 +333,7 @@ namespace CenterSpace.NMath.Kernel
         NMathConfiguration.Log( "Native call: dsptri" );
       }
       // ap and ipiv must come from dsptrf with the same uplo, and ap is replaced by the inverse.
-      LapackNativeBindings.dsptri( uplo, n, ap, ipiv, work, info );
+      LapackNativeBindings.Dsptri( uplo, n, ap, ipiv, work, info );
     }
 
     private static unsafe void GeneralBandFactor( int* m,
@@ -352,7 +352,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // For factoring, ldab must be at least 2 * kl + ku + 1, because the extra kl rows take the
       // fill-in from pivoting; for kl = 1 and ku = 2 that is 5 rows.
-      LapackNativeBindings.dgbtrf( m, n, kl, ku, AB, ldab, ipiv, info );
+      LapackNativeBindings.Dgbtrf( m, n, kl, ku, AB, ldab, ipiv, info );
     }
 
     private static unsafe void GeneralBandSolve( char* trans,
@@ -372,7 +372,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dgbtrs" );
       }
-      LapackNativeBindings.dgbtrs( trans, n, kl, ku, nrhs, ab, ldab, ipiv, b, ldb, info );
+      LapackNativeBindings.Dgbtrs( trans, n, kl, ku, nrhs, ab, ldab, ipiv, b, ldb, info );
     }
 
     private static unsafe void GeneralBandCondition( char* norm,
@@ -393,7 +393,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dgbcon" );
       }
-      LapackNativeBindings.dgbcon( norm, n, kl, ku, ab, ldab, ipiv, anorm, rcond, work, iwork, info );
+      LapackNativeBindings.Dgbcon( norm, n, kl, ku, ab, ldab, ipiv, anorm, rcond, work, iwork, info );
     }
 
     private static unsafe void PositiveDefiniteBandFactor( char* uplo,
@@ -410,7 +410,7 @@ namespace CenterSpace.NMath.Kernel
       }
       // The band factor is written in place in AB, using the same uplo layout that the solve
       // wrapper below reads.
-      LapackNativeBindings.dpbtrf( uplo, n, kd, AB, ldab, info );
+      LapackNativeBindings.Dpbtrf( uplo, n, kd, AB, ldab, info );
     }
 
     private static unsafe void PositiveDefiniteBandSolve( char* uplo,
@@ -428,7 +428,7 @@ namespace CenterSpace.NMath.Kernel
       {
         NMathConfiguration.Log( "Native call: dpbtrs" );
       }
-      LapackNativeBindings.dpbtrs( uplo, n, kd, nrhs, ab, ldab, b, ldb, info );
+      LapackNativeBindings.Dpbtrs( uplo, n, kd, nrhs, ab, ldab, b, ldb, info );
     }
     #endregion
   }

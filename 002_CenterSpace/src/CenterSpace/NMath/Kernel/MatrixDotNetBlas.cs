@@ -191,7 +191,7 @@ namespace CenterSpace.NMath.Kernel
 		fixed(int* ipvt_ptr = &(ipvt[0]))
 		{
 		  int info;
-		  GeneralTridiagonalFactor( &n, dl_ptr, d_ptr,
+		  GeneralTridiagonalLuFactor( &n, dl_ptr, d_ptr,
 			du_ptr, du2_ptr, ipvt_ptr, &info);
 
 		  // LAPACK writes one-based pivots. They are shifted down so .NET code can index with them
@@ -219,7 +219,7 @@ namespace CenterSpace.NMath.Kernel
 		{
 		int info;
 		char trans = 'N';
-		GeneralTridiagonalSolve(&trans, &n, &nrhs, dl_ptr, d_ptr,
+		GeneralTridiagonalLuSolve(&trans, &n, &nrhs, dl_ptr, d_ptr,
 			du_ptr, du2_ptr, ipvt_ptr, b_ptr, &ldb, &info);
 		// Restores zero-based pivots so ipvt can be reused for further solves. The shift happens
 		// whatever info is.
@@ -252,7 +252,7 @@ namespace CenterSpace.NMath.Kernel
       fixed ( float* du_ptr = &( du.Data[du.Offset] ) )
       fixed ( float* du2_ptr = &( du2.Data[du2.Offset] ) )
       fixed ( float* work_ptr = &( work[0] ) )
-        GeneralTridiagonalCondition( &norm, &n, dl_ptr,
+        GeneralTridiagonalConditionEstimate( &norm, &n, dl_ptr,
           d_ptr, du_ptr, du2_ptr, ipvt_ptr, &anorm, &rcond, work_ptr,
           iwork_ptr, &info );
 
@@ -275,7 +275,7 @@ namespace CenterSpace.NMath.Kernel
       fixed ( float* e_ptr = &( e.Data[e.Offset] ) )
       {
         int info;
-        PositiveTridiagonalFactor( &n, d_ptr, e_ptr, &info );
+        SymmetricPositiveTridiagonalFactor( &n, d_ptr, e_ptr, &info );
         return info;
       }
     }
@@ -290,7 +290,7 @@ namespace CenterSpace.NMath.Kernel
 	  fixed (float* b_ptr = &(b.Data[b.Offset]))
       {
         int info;
-        PositiveTridiagonalSolve( &n, &nrhs, d_ptr, e_ptr, b_ptr, &ldb, &info );
+        SymmetricPositiveTridiagonalSolve( &n, &nrhs, d_ptr, e_ptr, b_ptr, &ldb, &info );
         return info;
       }
     }
@@ -307,7 +307,7 @@ namespace CenterSpace.NMath.Kernel
       {
         int info;
         float rcond;
-        PositiveTridiagonalCondition( &n, d_ptr, e_ptr, &anorm,
+        SymmetricPositiveTridiagonalConditionEstimate( &n, d_ptr, e_ptr, &anorm,
           &rcond, pWork, &info );
         if ( info < 0 ) return info;
         return rcond;
@@ -330,7 +330,7 @@ namespace CenterSpace.NMath.Kernel
       {
         int info;
         char uplo = 'U';
-        PositiveDefinitePackedFactor( &uplo, &n, pAp, &info );
+        SymmetricPositivePackedFactor( &uplo, &n, pAp, &info );
         return info;
       }
     }
@@ -346,7 +346,7 @@ namespace CenterSpace.NMath.Kernel
       {
         int info;
         char uplo = 'U';
-        PositiveDefinitePackedSolve( &uplo, &n, &nrhs, pAp, pB, &ldb,
+        SymmetricPositivePackedSolve( &uplo, &n, &nrhs, pAp, pB, &ldb,
           &info );
         return info;
       }
@@ -366,7 +366,7 @@ namespace CenterSpace.NMath.Kernel
       fixed ( int* pIwork = &( iwork[0] ) )
       {
         // anorm must be the norm of the original matrix, taken before factoring.
-        PositiveDefinitePackedCondition( &uplo, &n, pAp, &anorm, &rcond,
+        SymmetricPositivePackedConditionEstimate( &uplo, &n, pAp, &anorm, &rcond,
           pWork, pIwork, &info );
         if ( info < 0 ) return info;
         return rcond;
@@ -383,7 +383,7 @@ namespace CenterSpace.NMath.Kernel
         int info;
         char uplo = 'U';
         // Overwrites the packed factor in place with the packed inverse.
-        PositiveDefinitePackedInverse( &uplo, &n, pAp, &info );
+        SymmetricPositivePackedInverse( &uplo, &n, pAp, &info );
         return info;
       }
     }
@@ -439,7 +439,7 @@ namespace CenterSpace.NMath.Kernel
       fixed ( float* pWork = &( work[0] ) )
       fixed ( int* pIwork = &( iwork[0] ) )
       {
-        SymmetricPackedCondition( &uplo, &n, pAp, pIpiv, &anorm,
+        SymmetricPackedConditionEstimate( &uplo, &n, pAp, pIpiv, &anorm,
           &rcond, pWork, pIwork, &info );
         if ( info < 0 ) return info;
         return rcond;
@@ -486,7 +486,7 @@ namespace CenterSpace.NMath.Kernel
       fixed ( int*   pIpiv = &( ipiv[0] ) )
       {
         int info;
-        GeneralBandFactor( &m, &n, &kl, &ku, pAb, &ldab,
+        FactorGeneralBand( &m, &n, &kl, &ku, pAb, &ldab,
           pIpiv, &info );
         DotNetBlas.AdjustIndicesDown( ipiv );
         return info;
@@ -509,7 +509,7 @@ namespace CenterSpace.NMath.Kernel
             fixed ( float* pB = &( b.Data[b.Offset] ) )
             {
                 int info;
-                GeneralBandSolve( &trans, &n, &kl, &ku, &nrhs, pAb, &ldab,
+                SolveGeneralBand( &trans, &n, &kl, &ku, &nrhs, pAb, &ldab,
                   pIpiv, pB, &ldb, &info );
 
                 DotNetBlas.AdjustIndicesDown( ipiv );
@@ -537,7 +537,7 @@ namespace CenterSpace.NMath.Kernel
         float rcond;
         int info;
 
-        GeneralBandCondition( &norm, &n, &kl, &ku, pAb, &ldab,
+        EstimateGeneralBandCondition( &norm, &n, &kl, &ku, pAb, &ldab,
           pIpiv, &anorm, &rcond, pWork, pIwork, &info );
         DotNetBlas.AdjustIndicesDown( ipiv );
         if ( info < 0 )
@@ -559,7 +559,7 @@ namespace CenterSpace.NMath.Kernel
 		{
 		  int info;
 		  char uplo = 'U';
-		  PositiveDefiniteBandFactor( &uplo, &n, &kd, ab_ptr,
+		  FactorPositiveBand( &uplo, &n, &kd, ab_ptr,
 			&ldab, &info );
 		  return info;
 		}
@@ -575,7 +575,7 @@ namespace CenterSpace.NMath.Kernel
       {
         int info;
         char uplo = 'U';
-        PositiveDefiniteBandSolve( &uplo, &n, &kd, &nrhs, ab_ptr,
+        SolvePositiveBand( &uplo, &n, &kd, &nrhs, ab_ptr,
           &ldab, b_ptr, &ldb, &info);
         return info;
       }
@@ -597,7 +597,7 @@ namespace CenterSpace.NMath.Kernel
         int info;
         char uplo = 'U';
 
-        EstimateBandedPositiveDefiniteRcond( &uplo, &n, &kd, ab_ptr, &ldab,
+        EstimatePositiveBandCondition( &uplo, &n, &kd, ab_ptr, &ldab,
           &anorm, &rcond, work_ptr, iwork_ptr, &info );
 
         if ( info < 0 )
@@ -631,7 +631,7 @@ namespace CenterSpace.NMath.Kernel
             fixed ( float* work_ptr = &( workspace[0] ) )
             {
                 int info;
-                ApplyQFromQrFactorization( &side, &trans, &m, &n, &k, a_ptr, &lda,
+                ApplyQToMatrix( &side, &trans, &m, &n, &k, a_ptr, &lda,
                     tau_ptr, c_ptr, &ldc, work_ptr, &lWorkspace, &info );
                 return info;
             }
@@ -694,7 +694,7 @@ namespace CenterSpace.NMath.Kernel
 	  int info;
 	  char uplo = 'U', trans = 'N', diag = 'N';
 	  // Solves with the packed upper triangle as stored.
-	  SolvePackedTriangularSystem(&uplo, &trans, &diag, &n, &nrhs, ap_ptr, b_ptr, &ldb, &info);
+	  SolvePackedTriangular(&uplo, &trans, &diag, &n, &nrhs, ap_ptr, b_ptr, &ldb, &info);
 	  return info;
 	}
 	}
@@ -712,7 +712,7 @@ namespace CenterSpace.NMath.Kernel
             // Upper storage with trans 'T' solves with the transpose of the stored triangle, which
             // is lower triangular.
             char uplo = 'U', trans = 'T', diag = 'N';
-            SolvePackedTriangularSystem( &uplo, &trans, &diag, &n, &nrhs, ap_ptr, b_ptr, &ldb, &info );
+            SolvePackedTriangular( &uplo, &trans, &diag, &n, &nrhs, ap_ptr, b_ptr, &ldb, &info );
             return info;
         }
     }
@@ -725,7 +725,7 @@ namespace CenterSpace.NMath.Kernel
         int info;
         char uplo = 'U', diag = 'N';
 
-        InvertPackedTriangularMatrix( &uplo, &diag, &n, ap_ptr, &info );
+        InvertPackedTriangular( &uplo, &diag, &n, ap_ptr, &info );
 
         return info;
       }
@@ -740,7 +740,7 @@ namespace CenterSpace.NMath.Kernel
 		  int info;
 		  char uplo = 'U', diag = 'N';
 
-		  InvertPackedTriangularMatrix(&uplo, &diag, &n, ap_ptr, &info);
+		  InvertPackedTriangular(&uplo, &diag, &n, ap_ptr, &info);
 
 		  return info;
 		}
@@ -761,7 +761,7 @@ namespace CenterSpace.NMath.Kernel
 			float rcond;
 
 			char uplo = 'U', diag = 'N';
-			EstimatePackedTriangularRcond(&norm, &uplo, &diag, &n, ap_ptr, &rcond,
+			EstimatePackedTriangularCondition(&norm, &uplo, &diag, &n, ap_ptr, &rcond,
 					work_ptr, iwork_ptr, &info);
 
 			// LAPACK doesn't return a negative info val, so our interface layer
@@ -790,7 +790,7 @@ namespace CenterSpace.NMath.Kernel
 			float rcond;
 			char uplo = 'U', diag = 'N';
 
-			EstimatePackedTriangularRcond(&norm, &uplo, &diag, &n, ap_ptr, &rcond,
+			EstimatePackedTriangularCondition(&norm, &uplo, &diag, &n, ap_ptr, &rcond,
 					work_ptr, iwork_ptr, &info);
 
 			// LAPACK doesn't return a negative info val, so our interface

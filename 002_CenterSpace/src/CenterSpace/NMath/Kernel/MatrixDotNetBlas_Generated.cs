@@ -16,7 +16,7 @@ namespace CenterSpace.NMath.Kernel
                     NMathConfiguration.Log("Native call: ztpcon");
                 // The native return value is ignored; failure is reported only through info, and
                 // the reciprocal condition number comes back in rcond.
-                int result = LapackNativeBindings.ztpcon(norm, uplo, diag, n, ap, rcond, work, rwork, info);
+                int result = LapackNativeBindings.Ztpcon(norm, uplo, diag, n, ap, rcond, work, rwork, info);
             }
         }
 
@@ -26,7 +26,7 @@ namespace CenterSpace.NMath.Kernel
                 NMathConfiguration.Log("Native call: ztptri");
             // Inverts ap in place, so the packed factor is overwritten; info reports a singular
             // diagonal.
-            int result = LapackNativeBindings.ztptri(uplo, diag, n, ap, info);
+            int result = LapackNativeBindings.Ztptri(uplo, diag, n, ap, info);
         }
 
         private static unsafe void EstimateConditionPositiveBandedComplex(char* uplo, int* n, int* kd, DoubleComplex* ab, int* ldab, double* anorm, double* rcond, double* rwork, int* info)
@@ -36,7 +36,7 @@ namespace CenterSpace.NMath.Kernel
             {
                 if (NMathConfiguration.LogVerbose)
                     NMathConfiguration.Log("Native call: zpbcon");
-                int result = LapackNativeBindings.zpbcon(uplo, n, kd, ab, ldab, anorm, rcond, work, rwork, info);
+                int result = LapackNativeBindings.Zpbcon(uplo, n, kd, ab, ldab, anorm, rcond, work, rwork, info);
             }
         }
 
@@ -45,14 +45,14 @@ namespace CenterSpace.NMath.Kernel
             if (NMathConfiguration.LogVerbose)
                 NMathConfiguration.Log("Native call: chpr");
             // Adds alpha*x*x^H into ap in place; alpha is real so the result stays Hermitian.
-            LapackNativeBindings.chpr(uplo, n, alpha, x, incx, ap);
+            LapackNativeBindings.Chpr(uplo, n, alpha, x, incx, ap);
         }
 
         private static unsafe void RankOneUpdateHermitianPackedDouble(char* uplo, int* n, double* alpha, DoubleComplex* x, int* incx, DoubleComplex* ap)
         {
             if (NMathConfiguration.LogVerbose)
                 NMathConfiguration.Log("Native call: zhpr");
-            LapackNativeBindings.zhpr(uplo, n, alpha, x, incx, ap);
+            LapackNativeBindings.Zhpr(uplo, n, alpha, x, incx, ap);
         }
 
     }
