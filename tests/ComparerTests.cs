@@ -3,6 +3,9 @@ using System.Collections;
 using DeviceDataLibrary;
 using Xunit;
 
+// Forms and the static Cancel flags and progress events of 003 are shared: run the tests one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class ComparerTests

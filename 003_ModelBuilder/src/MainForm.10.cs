@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using FastColoredTextBoxNS;
 
 using ModelBuilder.Utils;
-using ModelBuilder.Utils.NIPALSUtils;
 using ModelBuilder.Controls;
 
 using Windows7.Multitouch;

@@ -51,9 +51,9 @@ namespace ModelBuilder
 
         void pgScreenElements_SelectedObjectsChanged(object sender, EventArgs e)
         {
-            // Only a Macro selection updates CurrentMacro. Selecting any other element leaves the
-            // previous macro in place.
-            if (pgScreenElements.SelectedObject.GetType() == typeof(DeviceView.Macro))
+            // Only a Macro selection updates CurrentMacro. Selecting any other element, or none,
+            // leaves the previous macro in place.
+            if (pgScreenElements.SelectedObject != null && pgScreenElements.SelectedObject.GetType() == typeof(DeviceView.Macro))
             {
                 CurrentMacro = (DeviceView.Macro)pgScreenElements.SelectedObject;
             }
@@ -497,10 +497,10 @@ namespace ModelBuilder
             this.Enabled = false;
             this.UseWaitCursor = true;
             //select type of spectra to import by looking at the current transform
-            ExportDataUtils.ExportType spectraTypeToImport = ExportDataUtils.ExportType.ASDataFromModel_V4_1;
-            if (this.mnuTransformABS.Checked) { spectraTypeToImport = ExportDataUtils.ExportType.ASDataFromModel_V4_1; }
-            else if (this.mnuTransform1DA.Checked) { spectraTypeToImport = ExportDataUtils.ExportType.ASDataFromModel1stDifference_V4_1; }
-            else if (this.mnuTransform2DA.Checked) { spectraTypeToImport = ExportDataUtils.ExportType.ASDataFromModel2ndDifference_V4_1; }
+            ExportDataUtils.ExportType spectraTypeToImport = ExportDataUtils.ExportType.AbsorbanceSpectra;
+            if (this.mnuTransformABS.Checked) { spectraTypeToImport = ExportDataUtils.ExportType.AbsorbanceSpectra; }
+            else if (this.mnuTransform1DA.Checked) { spectraTypeToImport = ExportDataUtils.ExportType.FirstDerivativeAbsorbanceSpectra; }
+            else if (this.mnuTransform2DA.Checked) { spectraTypeToImport = ExportDataUtils.ExportType.SecondDerivativeAbsorbanceSpectra; }
             this.ImportMeasurementsAndTrainingSets(spectraTypeToImport);
             RenderSpectraGraph();
             picSpectraGraph.Invalidate();

@@ -383,7 +383,7 @@ namespace ModelBuilder
                 }
                 int trueZero = (int)(picSpectraGraph.Height / 2);
                 float ttt = picSpectraGraph.Height;
-                float ccc = picSpectraGraph.Zoom;
+                float ccc = (float)picSpectraGraph.Zoom;
 
 
                 for (float i = 0; i < totalWidthOfSpectraCurveContainer; i += pixelsPerLabel)

@@ -10,9 +10,7 @@ using System.Drawing;
 
 using ModelBuilder.Data;
 using ModelBuilder.Utils;
-using ModelBuilder.Utils.FCTB;
 using ModelBuilder.Controls;
-using DeviceData;
 using DeviceDataLibrary;
 using ModelBuilder.DeviceView;
 using Label = ModelBuilder.DeviceView.Label;
@@ -74,9 +72,8 @@ namespace ModelBuilder
 				this.lblSearchStatus.Text = aStatus;
 				this.pbSearchProgress.Invalidate();
 				this.pbSearchProgress.Refresh();
-				this.lblBuildStatus.Invalidate();
-				this.lblBuildStatus.Refresh();
-				Application.DoEvents();
+				this.lblSearchStatus.Invalidate();
+				this.lblSearchStatus.Refresh();
 			}));
 		}
 
@@ -352,9 +349,9 @@ namespace ModelBuilder
                     }
 
 
-                    // An empty Exclude cell counts as False. Any other text must parse as a bool
-                    // or this throws.
-                    newTrainingRow.Exclude = bool.Parse((row.Cells[0] == null || row.Cells[0].Value == null) ? "False" : row.Cells[0].Value.ToString());
+                    // An empty Exclude cell counts as False (Mono gives new cells the template's
+                    // "" instead of null). Any other text must parse as a bool or this throws.
+                    newTrainingRow.Exclude = bool.Parse((row.Cells[0] == null || row.Cells[0].Value == null || row.Cells[0].Value.ToString().Length == 0) ? "False" : row.Cells[0].Value.ToString());
     
 					// Rows with an empty specimen number are skipped completely and are not added
 					// back to the model.

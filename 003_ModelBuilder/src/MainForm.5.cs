@@ -10,10 +10,8 @@ using Windows7.Multitouch.WinForms;
 using System.IO;
 using System.Media;
 
-using DeviceDataLibrary.InstrumentCommunication;
 using System.Linq;
 using ModelBuilder.Data;
-using ModelBuilder.UI;
 using ModelBuilder.Utils;
 using ModelBuilder.DeviceView;
 
@@ -23,18 +21,6 @@ namespace ModelBuilder
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        private int[] userSelectedPCs;
-        private NIPALSUtils.NIPALSResults[][] results;
-        private MultitouchCanvas picSpectraGraph;
-        private System.Windows.Forms.SaveFileDialog exportModelDialog;
-        private System.Windows.Forms.Panel picPreview;
-        private System.Windows.Forms.ToolStripComboBox lstScreenElements;
-        private System.Windows.Forms.ToolStripMenuItem mnuRemoveScreenElement;
-        public System.Windows.Forms.PropertyGrid pgScreenElements;
-        private System.Windows.Forms.ErrorProvider errDeviceView;
-        public ModelBuilder.Data.F750ModelFileData currentModel;
-        private int currentlySelectedScreenElement;
-
         /// <summary>
         /// Rebuilds the model's typed element lists, generates the screen code, writes it with any
         /// macro sources into the application folder, then compiles and runs it for the preview.
@@ -493,7 +479,7 @@ namespace ModelBuilder
             variableDeclarations += "\r\n\r\n";
 
             // OK, everything looks good for now, inject our code into a C# file:
-            string modelCode = System.IO.File.ReadAllText("ModelTemplateCode.cs.txt");
+            string modelCode = System.IO.File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelTemplateCode.cs.txt"));
             // The template must contain the %ModelCode% marker; without it the generated code is
             // never inserted.
             modelCode = modelCode.Replace("%ModelCode%", variableDeclarations);

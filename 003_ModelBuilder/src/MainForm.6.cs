@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Xml.Serialization;
 using ModelBuilder.DeviceView;
-using ModelBuilder.Utils.NIPALSUtils;
 
 namespace ModelBuilder
 {
@@ -173,7 +172,9 @@ namespace ModelBuilder
 
                 // The tabs are removed and only the build tab is put back, so the user cannot edit
                 // inputs while the worker runs; the repeated DoEvents calls let the cleared and
-                // re-added tabs paint first.
+                // re-added tabs paint first. Focus leaves the pages first: Mono's Clear throws when
+                // it removes the selected page while a control on it has the focus.
+                tcModel.Focus();
                 tcModel.TabPages.Clear();
 
                 Application.DoEvents();
@@ -194,9 +195,10 @@ namespace ModelBuilder
                 userSelectedPCs = new int[currentModel.KnownValueColumns.Count()];
 
                 // Clears the toolbar's internal selection state through reflection, because
-                // ClearAllSelections is a non-public ToolStrip method; if that member is absent,
-                // GetMethod returns null and Invoke throws here.
-                typeof(ToolStrip).GetMethod("ClearAllSelections", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mnuToolbar, null);
+                // ClearAllSelections is a non-public ToolStrip method; where that member is absent
+                // (Mono), GetMethod returns null and the step is skipped.
+                MethodInfo clearAllSelections = typeof(ToolStrip).GetMethod("ClearAllSelections", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (clearAllSelections != null) clearAllSelections.Invoke(mnuToolbar, null);
 
                 cboAnalysisReferenceValues.Items.Clear();
                 for (int i = 0; i < currentModel.KnownValueColumns.Count(); i++)
@@ -390,12 +392,13 @@ namespace ModelBuilder
 			currentModel = F750ModelFileData.Load(aModel);
 			
 			// The combined element list is rebuilt from the loaded parts in a fixed order: rules,
-			// environment, static labels, variable labels, macros.
+			// environment, static labels, variable labels, ratio indices, macros.
 			currentModel.ScreenElements.Clear();
 			currentModel.ScreenElements.AddRange(currentModel.ScreenRules);
 			currentModel.ScreenElements.Add(currentModel.SimulatedEnvironment);
 			currentModel.ScreenElements.AddRange(currentModel.StaticTextLabels);
 			currentModel.ScreenElements.AddRange(currentModel.ProgramVariableLabels);
+			currentModel.ScreenElements.AddRange(currentModel.RatioIndices);
 			currentModel.ScreenElements.AddRange(currentModel.Macros);
 			
 			// A file with no program variable labels gets the default screen layout.

@@ -5,12 +5,7 @@ using System.Windows.Forms;
 
 using DeviceDataLibrary;
 
-using ModelBuilder.ModelerObjects;
-
-using ModelBuilder.Steps;
-
 using ModelBuilder.Utils;
-using ModelBuilder.Utils.NIPALSUtils;
 
 namespace ModelBuilder {
     /// <summary>

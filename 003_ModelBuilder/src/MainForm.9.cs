@@ -579,7 +579,7 @@ namespace ModelBuilder
 
 			Cursor = Cursors.Default;
 			lblSearchStatus.Text = "Search for Model Spectra Cancelled!";
-			btnCancel.Enabled = false;
+			btnCancelSearch.Enabled = false;
 			tpSearch.Invalidate();
 			tpSearch.Refresh();
 			Application.DoEvents();
@@ -588,10 +588,14 @@ namespace ModelBuilder
 			mnuToolbar.Enabled = true;
 			tcModel.Enabled = true;
 			picSpectraGraph.Enabled = true;
+			// Focus leaves the clicked Cancel button first: under Mono, taking the last tab away
+			// from the focused control moves focus into a tab control with no tabs, which throws.
+			tcModel.Focus();
 			tcModel.TabPages.Remove(tpSearch);
 			tcModel.TabPages.Add(tpTrainingSet);
 			tcModel.TabPages.Add(tpReferenceValues);
 			tcModel.TabPages.Add(tpModelSpectra);
+			tcModel.TabPages.Add(tpDeviceView);
 			// Roughly a quarter second of message pumping lets the restored tabs lay out and
 			// paint.
 			for (int i = 0; i < 25; i++)

@@ -356,6 +356,9 @@ namespace ModelBuilder
 
       private void btnCancel_Click(object sender, EventArgs e)
       {
+        // Focus leaves the build page first: Mono throws when the selected page is removed
+        // while a control on it (this button) has the focus.
+        tcModel.Focus();
         ModelBuilder.Utils.NIPALSUtils.Cancel = true;
         #region Wait for cancel
         while (ModelBuilder.Utils.NIPALSUtils.Cancel == true)

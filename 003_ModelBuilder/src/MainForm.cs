@@ -12,7 +12,6 @@ using ModelBuilder.Controls;
 using System.Deployment.Application;
 using CenterSpace.NMath.Core;
 using CenterSpace.NMath.Stats;
-using CenterSpace.NMath.Stats.Models;
 using System.Windows.Forms.DataVisualization.Charting;
 using ModelBuilder.Data;
 
@@ -353,7 +352,9 @@ namespace ModelBuilder
                     RowValues[RowValues.Length - 1] = "";
                 }
 
-                rows[i].CreateCells(gridReferenceValues, RowValues);
+                // Rows can hold more values than there are columns; .NET drops the extra values,
+                // Mono's CreateCells throws, so only one value per column is passed.
+                rows[i].CreateCells(gridReferenceValues, RowValues.Take(gridReferenceValues.Columns.Count).ToArray());
             }
 
             // AddRange is only called when at least one row exists.
@@ -452,6 +453,10 @@ namespace ModelBuilder
         /// </summary>
         void referenceValuesColumnHeaderEditBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Mono also validates the hidden box when the form closes: with no header being
+            // edited there is nothing to check.
+            if (referenceValuesHeaderCell == null) return;
+
             // Check to see if another column has the same name (case insensitive comparison)
             String name = referenceValuesColumnHeaderEditBox.Text.ToUpper();
 
@@ -579,12 +584,14 @@ namespace ModelBuilder
                 dgvcCells[i].CellTemplate = new DataGridViewTextBoxCell();
                 dgvcCells[i].CellTemplate.Value = "0";
                 dgvcCells[i].Width = 120;
-                dgvcCells[i].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
                 dgvcCells[i].MinimumWidth = 120;
                 // The header is the wavelength followed by " nm", for example "900 nm".
                 dgvcCells[i].HeaderText = currentModel.ModelWavelengths[i] + " nm";
 
                 gridTrainingSet.Columns.Add(dgvcCells[i]);
+                // Set once the column is in the grid: Mono sizes a DisplayedCells column as it is
+                // added, before the new row has its cell, and throws.
+                dgvcCells[i].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
             }
 
             gridTrainingSet.TopLeftHeaderCell.Value = String.Empty;

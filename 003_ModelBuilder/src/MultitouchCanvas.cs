@@ -230,6 +230,9 @@ namespace ModelBuilder
                 return;
 
             processingMultiTouch = false;
+            // Mono does not give focus back to the form's active control after a dialog closes,
+            // nor on a click on it, and pan and wheel zoom need focus.
+            this.Focus();
 
             // The pan offset at press time is stored so that dragging can add the scaled mouse
             // distance to it.

@@ -570,6 +570,16 @@ namespace ModelBuilder.Controls
             Cursor = Cursors.Default;
         }
 
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            // Mono never raises ColumnHeaderMouseDoubleClick, so a double-click on a column
+            // header raises it here.
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            if (Type.GetType("Mono.Runtime") != null && hit.Type == DataGridViewHitTestType.ColumnHeader)
+            { OnColumnHeaderMouseDoubleClick(new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e)); }
+        }
+
         private void CustomDataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
          

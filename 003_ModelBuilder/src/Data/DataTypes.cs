@@ -4,12 +4,10 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Xml;
-using NMath;
-using ModelBuilder.UserControls;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ModelBuilder.DeviceView;
-using ModelBuilder.Utils.SearchSpectra;
+using static ModelBuilder.Utils.SearchSpectra;
 using DeviceDataLibrary;
 
 namespace ModelBuilder.Data
@@ -629,11 +627,11 @@ namespace ModelBuilder.Data
                         // Spectra shares the array with the chosen transform instead of copying
                         // it, so editing one changes the other. For any other export type Spectra
                         // stays an empty array.
-                        if (aType == ExportDataUtils.ExportType.FirstDeriv)
+                        if (aType == ExportDataUtils.ExportType.FirstDerivativeAbsorbanceSpectra)
                             aRow.Spectra = aRow.FirstDerivativeSpectra;
-                        else if (aType == ExportDataUtils.ExportType.SecondDeriv)
+                        else if (aType == ExportDataUtils.ExportType.SecondDerivativeAbsorbanceSpectra)
                             aRow.Spectra = aRow.SecondDerivativeSpectra;
-                        else if (aType == ExportDataUtils.ExportType.Absorbance)
+                        else if (aType == ExportDataUtils.ExportType.AbsorbanceSpectra)
                             aRow.Spectra = aRow.AbsorbanceSpectra;
 
                         TrainingSetRows.Add(aRow);

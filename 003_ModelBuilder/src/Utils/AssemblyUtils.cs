@@ -1,6 +1,5 @@
 namespace ModelBuilder.Utils
 {
-    using ModelBuilder.UI.Measurement;
     using System;
     using System.Reflection;
 

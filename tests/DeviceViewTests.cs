@@ -1,0 +1,131 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using ModelBuilder;
+using ModelBuilder.Data;
+using ModelBuilder.DeviceView;
+using ModelBuilder.Utils;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The Device View chain as the program runs it: CompileModelCode writes the plug-in source,
+    /// CompilerUtils.Compile builds it through cmd.exe and CompileAll.bat, and AssemblyUtils runs
+    /// it. The stand-in cmd.exe sits beside the program, so that folder goes on PATH.
+    /// </summary>
+    public class DeviceViewTests
+    {
+        static MainForm NewForm(params ScreenElement[] elements)
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            if (Environment.GetEnvironmentVariable("PATH").IndexOf(folder) == -1)
+                Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+
+            Program.MainForm = new MainForm();
+            SimulatedEnvironment environment = new SimulatedEnvironment();
+            environment.Name = "Simulated Device State";
+            environment.Prediction1 = "12.34";
+            Program.MainForm.currentModel.ScreenElements.Clear();
+            Program.MainForm.currentModel.ScreenElements.Add(environment);
+            Program.MainForm.currentModel.ScreenElements.AddRange(elements);
+            Call(Program.MainForm, "RefreshScreenElementsList");
+            return Program.MainForm;
+        }
+
+        static object Call(MainForm form, string method, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+        }
+
+        [Fact]
+        public void PreviewShowsLabelsWithSimulatedValues()
+        {
+            StaticTextLabel title = new StaticTextLabel { Name = "A_Title", Text = "Brix", Location = new Point(8, 8) };
+            ProgramVariableLabel value = new ProgramVariableLabel { Name = "B_Value", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Format = "D1", Prefix = "P=", Location = new Point(8, 20), FontSize = FontType.Large };
+            RatioIndexLabel ratio = new RatioIndexLabel { Name = "C_Ratio", Formula = "(A[600] / A[300])", Format = "D2", Location = new Point(390, 100), Alignment = AlignmentType.Right };
+            ScreenRule beep = new ScreenRule { Name = "D_Rule", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Condition = ScreenRule.ScreenRuleConditionType.GreaterThan, Value = "10" };
+            ((ScreenRule.BeepAction)beep.ActionDetails).BeepDuration = 300;
+            MainForm form = NewForm(title, value, ratio, beep);
+
+            Assert.True((bool)Call(form, "CompileModelCode"), CompilerUtils.compilerResponse);
+
+            // The preview passes spectra holding their index and FirstWavelength 285, so A[600]
+            // is 105 and A[300] is 5.
+            Assert.Equal(new[] { "A_Title", "B_Value", "C_Ratio" }, AssemblyUtils.ElementName);
+            Assert.Equal(new[] { "Brix", "P=" + 12.3.ToString("F1"), 21.ToString("F2") }, AssemblyUtils.Text);
+            Assert.Equal(new[] { 8, 8, 390 }, AssemblyUtils.Left);
+            Assert.Equal(new[] { 8, 20, 100 }, AssemblyUtils.Top);
+            Assert.Equal(new[] { 1, 3, 1 }, AssemblyUtils.FontSize);
+            Assert.Equal(new[] { false, false, true }, AssemblyUtils.AlignRight);
+            Assert.Equal(new[] { 300 }, AssemblyUtils.Beeps);
+            Assert.True(File.Exists(CompilerUtils.resultingPE));
+        }
+
+        [Theory]
+        [InlineData(ScreenRule.ScreenRuleConditionType.GreaterThan, true)]
+        [InlineData(ScreenRule.ScreenRuleConditionType.LessThan, false)]
+        public void RuleHidesItsElementWhenItsConditionHolds(ScreenRule.ScreenRuleConditionType condition, bool hidden)
+        {
+            ScreenRule rule = new ScreenRule { Name = "A_Rule", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Condition = condition, Value = "5", Action = ScreenRule.ScreenRuleActionType.HideScreenElement };
+            ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide = "B_Title";
+            MainForm form = NewForm(rule, new StaticTextLabel { Name = "B_Title", Text = "Brix" });
+
+            Assert.True((bool)Call(form, "CompileModelCode"), CompilerUtils.compilerResponse);
+
+            Assert.Equal(new[] { hidden }, AssemblyUtils.Hidden);
+            Assert.Empty(AssemblyUtils.Beeps);
+        }
+
+        [Fact]
+        public void SyntaxErrorFailsWithTheCompilerMessage()
+        {
+            NewForm();
+            CompilerUtils.CleanEnvironment();
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Model.cs"), "namespace Plugin { public class Model { int x = } }");
+
+            Assert.False(CompilerUtils.Compile());
+            Assert.Contains("Model.cs(1,48)", CompilerUtils.compilerResponse);
+            Assert.Equal("", CompilerUtils.resultingDLL);
+        }
+
+        [Fact]
+        public void CustomTransformDoublesEveryTrainingRow()
+        {
+            MainForm form = NewForm();
+            form.currentModel.TrainingSetRows.Clear();
+            for (int r = 1; r <= 2; r++)
+            {
+                TrainingSetRow row = new TrainingSetRow(form.currentModel) { SpecimenNumber = r };
+                row.AbsorbanceSpectra = new float[308];
+                for (int i = 0; i < 308; i++) row.AbsorbanceSpectra[i] = r + i / 100f;
+                form.currentModel.TrainingSetRows.Add(row);
+            }
+            string template = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BlankTransformTemplate.cs.txt"));
+            form.currentModel.TransformMacro = template.Replace("result[i] = AbsorbanceSpectra[i];", "result[i] = 2 * AbsorbanceSpectra[i];");
+
+            Call(form, "mnuTransformCustom_Click", null, null);
+
+            Assert.True(form.currentModel.TransformMacroEnabled, CompilerUtils.compilerResponse);
+            foreach (TrainingSetRow row in form.currentModel.TrainingSetRows)
+                for (int i = 0; i < 308; i++)
+                    Assert.Equal(2 * row.AbsorbanceSpectra[i], row.Spectra[i]);
+        }
+
+        [Fact]
+        public void RangeTextMapsToModelPixelsAndRejectsMalformedText()
+        {
+            F750ModelFileData model = new F750ModelFileData();
+            SpectraRange range = new SpectraRange(new SpectraRangeRow(model, Guid.Empty));
+
+            range.Range = "729nm - 975 nm";
+            Assert.Equal(148, range.FirstPixel);
+            Assert.Equal(230, range.LastPixel);
+            Assert.Equal("729nm - 975nm", range.Range);
+
+            Assert.Throws<FormatException>(() => range.Range = "729nm");
+            Assert.Throws<FormatException>(() => range.Range = "729nm - 730nm");
+        }
+    }
+}
