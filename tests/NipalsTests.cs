@@ -11,7 +11,7 @@ namespace Tests
     public class NipalsTests
     {
         // 12 specimens over 3 wavelengths; the reference value is exactly 1 + 2a - b + 0.5c.
-        static NIPALSUtils.NIPALSResults[] Build(out DoubleMatrix spectra, out DoubleVector reference)
+        static NIPALSUtils.NIPALSResults[] Build(out DoubleMatrix spectra, out DoubleVector reference, int maxPCs = 3)
         {
             spectra = new DoubleMatrix(12, 3);
             double[] y = new double[12];
@@ -25,7 +25,7 @@ namespace Tests
             // Every MainForm made by a test stays subscribed to the static progress event.
             typeof(NIPALSUtils).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             return NIPALSUtils.ExecuteNIPALS("Brix", 0, Enumerable.Range(1, 12).ToArray(),
-                Enumerable.Range(1, 12).Select(i => "S" + i).ToArray(), spectra, reference, 1, 3);
+                Enumerable.Range(1, 12).Select(i => "S" + i).ToArray(), spectra, reference, 1, maxPCs);
         }
 
         [Fact]
@@ -47,6 +47,16 @@ namespace Tests
             Assert.Equal(1.0, best.InterceptCoefficient, 1e-3);
             Assert.Equal(new[] { 1, 2, 3 }, best.SpecimenIDs.Take(3));
             Assert.Equal(12, best.Scores.GetLength(0));
+        }
+
+        [Fact]
+        public void CountsTheDataCannotCarry_KeepTheLastModel()
+        {
+            // Three wavelengths carry three components; the "# of PCs" list offers up to 13.
+            var results = Build(out DoubleMatrix x, out DoubleVector y, 5);
+
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, results.Select(r => r.PrincipleComponents));
+            Assert.Equal(results[2].PredictedValues, results[4].PredictedValues);
         }
 
         [Fact]

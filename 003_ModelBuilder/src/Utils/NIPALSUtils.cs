@@ -179,6 +179,7 @@ namespace ModelBuilder.Utils
                 meanReference += aReferenceValues[i] / rows;
             }
 
+            int carried = aMinPCs;
             for (int pcs = aMinPCs; pcs <= aMaxPCs; pcs++)
             {
                 CheckCancel();
@@ -191,12 +192,15 @@ namespace ModelBuilder.Utils
                 try
                 {
                     result = ExecuteNIPALS(aSourceData, aReferenceValues, pcs, pcs);
+                    carried = pcs;
                 }
                 catch (Exception ex) when (results.Count > 0 && !(ex is OperationCanceledException))
                 {
-                    // A count the data cannot carry ends the list, as callers read element n as
-                    // aMinPCs + n components.
-                    break;
+                    // A count the data cannot carry adds no component: it keeps the model of the
+                    // last count the data carries, as callers read element n as aMinPCs + n
+                    // components for every count up to aMaxPCs.
+                    result = ExecuteNIPALS(aSourceData, aReferenceValues, carried, carried);
+                    result.PrincipleComponents = pcs;
                 }
 
                 double total = 0;
