@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using ModelBuilder;
 using ModelBuilder.Data;
 using ModelBuilder.DeviceView;
@@ -61,6 +62,46 @@ namespace Tests
             Assert.Equal(new[] { false, false, true }, AssemblyUtils.AlignRight);
             Assert.Equal(new[] { 300 }, AssemblyUtils.Beeps);
             Assert.True(File.Exists(CompilerUtils.resultingPE));
+        }
+
+        [Fact]
+        public void PreviewPlacesLabelsAndReturnsAfterItsBeepRule()
+        {
+            ScreenRule beep = new ScreenRule { Name = "A_Rule", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Condition = ScreenRule.ScreenRuleConditionType.GreaterThan, Value = "10" };
+            ((ScreenRule.BeepAction)beep.ActionDetails).BeepDuration = 1;
+            ProgramVariableLabel value = new ProgramVariableLabel { Name = "B_Value", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Format = "D1", Location = new Point(40, 20), FontSize = FontType.Large };
+            StaticTextLabel unit = new StaticTextLabel { Name = "C_Unit", Text = "Brix", Location = new Point(390, 100), Alignment = AlignmentType.Right };
+            MainForm form = NewForm(beep, value, unit);
+
+            // Without a sound card the beep must not hang the preview.
+            Call(form, "ReDrawPreview");
+
+            Control preview = (Control)typeof(MainForm).GetField("picPreview", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            Assert.Equal(12.3.ToString("F1"), preview.Controls["B_Value"].Text);
+            // Large labels are drawn 15 px left of their position; right-aligned ones end at it.
+            Assert.Equal(new Point(25, 20), preview.Controls["B_Value"].Location);
+            Assert.Equal(390, preview.Controls["C_Unit"].Right);
+            Assert.Equal(new[] { 1 }, AssemblyUtils.Beeps);
+        }
+
+        [Fact]
+        public void SavedModelHoldsTheCompiledPlugin()
+        {
+            MainForm form = NewForm(new StaticTextLabel { Name = "A_Title", Text = "Brix" });
+            string path = Path.Combine(Path.GetTempPath(), "dv" + Guid.NewGuid().ToString("N") + ".mod");
+
+            Assert.True((bool)Call(form, "SaveModel", path));
+
+            // Byte 4, then the model data and the plug-in, each after its Int32 length.
+            using (BinaryReader r = new BinaryReader(File.OpenRead(path)))
+            {
+                Assert.Equal(4, r.ReadByte());
+                r.ReadBytes(r.ReadInt32());
+                byte[] plugin = r.ReadBytes(r.ReadInt32());
+                Assert.NotEmpty(plugin);
+                Assert.Equal(File.ReadAllBytes(CompilerUtils.resultingPE), plugin);
+            }
+            File.Delete(path);
         }
 
         [Theory]

@@ -44,6 +44,7 @@ namespace ModelBuilder
             pnlButtons = new Panel();
             pnlButtons.Dock = DockStyle.Bottom;
             pnlButtons.Height = 40;
+            pnlButtons.Width = this.ClientSize.Width;
             pnlButtons.Controls.Add(btnOK);
             pnlButtons.Controls.Add(btnCancel);
 

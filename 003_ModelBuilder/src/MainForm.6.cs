@@ -368,8 +368,9 @@ namespace ModelBuilder
 		
 		private void saveModelDialog_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// FTP File Name Validity
-			string FTPFileNameCharacterSet = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789_- :\\.";
+			// FTP File Name Validity; the path separator of the running system (\ on Windows, / under
+			// Mono on Linux) is allowed too.
+			string FTPFileNameCharacterSet = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789_- :\\." + Path.DirectorySeparatorChar;
 			bool fileValid = true;
 			for (int i = 0; i < saveModelDialog.FileName.Length; i++)
 			{

@@ -79,6 +79,8 @@ namespace ModelBuilder.DeviceView
             }
         }
 
+        // Mono's PropertyGrid takes the converter of the declared type (object), not the value's.
+        [TypeConverter(typeof(ExpandableObjectConverter))]
         public object ActionDetails { get; set; }
 
         public ScreenRule()

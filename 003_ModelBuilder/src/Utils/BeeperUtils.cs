@@ -17,6 +17,8 @@ namespace ModelBuilder.Utils
         /// <param name="Duration">Tenths of seconds duration</param>
         public static void Beep(int Amplitude, int Frequency, int Duration)
         {
+            // Mono plays through ALSA; without a sound card its SoundPlayer.PlaySync never returns.
+            if (Type.GetType("Mono.Runtime") != null && !Directory.Exists("/dev/snd")) return;
             // Scales amplitude 0..1000 to the 16-bit range: 1000 gives 32767, 0 gives -1. Values
             // above 1000 overflow Int16 and Convert.ToInt16 throws.
             double A = ((Amplitude * (System.Math.Pow(2, 15))) / 1000) - 1;
