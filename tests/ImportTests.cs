@@ -142,6 +142,30 @@ namespace Tests
         }
 
         [Fact]
+        public void TypingIntoTheSpareReferenceValueColumnOfTheNewRowAddsAColumn()
+        {
+            string csv = Path.Combine(dir, "ref.csv");
+            File.WriteAllText(csv, "Specimen #,Brix\n1,3.1\n");
+            MainForm form = new MainForm();
+            form.currentModel.ImportReferenceValues(csv, true, true);
+            Call(form, "SyncReferenceValuesGridWithModel");
+            DataGridView grid = Field<DataGridView>(form, "gridReferenceValues");
+            Assert.NotEqual(IntPtr.Zero, grid.Handle);
+
+            grid.CurrentCell = grid[2, grid.NewRowIndex];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = "4.5";
+            grid.NotifyCurrentCellDirty(true);
+            grid.EndEdit();
+            // The column is added by the FixColumns that CellEndEdit posts; every row, the new
+            // (*) row too, needs a cell for it or painting the grid throws.
+            Application.DoEvents();
+            Assert.Equal(4, grid.Columns.Count);
+            Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(4, r.Cells.Count));
+            form.Dispose();
+        }
+
+        [Fact]
         public void TransformSwitchesEveryRowsSpectra()
         {
             string meas = MeasurementFiles.Write(Path.Combine(dir, "a.f750dat"), "Mango", 300f, 300, 1f, 2f, 3f);

@@ -29,6 +29,11 @@ namespace ModelBuilder
             // Visual styles and the text rendering default must be set before the first window is
             // created, which is why they precede Application.Run.
             MainForm = new MainForm();
+            // Mono ends the program on an exception that escapes an event handler; show .NET's dialog instead.
+            Application.ThreadException += (s, e) =>
+            {
+                if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit();
+            };
             Application.Run(MainForm);
         }
 

@@ -131,6 +131,10 @@ namespace ModelBuilder.Controls
                 newCol.SortMode = DataGridViewColumnSortMode.NotSortable;
                 int idx = this.Columns.Add(newCol);
                 this.Columns[idx].Width = 150;
+                // Mono gives the new (*) row no cell for the column while a row typed into it is
+                // still being edited, and painting that row then throws; it gets its cell here.
+                if (NewRowIndex >= 0 && Rows[NewRowIndex].Cells.Count < Columns.Count)
+                { Rows[NewRowIndex].Cells.Add((DataGridViewCell)newCol.CellTemplate.Clone()); }
             }
 
             // don't remove columns that appear to be empty but have a user defined header
