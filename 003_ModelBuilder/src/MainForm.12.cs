@@ -562,12 +562,12 @@ namespace ModelBuilder
 
         private void mnuFileImportTrainingset_Click(object sender, EventArgs e)
         {
-
+            mnuImportTrainingSet_Click(sender, e);
         }
 
         private void mnuFileImportReferenceValues_Click(object sender, EventArgs e)
         {
-
+            mnuImportReferenceValue_Click(sender, e);
         }
 
         /// <summary>
