@@ -294,19 +294,7 @@ namespace ModelBuilder.Utils
 
             PLS1NipalsAlgorithm algorithm = new PLS1NipalsAlgorithm();
             new PLS1(algorithm).Calculate(trainingData, new DoubleVector(trainingReferences), aPCs);
-
-            // Intercept as in ExecuteNIPALS: the mean residual of the fit without intercept.
-            double total = 0;
-            for (int i = 0; i < trainingData.Rows; i++)
-            {
-                total += trainingReferences[i];
-                for (int j = 0; j < trainingData.Cols; j++)
-                    total -= trainingData[i, j] * algorithm.RegressionVector[j];
-            }
-            double prediction = total / trainingData.Rows;
-            for (int j = 0; j < aSource.Cols; j++)
-                prediction += aSource[0, j] * algorithm.RegressionVector[j];
-            return new DoubleVector(new double[] { prediction });
+            return algorithm.Predict(aSource);
         }
 
         /// <summary>
