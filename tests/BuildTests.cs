@@ -5,6 +5,7 @@ using ModelBuilder;
 using ModelBuilder.Data;
 using ModelBuilder.Utils;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
@@ -20,7 +21,7 @@ namespace Tests
         public void BuildModel_FitsIncludedRowsOverEachReferenceValuesRanges()
         {
             // Only this form hears the static progress event (every MainForm made subscribes).
-            typeof(NIPALSUtils).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            Unhook();
             MainForm form = new MainForm();
             IntPtr handle = form.Handle;
             F750ModelFileData model = form.currentModel;

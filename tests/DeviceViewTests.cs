@@ -8,23 +8,20 @@ using ModelBuilder.Data;
 using ModelBuilder.DeviceView;
 using ModelBuilder.Utils;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
     /// <summary>
     /// The Device View chain as the program runs it: CompileModelCode writes the plug-in source,
     /// CompilerUtils.Compile builds it through cmd.exe and CompileAll.bat, and AssemblyUtils runs
-    /// it. The stand-in cmd.exe sits beside the program, so that folder goes on PATH.
+    /// it (through the stand-in cmd.exe beside the program).
     /// </summary>
     public class DeviceViewTests
     {
         static MainForm NewForm(params ScreenElement[] elements)
         {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            if (Environment.GetEnvironmentVariable("PATH").IndexOf(folder) == -1)
-                Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-
-            Program.MainForm = new MainForm();
+            Forms.NewForm();
             SimulatedEnvironment environment = new SimulatedEnvironment();
             environment.Name = "Simulated Device State";
             environment.Prediction1 = "12.34";
@@ -33,11 +30,6 @@ namespace Tests
             Program.MainForm.currentModel.ScreenElements.AddRange(elements);
             Call(Program.MainForm, "RefreshScreenElementsList");
             return Program.MainForm;
-        }
-
-        static object Call(MainForm form, string method, params object[] args)
-        {
-            return typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
         }
 
         [Fact]

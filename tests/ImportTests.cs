@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DeviceDataLibrary;
 using ModelBuilder;
 using ModelBuilder.Data;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
@@ -52,16 +52,6 @@ namespace Tests
             string path = Path.Combine(dir, "old.f750ts");
             File.WriteAllBytes(path, file);
             return path;
-        }
-
-        static object Call(MainForm form, string method, params object[] args)
-        {
-            return typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
-        }
-
-        static T Field<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using ModelBuilder.Data;
 using ModelBuilder.DeviceView;
 using ModelBuilder.Utils;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
@@ -21,25 +22,6 @@ namespace Tests
     public class ModelFileTests
     {
         static readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ModelFileTests")).FullName;
-
-        static MainForm NewForm()
-        {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            if (Environment.GetEnvironmentVariable("PATH").IndexOf(folder) == -1)
-                Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            Program.MainForm = new MainForm();
-            return Program.MainForm;
-        }
-
-        static object Call(MainForm form, string method, params object[] args)
-        {
-            return typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(form, args);
-        }
-
-        static void Set(MainForm form, string field, object value)
-        {
-            typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, value);
-        }
 
         /// <summary>
         /// Specimens 1 and 2 (training rows and reference values for Brix and Acid), and specimen
@@ -130,7 +112,7 @@ namespace Tests
             DoubleMatrix[] spectra = { new DoubleMatrix(6, 4), new DoubleMatrix(6, 4) };
             NIPALSUtils.NIPALSResults[][] results = new NIPALSUtils.NIPALSResults[2][];
             // The forms' progress handlers need a shown window; the build is not what is tested.
-            typeof(NIPALSUtils).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            Unhook();
             for (int a = 0; a < 2; a++)
             {
                 double[] y = new double[6];

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using CenterSpace.NMath.Core;
 using ModelBuilder.Utils;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
@@ -23,7 +23,7 @@ namespace Tests
             }
             reference = new DoubleVector(y);
             // Every MainForm made by a test stays subscribed to the static progress event.
-            typeof(NIPALSUtils).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            Unhook();
             return NIPALSUtils.ExecuteNIPALS("Brix", 0, Enumerable.Range(1, 12).ToArray(),
                 Enumerable.Range(1, 12).Select(i => "S" + i).ToArray(), spectra, reference, 1, maxPCs);
         }

@@ -1,12 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ModelBuilder;
 using ModelBuilder.Data;
 using ModelBuilder.Utils;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
@@ -18,11 +18,6 @@ namespace Tests
         public SearchSpectraTests()
         {
             Unhook();
-        }
-
-        static void Unhook()
-        {
-            typeof(SearchSpectra).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
 
         // Wavelength 500 follows column A, 503 follows column B, 506 follows neither, 509 is flat.
@@ -106,16 +101,6 @@ namespace Tests
             Field<ComboBox>(form, "cboHuntingReferenceValues").Items.Add("A");
             Field<ComboBox>(form, "cboHuntingReferenceValues").SelectedIndex = 0;
             return form;
-        }
-
-        static object Call(MainForm form, string method, params object[] args)
-        {
-            return typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-        }
-
-        static T Field<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         static string[] Ranges(MainForm form)
