@@ -160,5 +160,27 @@ namespace Tests
             Assert.Throws<FormatException>(() => range.Range = "729nm");
             Assert.Throws<FormatException>(() => range.Range = "729nm - 730nm");
         }
+
+        /// <summary>
+        /// Choosing a macro in the property grid makes it the current one; switching to the tab
+        /// and clearing the selection (the grid then holds no object) keep it.
+        /// </summary>
+        [Fact]
+        public void MacroStaysCurrentWhenTheTabOpensAndTheSelectionIsCleared()
+        {
+            Macro macro = new Macro { Name = "E_Macro", Value = "1" };
+            MainForm form = NewForm(macro);
+            form.Show();
+            Application.DoEvents();
+            PropertyGrid grid = form.pgScreenElements;
+            grid.SelectedObject = macro;
+            Assert.Same(macro, form.CurrentMacro);
+
+            Field<TabControl>(form, "tcModel").SelectedTab = Field<TabPage>(form, "tpDeviceView");
+            Application.DoEvents();
+            grid.SelectedObject = null;
+            Assert.Same(macro, form.CurrentMacro);
+            form.Close();
+        }
     }
 }

@@ -192,5 +192,40 @@ namespace Tests
             Assert.IsType<InvalidOperationException>(e.InnerException);
             Assert.Same(before, form.currentModel);
         }
+    
+
+        /// <summary>
+        /// The Save dialog's file name check: a path of this machine (folders separated by its own
+        /// separator) passes, a name with a diacritic is refused with a warning (closed by a timer).
+        /// </summary>
+        [Fact]
+        public void SaveCheck_AcceptsAPathHereAndRefusesADiacritic()
+        {
+            MainForm form = NewForm();
+            SaveFileDialog dialog = Field<SaveFileDialog>(form, "saveModelDialog");
+            System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+            string warning = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, a) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray())
+                {
+                    warning = open.Text;
+                    open.Close();
+                }
+            };
+            timer.Start();
+
+            dialog.FileName = Path.Combine(Folder, "Brix model-2.modelBuilder");
+            Call(form, "saveModelDialog_FileOk", dialog, e);
+            Assert.False(e.Cancel);
+            Assert.Null(warning);
+
+            dialog.FileName = Path.Combine(Folder, "Café.modelBuilder");
+            Call(form, "saveModelDialog_FileOk", dialog, e);
+            timer.Stop();
+            Assert.True(e.Cancel);
+            Assert.Equal(dialog.Title, warning);
+        }
     }
 }

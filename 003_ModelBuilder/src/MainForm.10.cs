@@ -30,11 +30,12 @@ namespace ModelBuilder
                     // The new value is taken from EditedFormattedValue of CurrentCell, not from
                     // the stored cell value, because a checkbox click may not be committed yet. It
                     // is then negated and written back as the string "True" or "False".
-                    gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = (!bool.Parse(gridTrainingSet.CurrentCell.EditedFormattedValue.ToString())).ToString();
+                    bool exclude = !bool.Parse(gridTrainingSet.CurrentCell.EditedFormattedValue.ToString());
+                    gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = exclude.ToString();
 
-                    // The value was stored as a string on the line above, so it is parsed again
-                    // here. A value other than "True" or "False" makes bool.Parse throw.
-                    if (bool.Parse(gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString()))
+                    // The new value itself is tested, not the cell: Mono drops a value written to
+                    // the new (*) row, so that cell can read back null.
+                    if (exclude)
                     {
                         // A sample marked as an outlier is shown in gray so it stands apart from
                         // the samples used in the model.
