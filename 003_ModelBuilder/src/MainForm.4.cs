@@ -74,6 +74,7 @@ namespace ModelBuilder
 				this.pbSearchProgress.Refresh();
 				this.lblSearchStatus.Invalidate();
 				this.lblSearchStatus.Refresh();
+				Application.DoEvents();
 			}));
 		}
 
