@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using ModelBuilder;
 using ModelBuilder.Data;
 using ModelBuilder.Utils;
@@ -44,7 +43,7 @@ namespace Tests
                 model.KnownValueRows.Add(new KnownValueRow(model, y, s));
             }
 
-            var results = (NIPALSUtils.NIPALSResults[][])typeof(MainForm).GetMethod("BuildModel", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+            var results = (NIPALSUtils.NIPALSResults[][])Call(form, "BuildModel");
 
             for (int k = 0; k < 2; k++)
             {

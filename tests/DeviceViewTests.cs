@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using ModelBuilder;
 using ModelBuilder.Data;
@@ -68,7 +67,7 @@ namespace Tests
             // Without a sound card the beep must not hang the preview.
             Call(form, "ReDrawPreview");
 
-            Control preview = (Control)typeof(MainForm).GetField("picPreview", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            Control preview = Field<Control>(form, "picPreview");
             Assert.Equal(12.3.ToString("F1"), preview.Controls["B_Value"].Text);
             // Large labels are drawn 15 px left of their position; right-aligned ones end at it.
             Assert.Equal(new Point(25, 20), preview.Controls["B_Value"].Location);

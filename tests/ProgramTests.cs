@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ModelBuilder;
 using Xunit;
+using static Tests.Forms;
 
 namespace Tests
 {
@@ -28,8 +28,7 @@ namespace Tests
                 Program.MainForm.Shown += (s, e) =>
                 {
                     Application.DoEvents();
-                    TabControl tc = (TabControl)typeof(MainForm).GetField("tcModel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Program.MainForm);
-                    tabs = tc.TabPages.Cast<TabPage>().Select(p => p.Text.Trim()).ToArray();
+                    tabs = Field<TabControl>(Program.MainForm, "tcModel").TabPages.Cast<TabPage>().Select(p => p.Text.Trim()).ToArray();
                     Program.MainForm.Close();
                     Application.ExitThread();
                 };
