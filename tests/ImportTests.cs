@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DeviceDataLibrary;
 using ModelBuilder;
@@ -86,7 +87,8 @@ namespace Tests
             string meas = MeasurementFiles.Write(Path.Combine(dir, "mango.f750dat"), "Mango", 300f, 300, 1f, 2f, 3f);
             F750ModelFileData model = new F750ModelFileData();
 
-            model.ImportTrainingSetV2(ExportDataUtils.ExportType.FirstDerivativeAbsorbanceSpectra, true, new[] { meas }, true, false, 1, 0);
+            // A single measurement keeps specimen number 0 whatever the number to start from.
+            model.ImportTrainingSetV2(ExportDataUtils.ExportType.FirstDerivativeAbsorbanceSpectra, true, new[] { meas }, true, false, 1, 5);
             TrainingSetRow row = model.TrainingSetRows.Single();
             Assert.Equal("mango.f750dat", row.Name);
             Assert.Equal(0, row.SpecimenNumber);
@@ -96,10 +98,11 @@ namespace Tests
             Assert.Equal(new[] { -1f, -2f, -3f }, row.SecondDerivativeSpectra.Skip(5).Take(3));
 
             string ts = MeasurementFiles.WriteTrainingSet(Path.Combine(dir, "new.f750ts"), 3, 300f, 300f, 300f, 300f, 300f, 300f);
-            model.ImportTrainingSetV2(ExportDataUtils.ExportType.AbsorbanceSpectra, false, new[] { ts }, false, false, 0, 0);
+            // Appended with specimen numbers counted on from the highest one there, here 2.
+            model.ImportTrainingSetV2(ExportDataUtils.ExportType.AbsorbanceSpectra, false, new[] { ts }, false, false, 0, 2);
             Assert.Equal(7, model.TrainingSetRows.Count);
             Assert.Equal(new[] { "Min Temp", "Mid Temp", "Max Temp", "Min Temp", "Mid Temp", "Max Temp" }, model.TrainingSetRows.Skip(1).Select(r => r.Name));
-            Assert.Equal(new[] { 1, 1, 1, 2, 2, 2 }, model.TrainingSetRows.Skip(1).Select(r => r.SpecimenNumber));
+            Assert.Equal(new[] { 3, 3, 3, 4, 4, 4 }, model.TrainingSetRows.Skip(1).Select(r => r.SpecimenNumber));
             Assert.Equal(new[] { 0f, 1f, 2f, 3f, 4f, 5f }, model.TrainingSetRows.Skip(1).Select(r => r.Spectra[5]));
         }
 
@@ -115,6 +118,12 @@ namespace Tests
             // Specimens are numbered in file order; a value that does not parse becomes 0.
             Assert.Equal(new[] { 1, 2 }, form.currentModel.KnownValueRows.Select(r => r.SpecimenNumber));
             Assert.Equal(new[] { 3.5f, 0f }, form.currentModel.KnownValueRows[1].Values);
+
+            // Appended, a header adds its columns after those there, and the rows follow.
+            File.WriteAllText(csv, "Specimen #,pH\n9,3.2\n");
+            Assert.True(Task.Run(() => form.currentModel.ImportReferenceValues(csv, false, true)).Wait(20000));
+            Assert.Equal(new[] { "Dry Matter", "TSS", "pH" }, form.currentModel.KnownValueColumns.Select(c => c.Title));
+            Assert.Equal(3, form.currentModel.KnownValueRows.Count);
 
             // Without a header the columns get numbered names.
             File.WriteAllText(csv, "1,4\n2,5\n");

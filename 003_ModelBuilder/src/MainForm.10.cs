@@ -29,9 +29,10 @@ namespace ModelBuilder
                 {
                     // The new value is taken from EditedFormattedValue of CurrentCell, not from
                     // the stored cell value, because a checkbox click may not be committed yet. It
-                    // is then negated and written back as the string "True" or "False".
+                    // is then negated and written back. The column is read-only, so this handler is
+                    // the only one that toggles the box.
                     bool exclude = !bool.Parse(gridTrainingSet.CurrentCell.EditedFormattedValue.ToString());
-                    gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = exclude.ToString();
+                    gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = exclude;
 
                     // The new value itself is tested, not the cell: Mono drops a value written to
                     // the new (*) row, so that cell can read back null.

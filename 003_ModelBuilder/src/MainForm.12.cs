@@ -510,9 +510,10 @@ namespace ModelBuilder
 
         private void lstStartWavelength_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The graph is redrawn only when the list has focus. Selections set from code do not
-            // trigger a redraw.
-            if (lstStartWavelength.Focused)
+            // The graph is redrawn only when the user picks from the list: it has focus, or (under
+            // Mono, which does not focus it) its list is dropped down. Selections set from code do
+            // not trigger a redraw.
+            if (lstStartWavelength.Focused || lstStartWavelength.DroppedDown)
             {
                 //redraw the graph
                 RenderSpectraGraph();
@@ -522,7 +523,7 @@ namespace ModelBuilder
 
         private void lstEndWavelength_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (lstEndWavelength.Focused)
+            if (lstEndWavelength.Focused || lstEndWavelength.DroppedDown)
             {
                 //redraw the graph
                 RenderSpectraGraph();

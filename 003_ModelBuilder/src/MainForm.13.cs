@@ -1115,6 +1115,7 @@ namespace ModelBuilder
             this.gridTrainingSet.Size = new System.Drawing.Size(2117, 601);
             this.gridTrainingSet.TabIndex = 11;
             this.gridTrainingSet.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridTrainingSet_CellClick);
+            this.gridTrainingSet.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.gridTrainingSet_CellValidating);
             this.gridTrainingSet.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.gridTrainingSet_RowsRemoved);
             this.gridTrainingSet.RowValidating += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.gridTrainingSet_RowValidating);
             this.gridTrainingSet.SelectionChanged += new System.EventHandler(this.gridTrainingSet_SelectionChanged);

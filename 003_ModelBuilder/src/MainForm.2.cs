@@ -532,10 +532,7 @@ namespace ModelBuilder
                             {
                                 path.Reset();
                                 path.AddLines(pts);
-                                path.Widen(new Pen(Color.Black, (float)z));
-                                System.Drawing.Region region = new System.Drawing.Region(path);
-
-                                if (region.IsVisible(p))
+                                if (path.IsOutlineVisible(p, new Pen(Color.Black, (float)z)))
                                 {
                                     count++;
                                     selectedIndex = i;

@@ -557,6 +557,9 @@ namespace ModelBuilder
             dgvcExcludeColumn.CellTemplate.Value = String.Empty;
             dgvcExcludeColumn.Width = 120;
             dgvcExcludeColumn.HeaderText = "Exclude";
+            // Ticked by gridTrainingSet_CellClick alone: Mono's own toggle runs after that handler
+            // and its value, committed later, would undo an untick.
+            dgvcExcludeColumn.ReadOnly = true;
 
             gridTrainingSet.Columns.Add(dgvcExcludeColumn);
 
@@ -670,6 +673,8 @@ namespace ModelBuilder
                     }
                 }
                 rows[i].CreateCells(gridTrainingSet, data);
+                // As a bool, which Mono's check box draws ticked (it draws the string "True" empty).
+                rows[i].Cells[0].Value = row.Exclude;
             }
 
             if (rows.Count() != 0)

@@ -565,9 +565,9 @@ namespace ModelBuilder.Data
         }
 
         /// <summary>
-        /// Unlike ImportTrainingSet, names and specimen numbers come from each Measurement. When
-        /// aMeasurement is true every row gets specimen number 0 and takes its file name as the row
-        /// name.
+        /// Unlike ImportTrainingSet, names and specimen numbers come from each Measurement, the
+        /// numbers counted on from specimenNumberToStartFrom. When aMeasurement is true every row
+        /// gets specimen number 0 and takes its file name as the row name.
         /// </summary>
         public void ImportTrainingSetV2(ExportDataUtils.ExportType aType, bool aMeasurement, string[] aFiles,
             bool aClearTrainingSet, bool aExcludeEmptyRows, int aSpectraNumber, int specimenNumberToStartFrom)
@@ -601,7 +601,7 @@ namespace ModelBuilder.Data
                             name = "Min Temp";
 
                         aRow.Name = name;
-                        aRow.SpecimenNumber = m.TrainingSetSpecimenNumber;
+                        aRow.SpecimenNumber = specimenNumberToStartFrom + m.TrainingSetSpecimenNumber;
                     }
 
                     if ((!aExcludeEmptyRows) || (!IsTrainingSetSpectraEmptyV2(m.CreatedDateTime)))
@@ -669,7 +669,7 @@ namespace ModelBuilder.Data
             }
 
             // Add additional columns if needed
-            while (this.KnownValueColumns.Count() != (rows[0].Split(',').Length - 1))
+            while (this.KnownValueColumns.Count() < (rows[0].Split(',').Length - 1))
                 this.KnownValueColumns.Add(new KnownValueColumn(this, "Reference Value #" + (this.KnownValueColumns.Count() + 1)));
 
 
