@@ -1,9 +1,22 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
 using CenterSpace.NMath.Core;
 using CenterSpace.NMath.Kernel;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>A Fact for the kernel's MKL jobs: Intel MKL is served for amd64 only, so elsewhere it is skipped.</summary>
+    public sealed class X64FactAttribute : FactAttribute
+    {
+        public X64FactAttribute()
+        {
+            if (RuntimeInformation.ProcessArchitecture != Architecture.X64)
+                Skip = "Intel MKL (nmath_native_x64.dll) is served for amd64 only";
+        }
+    }
+
     public class KernelTests
     {
         static DoubleMatrix Matrix(int rows, int cols, params double[] rowMajor)
@@ -49,6 +62,72 @@ namespace Tests
             Assert.Equal(new double[] { 2, 1 }, b.ToArray());
 
             Assert.True(blas.LUFactorization(2, 2, Matrix(2, 2, 1, 2, 2, 4).DataBlock, new int[2]) > 0);
+        }
+
+        static double[] Uniform(int seed)
+        {
+            RandGenKernel rng = new RandGenKernel();
+            IntPtr stream = IntPtr.Zero;
+            double[] r = new double[100];
+            Assert.Equal(RandomNumberStream.StreamStatus.OK, rng.NewBasicRngStream(ref stream, 0x500000, seed)); // MT19937
+            Assert.Equal(0, rng.DoubleUniform(0, stream, 100, 0, r, 2, 3));
+            rng.DeleteBasicRngStream(ref stream);
+            return r;
+        }
+
+        [X64Fact]
+        public void SeededStreamRepeatsUniformValuesInTheInterval()
+        {
+            double[] r = Uniform(12345);
+            Assert.All(r, v => Assert.InRange(v, 2, 3));
+            Assert.True(r.Distinct().Count() > 90);
+            Assert.Equal(r, Uniform(12345));
+            Assert.NotEqual(r, Uniform(54321));
+        }
+
+        [X64Fact]
+        public void VectorExp()
+        {
+            double[] y = new double[3];
+            new VectorMathFunctions().Exp(3, 1, 0, new double[] { 0, 1, 2 }, 1, 0, y);
+            Assert.Equal(1, y[0]);
+            Assert.Equal(Math.E, y[1], 14);
+            Assert.Equal(Math.E * Math.E, y[2], 14);
+        }
+
+        [X64Fact]
+        public void SparseCsrMatrixVectorProduct()
+        {
+            // [1 2 0; 0 3 4] in zero-based CSR times (1 2 3), plus 0.5 y.
+            double[] y = { 2, 2 };
+            new LevelTwoSparseBlas().csrmv('N', 2, 3, 1.0, "G  C".ToCharArray(), new double[] { 1, 2, 3, 4 },
+                new[] { 0, 1, 1, 2 }, new[] { 0, 2, 4 }, new double[] { 1, 2, 3 }, 0, 0.5, y);
+            Assert.Equal(new double[] { 6, 19 }, y);
+        }
+
+        [X64Fact]
+        public void TrustRegionFindsTheRootOfALinearSystem()
+        {
+            // 2x + y = 3, x + 3y = 5: root (0.8, 1.4).
+            double[] x = { 0, 0 };
+            int iterations = 0, stop = 0;
+            double r0 = 0, r1 = 0;
+            new TrustRegionKernel().Solve(2, 2, p => new[] { 2 * p[0] + p[1] - 3, p[0] + 3 * p[1] - 5 }, x, 0, null,
+                Enumerable.Repeat(1e-10, 6).ToArray(), 1000, 100, 1, ref iterations, ref stop, ref r0, ref r1);
+            Assert.Equal(0.8, x[0], 8);
+            Assert.Equal(1.4, x[1], 8);
+            Assert.True(iterations > 0 && r1 < 1e-8);
+        }
+
+        [X64Fact]
+        public void FftDescriptorCommitsAndRefusesLengthZero()
+        {
+            FFTManager fft = new FFTManager();
+            fft.ConfigureFFTManager(FFTPrecision.Double, FFTDomain.Complex, new[] { 8 }, 1);
+            fft.CommitConfiguration();
+            Assert.NotEqual(IntPtr.Zero, fft.DescriptorHandle);
+            Assert.Throws<FFTKernelException>(() =>
+                new FFTManager().ConfigureFFTManager(FFTPrecision.Double, FFTDomain.Complex, new[] { 0 }, 1));
         }
     }
 }

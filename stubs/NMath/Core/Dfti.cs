@@ -1,5 +1,5 @@
 // Stand-in for the DFTI configuration enums of App.LinearAlgebra, passed by value to the MKL DFTI
-// functions (no served library; nothing in the program reaches them). Values as in mkl_dfti.h.
+// functions (Intel MKL, loaded on x86-64). Values as in mkl_dfti.h.
 namespace App.LinearAlgebra
 {
   public enum ConfigKey
