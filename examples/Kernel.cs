@@ -39,6 +39,9 @@ class KernelExample
       new double[] { 1e-10, 1e-10, 1e-10, 1e-10, 1e-10, 1e-10 }, 1000, 100, 1, ref iterations, ref stop, ref r0, ref r1 );
     Console.WriteLine( "trust region: x = {0:F6} y = {1:F6}, residual {2:G3} -> {3:G3}", x[0], x[1], r0, r1 );
 
+    // Special function (nmath_sf_x64.dll, the GSL stand-in): zeta(2) = pi^2 / 6.
+    Console.WriteLine( "zeta(2) = {0}, pi^2/6 = {1}", new SpecialFunctionsKernel().Zeta( 2 ), Math.PI * Math.PI / 6 );
+
     // FFT descriptor: a double complex transform of length 8, committed; length 0 is refused.
     FFTManager fft = new FFTManager();
     fft.ConfigureFFTManager( FFTPrecision.Double, FFTDomain.Complex, new[] { 8 }, 1 );

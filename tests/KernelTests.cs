@@ -129,5 +129,36 @@ namespace Tests
             Assert.Throws<FFTKernelException>(() =>
                 new FFTManager().ConfigureFFTManager(FFTPrecision.Double, FFTDomain.Complex, new[] { 0 }, 1));
         }
+
+        [Fact]
+        public void SpecialFunctionsGiveTheirClosedForms()
+        {
+            SpecialFunctionsKernel sf = new SpecialFunctionsKernel();
+            double sn, cn, dn, phi, zeta2 = Math.PI * Math.PI / 6;
+            Assert.Equal(24, sf.Gamma(5), 12);
+            Assert.Equal(1.0 / 12, sf.Beta(2, 3), 14);
+            Assert.Equal(0.75, sf.BetaIncomplete(0.5, 1, 2), 14);      // I_x(1, 2) = 1 - (1 - x)^2
+            Assert.Equal(2, sf.GammaInverseIncompleteComplemented(1, Math.Exp(-2)), 12);
+            Assert.Equal(1, sf.J0(0));
+            Assert.Equal(1.8951178163559368, sf.Ei(1), 14);
+            Assert.Equal(zeta2, sf.Zeta(2), 14);
+            Assert.Equal(Math.PI / 2, sf.Ellpk(0), 14);
+            Assert.Equal(zeta2, sf.Polylog(2, 1), 14);
+            Assert.Equal(-0.75 * 1.2020569031595942, sf.Polylog(3, -1), 14); // -3/4 zeta(3)
+            sf.Ellpj(4, 0, out sn, out cn, out dn, out phi);                   // m = 0: sin, cos, 1, amplitude u
+            Assert.Equal(Math.Sin(4), sn, 12);
+            Assert.Equal(Math.Cos(4), cn, 12);
+            Assert.Equal(4, phi, 12);
+        }
+
+        [Fact]
+        public void SpecialFunctionDomainErrorsComeBackAsNaN()
+        {
+            SpecialFunctionsKernel sf = new SpecialFunctionsKernel();
+            Assert.True(double.IsNaN(sf.GammaLog(-2)));                       // the wrapper's own check
+            Assert.True(double.IsNaN(sf.Beta(-2, 0.5)));
+            Assert.Equal(Math.Log(2 * Math.Sqrt(Math.PI)), sf.GammaLog(-0.5), 12); // not an integer: passed on
+            Assert.True(double.IsNaN(sf.Gamma(-1)));                          // GSL's domain error, not an abort
+        }
     }
 }
