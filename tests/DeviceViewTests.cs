@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using ModelBuilder;
 using ModelBuilder.Data;
@@ -179,6 +180,66 @@ namespace Tests
             Application.DoEvents();
             grid.SelectedObject = null;
             Assert.Same(macro, form.CurrentMacro);
+            form.Close();
+        }
+
+        /// <summary>
+        /// The Device View shown with element index chosen in its list and the row of property
+        /// label chosen in the property grid; returns the row's edit box (text box and buttons).
+        /// </summary>
+        static Control EditRow(MainForm form, int index, string label)
+        {
+            form.Show();
+            Application.DoEvents();
+            Field<TabControl>(form, "tcModel").SelectedTab = Field<TabPage>(form, "tpDeviceView");
+            Field<ToolStripComboBox>(form, "lstScreenElements").SelectedIndex = index;
+            Application.DoEvents();
+            PropertyGrid grid = form.pgScreenElements;
+            grid.SelectedGridItem = grid.SelectedGridItem.Parent.GridItems[label];
+            Application.DoEvents();
+            return grid.Controls[0].Controls[0].Controls.Cast<Control>().Single(c => c.Visible && c.Controls.OfType<TextBox>().Any());
+        }
+
+        /// <summary>
+        /// Runs run while a timer hands each window opened over the main ones to act, once.
+        /// </summary>
+        static void WithDialog(Action<Form> act, Action run)
+        {
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, a) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToArray())
+                    {
+                        timer.Stop();
+                        act(open);
+                    }
+                };
+                timer.Start();
+                run();
+            }
+        }
+
+        /// <summary>
+        /// The button of a macro's Value opens the code editor on the macro's code; OK stores the
+        /// edited code on the macro and the preview shows what the code returns.
+        /// </summary>
+        [Fact]
+        public void MacroEditorStoresTheCodeAndThePreviewShowsItsResult()
+        {
+            Macro macro = new Macro { Name = "B_Macro", Location = new Point(8, 8) };
+            MainForm form = NewForm(macro);
+            string code = "namespace Plugin { public class %MacroName% { public string Execute(float p1, float p2, int n, string m, float f1, float f2, string g, string f, System.DateTime d, string sl, int s, int l, float a, float sd, int w, float[] A, float[] D1, float[] D2, float[] M) { return (2 * p1).ToString(\"F1\"); } } }";
+            Control row = EditRow(form, 1, "Value");
+
+            WithDialog(open =>
+            {
+                ((Dialog)open).fctb.Text = code;
+                open.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            }, () => row.Controls.OfType<Button>().Single(b => b.Visible).PerformClick());
+
+            Assert.Equal(code, macro.Value);
+            Assert.Equal(24.7.ToString("F1"), Field<Control>(form, "picPreview").Controls["B_Macro"].Text);
             form.Close();
         }
     }

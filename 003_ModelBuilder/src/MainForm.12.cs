@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -56,6 +57,30 @@ namespace ModelBuilder
             if (pgScreenElements.SelectedObject != null && pgScreenElements.SelectedObject.GetType() == typeof(DeviceView.Macro))
             {
                 CurrentMacro = (DeviceView.Macro)pgScreenElements.SelectedObject;
+            }
+        }
+
+        /// <summary>
+        /// The property grid's editor of Macro.Value: opens the code editor on CurrentMacro's code;
+        /// OK stores the text on it and redraws the preview.
+        /// </summary>
+        public class MacroEditor : UITypeEditor
+        {
+            public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+            {
+                return UITypeEditorEditStyle.Modal;
+            }
+
+            public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+            {
+                Dialog dlgMacro = new Dialog(Program.MainForm.CurrentMacro.Name, Program.MainForm.CurrentMacro.Value, true);
+                dlgMacro.ShowDialog();
+                if (dlgMacro.saveChanges)
+                {
+                    Program.MainForm.CurrentMacro.Value = dlgMacro.fctb.Text;
+                    Program.MainForm.ReDrawPreview();
+                }
+                return Program.MainForm.CurrentMacro.Value;
             }
         }
         #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Drawing.Design;
 
 namespace ModelBuilder.DeviceView
 {
@@ -10,6 +12,7 @@ namespace ModelBuilder.DeviceView
     [Serializable]
     public class Macro : Label
     {
+        [Editor(typeof(MainForm.MacroEditor), typeof(UITypeEditor))]
         public string Value { get; set; }
         public bool Save { get; set; }
     }
