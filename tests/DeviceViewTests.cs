@@ -242,5 +242,32 @@ namespace Tests
             Assert.Equal(24.7.ToString("F1"), Field<Control>(form, "picPreview").Controls["B_Macro"].Text);
             form.Close();
         }
+
+        /// <summary>
+        /// Text that is no number typed into Prediction1 with a hide rule present: the preview's
+        /// error is reported and the program goes on.
+        /// </summary>
+        [Fact]
+        public void PredictionThatIsNoNumberIsReportedAndTheProgramGoesOn()
+        {
+            ScreenRule rule = new ScreenRule { Name = "A_Rule", Value = "5", Action = ScreenRule.ScreenRuleActionType.HideScreenElement };
+            ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide = "B_Title";
+            MainForm form = NewForm(rule, new StaticTextLabel { Name = "B_Title", Text = "Brix" });
+            TextBox box = EditRow(form, 0, "Prediction1").Controls.OfType<TextBox>().Single();
+            string report = null;
+            box.Text = "abc";
+            Message enter = Message.Create(box.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
+
+            WithDialog(open =>
+            {
+                report = (string)open.GetType().GetProperty("UIAMessage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(open);
+                open.Close();
+            }, () => box.PreProcessMessage(ref enter));
+
+            Assert.Equal("abc", form.currentModel.SimulatedEnvironment.Prediction1);
+            Assert.Contains("Input string was not in a correct format", report);
+            Assert.False(form.IsDisposed);
+            form.Close();
+        }
     }
 }

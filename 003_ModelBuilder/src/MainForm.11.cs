@@ -508,8 +508,16 @@ namespace ModelBuilder
             {
                 lstScreenElements.Items[lstScreenElements.SelectedIndex] = e.ChangedItem.Value;
             }
-            // Any property change redraws the device preview.
-            this.ReDrawPreview();
+            // Any property change redraws the device preview. Mono's property grid lets an
+            // exception from here end the program, so it is reported here.
+            try
+            {
+                this.ReDrawPreview();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error rendering screen preview!\r\n\r\n" + ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void mnuAddStaticText_Click(object sender, EventArgs e)
