@@ -506,7 +506,11 @@ namespace ModelBuilder
 		{
 			try
 			{
-				Process.Start(Application.StartupPath + "\\ReleaseNotes.txt");
+				// Mono's Process.Start refuses a document that is not executable; xdg-open opens it.
+				if (Type.GetType("Mono.Runtime") != null)
+					Process.Start("xdg-open", "\"" + Path.Combine(Application.StartupPath, "ReleaseNotes.txt") + "\"");
+				else
+					Process.Start(Application.StartupPath + "\\ReleaseNotes.txt");
 			}
 			catch (Exception)
 			{
