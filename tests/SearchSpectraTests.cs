@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ModelBuilder;
 using ModelBuilder.Data;
@@ -73,13 +74,12 @@ namespace Tests
             Assert.False(SearchSpectra.Cancel);
         }
 
-        // A window after a hunt, as searchSpectraBackgroundWorker_DoWork leaves it, on one column
-        // A = 0..5 over the 306 model wavelengths: pixels 20-25, 100-110 and 112-120 follow A
-        // (R² 1), 200-205 follow it loosely (R² 0.78), every other pixel does not (R² 0.02).
-        static MainForm HuntedForm(float minimumR2)
+        // A window with one column A = 0..5 over the 306 model wavelengths: pixels 20-25, 100-110
+        // and 112-120 follow A (R² 1), 200-205 follow it loosely (R² 0.78), every other pixel
+        // does not (R² 0.02).
+        static MainForm TrainedForm()
         {
             MainForm form = new MainForm();
-            Unhook();
             F750ModelFileData model = form.currentModel;
             model.KnownValueColumns.Add(new KnownValueColumn(model, "A"));
             float[] loose = { 0, 2, 1, 3, 5, 4 };
@@ -93,6 +93,15 @@ namespace Tests
                 model.KnownValueRows.Add(new KnownValueRow(model, new float[] { i }, i + 1));
             }
             Call(form, "SyncModelSpectraGridWithModel");
+            return form;
+        }
+
+        // The window after a hunt, as searchSpectraBackgroundWorker_DoWork leaves it.
+        static MainForm HuntedForm(float minimumR2)
+        {
+            MainForm form = TrainedForm();
+            Unhook();
+            F750ModelFileData model = form.currentModel;
             model.huntingResults = SearchSpectra.WavelengthHunt(model);
             model.DefaultSuggestSpectraR2s.Add(minimumR2);
             model.SelectedSuggestSpectraR2s.Add(-1);
@@ -101,6 +110,38 @@ namespace Tests
             Field<ComboBox>(form, "cboHuntingReferenceValues").Items.Add("A");
             Field<ComboBox>(form, "cboHuntingReferenceValues").SelectedIndex = 0;
             return form;
+        }
+
+        [Fact]
+        public void CancelOfARunningFindCorrelation_BringsTheTabsBack()
+        {
+            // The window runs on a thread of its own, so a Cancel that never returns fails the
+            // test by the timeout instead of hanging the run.
+            string status = null;
+            bool tabsBack = false;
+            Thread ui = new Thread(() =>
+            {
+                MainForm form = TrainedForm();
+                form.Show();
+                Label label = Field<Label>(form, "lblSearchStatus");
+                Button cancel = Field<Button>(form, "btnCancelSearch");
+                bool clicked = false, returned = false;
+                // The click comes while a progress update pumps messages, as a user's click does.
+                label.TextChanged += (s, e) => { if (label.Text.StartsWith("Searching") && !clicked) { clicked = true; form.BeginInvoke(new MethodInvoker(() => { cancel.PerformClick(); returned = true; })); } };
+                Call(form, "mnuSuggestSpectra_Click", null, null);
+                while (!returned || SearchSpectra.Cancel)
+                    Application.DoEvents();
+                status = label.Text;
+                TabControl tabs = Field<TabControl>(form, "tcModel");
+                tabsBack = tabs.TabPages.Contains(Field<TabPage>(form, "tpModelSpectra")) && !tabs.TabPages.Contains(Field<TabPage>(form, "tpSearch"));
+                form.Dispose();
+            });
+            ui.IsBackground = true;
+            ui.Start();
+
+            Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "Cancel did not return");
+            Assert.Equal("Search for Model Spectra Cancelled!", status);
+            Assert.True(tabsBack);
         }
 
         static string[] Ranges(MainForm form)

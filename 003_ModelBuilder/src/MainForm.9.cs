@@ -569,13 +569,10 @@ namespace ModelBuilder
 
 		private void btnCancelSearch_Click(object sender, EventArgs e)
 		{
+			// The search stops at its next wavelength and resets Cancel. It is not waited for: this
+			// click is usually handled inside the search's progress update, which the search
+			// waits on.
 			SearchSpectra.Cancel = true;
-			// This waits for the search to reset Cancel to false. Pumping messages in the meantime
-			// keeps the form responsive while it waits.
-			while (SearchSpectra.Cancel)
-			{
-				Application.DoEvents();
-			}
 
 			Cursor = Cursors.Default;
 			lblSearchStatus.Text = "Search for Model Spectra Cancelled!";
