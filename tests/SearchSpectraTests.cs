@@ -144,6 +144,26 @@ namespace Tests
             Assert.True(tabsBack);
         }
 
+        [Fact]
+        public void ModelSpectraRows_AreSelectableBeforeFindCorrelation()
+        {
+            // Until Find Correlation fills it, the reference value box holds the designer's two
+            // items.
+            MainForm form = new MainForm();
+            foreach (string title in new[] { "A", "B", "C" })
+                form.currentModel.KnownValueColumns.Add(new KnownValueColumn(form.currentModel, title));
+            Call(form, "SyncModelSpectraGridWithModel");
+            form.Show();
+            Field<TabControl>(form, "tcModel").SelectedTab = Field<TabPage>(form, "tpModelSpectra");
+            DataGridView grid = Field<DataGridView>(form, "gridModelSpectra");
+            grid.Focus();
+            Application.DoEvents();
+
+            grid.Rows[2].Selected = true;
+            Assert.Equal(2, grid.SelectedRows[0].Index);
+            form.Dispose();
+        }
+
         static string[] Ranges(MainForm form)
         {
             return form.currentModel.SpectraRangeRows[0].SpectraRanges.Select(r => r.Range).ToArray();

@@ -617,7 +617,8 @@ namespace ModelBuilder
 				picSpectraGraph.Invalidate();
 
 				//switch the combo box on the other datagrid as well
-				if (gridModelSpectra.SelectedRows.Count > 0)
+				// (until Find Correlation fills it, the box may hold fewer items than the grid has rows)
+				if (gridModelSpectra.SelectedRows.Count > 0 && gridModelSpectra.SelectedRows[0].Index < cboHuntingReferenceValues.Items.Count)
 				{
 					cboHuntingReferenceValues.SelectedIndex = gridModelSpectra.SelectedRows[0].Index;
 				}
