@@ -312,10 +312,9 @@ namespace ModelBuilder
 
                         try
                         {
-                            // Only cells that map to an existing range are shaded. The column
-                            // check uses row 0's range count, so rows with fewer ranges are
-                            // handled by the surrounding catch.
-                            if (selectedCell.Value != null && selectedCell.RowIndex < currentModel.SpectraRangeRows.Count() && currentModel.SpectraRangeRows[0].SpectraRanges.Count() > selectedCell.ColumnIndex)
+                            // Only cells that map to an existing range of their own row are
+                            // shaded.
+                            if (selectedCell.Value != null && selectedCell.RowIndex < currentModel.SpectraRangeRows.Count() && currentModel.SpectraRangeRows[selectedCell.RowIndex].SpectraRanges.Count() > selectedCell.ColumnIndex)
                             {
                                 int firstPixel = currentModel.SpectraRangeRows[selectedCell.RowIndex].SpectraRanges[selectedCell.ColumnIndex].FirstPixel;
                                 int lastPixel = currentModel.SpectraRangeRows[selectedCell.RowIndex].SpectraRanges[selectedCell.ColumnIndex].LastPixel;
