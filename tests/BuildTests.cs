@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using ModelBuilder;
 using ModelBuilder.Data;
 using ModelBuilder.Utils;
@@ -11,13 +13,11 @@ namespace Tests
     [Collection("NIPALSUtils")]
     public class BuildTests
     {
-        /// <summary>
-        /// BuildModel as the Build worker runs it: per reference value, the included training rows
-        /// over that value's spectra ranges. Wavelengths outside the ranges are noise and the
-        /// excluded specimen's reference value is far off, so either one leaking in spoils the fit.
-        /// </summary>
-        [Fact]
-        public void BuildModel_FitsIncludedRowsOverEachReferenceValuesRanges()
+        // Brix follows pixels 10, 11 and 20, Acid pixels 30-32, as 1 + 2a - b + 0.5c; the other
+        // pixels are noise and specimen 4, excluded, has its reference values far off.
+        static readonly int[][] pixels = { new[] { 10, 11, 20 }, new[] { 30, 31, 32 } };
+
+        static MainForm TrainedForm()
         {
             // Only this form hears the static progress event (every MainForm made subscribes).
             Unhook();
@@ -25,7 +25,6 @@ namespace Tests
             IntPtr handle = form.Handle;
             F750ModelFileData model = form.currentModel;
             Random noise = new Random(3);
-            int[][] pixels = { new[] { 10, 11, 20 }, new[] { 30, 31, 32 } };
             foreach (string title in new[] { "Brix", "Acid" })
             {
                 KnownValueColumn column = new KnownValueColumn(model, title);
@@ -42,7 +41,19 @@ namespace Tests
                 model.TrainingSetRows.Add(new TrainingSetRow(model) { SpecimenNumber = s, Name = "S" + s, Spectra = spectra, Exclude = s == 4 });
                 model.KnownValueRows.Add(new KnownValueRow(model, y, s));
             }
+            return form;
+        }
 
+        /// <summary>
+        /// BuildModel as the Build worker runs it: per reference value, the included training rows
+        /// over that value's spectra ranges. Wavelengths outside the ranges or the excluded
+        /// specimen leaking in would spoil the fit.
+        /// </summary>
+        [Fact]
+        public void BuildModel_FitsIncludedRowsOverEachReferenceValuesRanges()
+        {
+            MainForm form = TrainedForm();
+            F750ModelFileData model = form.currentModel;
             var results = (NIPALSUtils.NIPALSResults[][])Call(form, "BuildModel");
 
             for (int k = 0; k < 2; k++)
@@ -56,6 +67,40 @@ namespace Tests
                 for (int j = 0; j < 3; j++)
                     Assert.Equal(best.RegressionCoefficients[j], best.PrincipleComponentRegressionCoefficients.Sum(c => c[j]), 9);
             }
+            form.Dispose();
+        }
+
+        /// <summary>
+        /// The analysis tab after a build, as the Build worker hands it the results: the RMSE
+        /// chart holds one point per PC count with the build's errors, and a click on a point
+        /// chooses that count.
+        /// </summary>
+        [Fact]
+        public void RmseChart_ShowsEachPcCountAndAClickChoosesIt()
+        {
+            MainForm form = TrainedForm();
+            var results = (NIPALSUtils.NIPALSResults[][])Call(form, "BuildModel");
+            // Loading reads the colour ramps the charts use.
+            form.Show();
+            Set(form, "results", results);
+            Set(form, "userSelectedPCs", new[] { -1, -1 });
+            ComboBox referenceValues = Field<ComboBox>(form, "cboAnalysisReferenceValues");
+            referenceValues.Items.Clear();
+            referenceValues.Items.AddRange(new[] { "Brix", "Acid" });
+            referenceValues.SelectedIndex = 1;
+            Field<ComboBox>(form, "cboAnalysisGraph").SelectedIndex = 1;
+
+            Chart chart = Field<Chart>(form, "chartRMSE");
+            Series rmsecv = chart.Series[2];
+            Assert.Equal(results[1].Select(r => (double)(float)r.RMSECV), rmsecv.Points.Select(p => p.YValues[0]));
+            Assert.Equal(Enumerable.Range(1, results[1].Length).Select(pc => (double)pc), rmsecv.Points.Select(p => p.XValue));
+
+            int chosen = results[1].Single(r => r.IsBest).PrincipleComponents == 1 ? 2 : 1;
+            DataPoint point = rmsecv.Points[chosen - 1];
+            int x = (int)chart.ChartAreas[0].AxisX.ValueToPixelPosition(point.XValue);
+            int y = (int)chart.ChartAreas[0].AxisY.ValueToPixelPosition(point.YValues[0]);
+            Call(form, "chartPCGraphsCommon_MouseDown", chart, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            Assert.Equal(new[] { -1, chosen }, Field<int[]>(form, "userSelectedPCs"));
             form.Dispose();
         }
     }
