@@ -62,7 +62,8 @@ namespace ModelBuilder
 
         /// <summary>
         /// The property grid's editor of Macro.Value: opens the code editor on CurrentMacro's code;
-        /// OK stores the text on it and redraws the preview.
+        /// on OK the grid stores the text and pgScreenElements_PropertyValueChanged redraws the
+        /// preview.
         /// </summary>
         public class MacroEditor : UITypeEditor
         {
@@ -75,12 +76,7 @@ namespace ModelBuilder
             {
                 Dialog dlgMacro = new Dialog(Program.MainForm.CurrentMacro.Name, Program.MainForm.CurrentMacro.Value, true);
                 dlgMacro.ShowDialog();
-                if (dlgMacro.saveChanges)
-                {
-                    Program.MainForm.CurrentMacro.Value = dlgMacro.fctb.Text;
-                    Program.MainForm.ReDrawPreview();
-                }
-                return Program.MainForm.CurrentMacro.Value;
+                return dlgMacro.saveChanges ? dlgMacro.fctb.Text : value;
             }
         }
         #endregion
