@@ -621,7 +621,7 @@ namespace ModelBuilder
             // The buffer has a fixed 309 slots: Exclude, Specimen #, Name, and up to 306 spectral
             // values. It is reused across rows, so a row with fewer spectra than the previous one
             // keeps that row's trailing values.
-            string[] data = new string[309];
+            object[] data = new object[309];
 
             TrainingSetRow row = null;
 
@@ -646,7 +646,8 @@ namespace ModelBuilder
 
                 rows[i].Tag = row.ID;
 
-                data[0] = row.Exclude.ToString();
+                // A bool, which Mono's check box draws ticked (it draws the string "True" empty).
+                data[0] = row.Exclude;
 
                 if (row.Exclude)
                 {
@@ -673,8 +674,6 @@ namespace ModelBuilder
                     }
                 }
                 rows[i].CreateCells(gridTrainingSet, data);
-                // As a bool, which Mono's check box draws ticked (it draws the string "True" empty).
-                rows[i].Cells[0].Value = row.Exclude;
             }
 
             if (rows.Count() != 0)
