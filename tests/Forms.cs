@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using ModelBuilder;
 using ModelBuilder.Utils;
 
@@ -38,6 +39,18 @@ namespace Tests
         internal static void Set(MainForm form, string field, object value)
         {
             typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, value);
+        }
+
+        /// <summary>
+        /// Shows the model's rows as an import does: with the form disabled, so the grid's
+        /// emptying is not read back into the model.
+        /// </summary>
+        internal static void ShowModel(MainForm form)
+        {
+            form.Enabled = false;
+            Call(form, "UpdateUIWithModel");
+            form.Enabled = true;
+            Application.DoEvents();
         }
 
         /// <summary>

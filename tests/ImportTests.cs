@@ -173,9 +173,7 @@ namespace Tests
             Call(form, "UpdateModelWithUI");
             form.currentModel.ImportTrainingSetV2(ExportDataUtils.ExportType.SecondDerivativeAbsorbanceSpectra, true, new[] { meas, meas }, true, false, 2, 0);
             // As after an import: the grid is rebuilt while the form is disabled.
-            form.Enabled = false;
-            Call(form, "UpdateUIWithModel");
-            form.Enabled = true;
+            ShowModel(form);
 
             Call(form, "mnuTransformSpectra_Click", Field<ToolStripMenuItem>(form, "mnuTransform1DA"), null);
             Assert.Equal("FirstDerivative", form.currentModel.CurrentSpectraType);

@@ -30,18 +30,6 @@ namespace Tests
         }
 
         /// <summary>
-        /// Shows the model's rows as an import does: with the form disabled, so the grid's
-        /// emptying is not read back into the model.
-        /// </summary>
-        static void ShowModel(MainForm form)
-        {
-            form.Enabled = false;
-            Call(form, "UpdateUIWithModel");
-            form.Enabled = true;
-            Application.DoEvents();
-        }
-
-        /// <summary>
         /// Clicks the grid as the mouse does: Mono raises CellClick on the press and toggles the
         /// check box's editor on the click that follows.
         /// </summary>
@@ -138,10 +126,7 @@ namespace Tests
         [Fact]
         public void ExcludeTick_MarksTheRowAndTheNewRowTakesItWithoutError()
         {
-            MainForm form = NewForm();
-            form.Show();
-            Application.DoEvents();
-            DataGridView grid = Field<DataGridView>(form, "gridTrainingSet");
+            MainForm form = ShownForm(out DataGridView grid);
             int typed = grid.Rows.Add();
             grid.Rows[typed].Cells[1].Value = "3";
             grid.Rows[typed].Cells[2].Value = "Grape";
