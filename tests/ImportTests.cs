@@ -119,11 +119,15 @@ namespace Tests
             Assert.Equal(new[] { 1, 2 }, form.currentModel.KnownValueRows.Select(r => r.SpecimenNumber));
             Assert.Equal(new[] { 3.5f, 0f }, form.currentModel.KnownValueRows[1].Values);
 
-            // Appended, a header adds its columns after those there, and the rows follow.
+            // Appended, a header adds the columns it newly names after those there, and each
+            // value lands under its own header's column; the others stay empty.
             File.WriteAllText(csv, "Specimen #,pH\n9,3.2\n");
             Assert.True(Task.Run(() => form.currentModel.ImportReferenceValues(csv, false, true)).Wait(20000));
+            File.WriteAllText(csv, "Specimen #,TSS,Dry Matter\n9,6,4\n");
+            form.currentModel.ImportReferenceValues(csv, false, true);
             Assert.Equal(new[] { "Dry Matter", "TSS", "pH" }, form.currentModel.KnownValueColumns.Select(c => c.Title));
-            Assert.Equal(3, form.currentModel.KnownValueRows.Count);
+            Assert.Equal(new[] { float.NaN, float.NaN, 3.2f }, form.currentModel.KnownValueRows[2].Values);
+            Assert.Equal(new[] { 4f, 6f, float.NaN }, form.currentModel.KnownValueRows[3].Values);
 
             // Without a header the columns get numbered names.
             File.WriteAllText(csv, "1,4\n2,5\n");
@@ -137,6 +141,25 @@ namespace Tests
             DataGridView grid = Field<DataGridView>(form, "gridReferenceValues");
             Assert.Equal("4.00", grid.Rows[0].Cells[1].Value);
             Assert.Equal("2", grid.Rows[1].Cells[0].Value);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AReferenceValueTheFileLeavesOutStaysBlankThroughTheGrid()
+        {
+            string csv = Path.Combine(dir, "ref.csv");
+            File.WriteAllText(csv, "Specimen #,Brix,Acid\n1,3,4\n2,5\n");
+            MainForm form = new MainForm();
+            form.currentModel.ImportReferenceValues(csv, true, true);
+            Call(form, "SyncReferenceValuesGridWithModel");
+            Call(form, "ApplyReferenceValueGridChanges");
+            Assert.True(float.IsNaN(form.currentModel.KnownValueRows[1].Values[1]));
+
+            // Read back, a row holds no value past the grid's columns that columns added later
+            // would show.
+            File.WriteAllText(csv, "Specimen #,pH,Moisture\n3,7,80\n");
+            form.currentModel.ImportReferenceValues(csv, false, true);
+            Assert.DoesNotContain(0f, form.currentModel.KnownValueRows[0].Values.Skip(2));
             form.Dispose();
         }
 

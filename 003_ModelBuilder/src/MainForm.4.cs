@@ -558,9 +558,8 @@ namespace ModelBuilder
             {
                 if (!row.IsNewRow)
                 {
-                    // The array has one entry more than the values written. vals[j - 1] holds grid
-                    // column j.
-                    float[] vals = new float[gridReferenceValues.Columns.Count];
+                    // vals[j - 1] holds grid column j.
+                    float[] vals = new float[gridReferenceValues.Columns.Count - 1];
                     int specimenNumber = 0;
                     if (!int.TryParse(row.Cells[0].FormattedValue.ToString(), out specimenNumber))
                     {
@@ -572,14 +571,14 @@ namespace ModelBuilder
                         v = 0;
                         // An empty cell becomes NaN, which is kept apart from 0. Text that does
                         // not parse as a number becomes 0.
-                        if (row.Cells[j] != null && row.Cells[j].Value != null)
+                        if (row.Cells[j] != null && row.Cells[j].Value != null && row.Cells[j].Value.ToString() != "")
                         {
                             if (!float.TryParse(row.Cells[j].Value.ToString(), out v))
                             {
                                 v = 0;
                             }
                         }
-                        else if (row.Cells[j].Value == null)
+                        else
                         {
                             v = float.NaN;
                         }

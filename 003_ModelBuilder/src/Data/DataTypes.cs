@@ -659,13 +659,23 @@ namespace ModelBuilder.Data
             string[] rows = File.ReadAllLines(aPath);
 
             // If the first row is a title, parse the headers
+            int[] columnOf = null;
             if (aFirstLineIsTitle)
             {
                 string[] headers = rows[0].Split(',');
+                columnOf = new int[headers.Length];
 
-                // Column 0 holds the specimen id, so header names start at index 1.
+                // Column 0 holds the specimen id, so header names start at index 1. On an append,
+                // a name that is already a column's title is that column.
                 for (int i = 1; i < headers.Length; i++)
-                    this.KnownValueColumns.Add(new KnownValueColumn(this, headers[i]));
+                {
+                    columnOf[i] = aClearReferenceValues ? -1 : this.KnownValueColumns.FindIndex(c => c.Title == headers[i]);
+                    if (columnOf[i] < 0)
+                    {
+                        columnOf[i] = this.KnownValueColumns.Count;
+                        this.KnownValueColumns.Add(new KnownValueColumn(this, headers[i]));
+                    }
+                }
             }
 
             // Add additional columns if needed
@@ -691,6 +701,16 @@ namespace ModelBuilder.Data
                 {
                     // A field that does not parse becomes 0 instead of causing an error.
                     float.TryParse(vals[j + 1], out fVals[j]);
+                }
+
+                // Appended under a header, each value goes to its header's column, and columns the
+                // file does not name stay empty.
+                if (columnOf != null && !aClearReferenceValues)
+                {
+                    float[] placed = Enumerable.Repeat(float.NaN, this.KnownValueColumns.Count).ToArray();
+                    for (int j = 0; j < fVals.Length && j + 1 < columnOf.Length; j++)
+                        placed[columnOf[j + 1]] = fVals[j];
+                    fVals = placed;
                 }
 
                 // Add the values
