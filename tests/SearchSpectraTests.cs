@@ -76,7 +76,7 @@ namespace Tests
 
         // A window with one column A = 0..5 over the 306 model wavelengths: pixels 20-25, 100-110
         // and 112-120 follow A (R² 1), 200-205 follow it loosely (R² 0.78), every other pixel
-        // does not (R² 0.02).
+        // does not (R² 0.006).
         static MainForm TrainedForm()
         {
             MainForm form = new MainForm();
@@ -164,6 +164,30 @@ namespace Tests
             form.Dispose();
         }
 
+        [Fact]
+        public void AModelSpectraRowClickedBeforeFindCorrelation_LeavesTheSearchItsRanges()
+        {
+            // Shown, a window starts a blank model; the trained one is put in after.
+            MainForm form = new MainForm();
+            form.Show();
+            F750ModelFileData model = TrainedForm().currentModel;
+            form.currentModel = model;
+            ShowModel(form);
+            Field<TabControl>(form, "tcModel").SelectedTab = Field<TabPage>(form, "tpModelSpectra");
+            DataGridView grid = Field<DataGridView>(form, "gridModelSpectra");
+            grid.Focus();
+            Application.DoEvents();
+            grid.Rows[0].Selected = true;
+
+            // Then the search ends and applies its results.
+            Unhook();
+            form.currentModel.huntingResults = SearchSpectra.WavelengthHunt(form.currentModel);
+            form.currentModel.SpectraRangeRows[0].WavelengthHuntMinimumR2 = 0.9f;
+            Call(form, "ApplyHuntResults", 0);
+            Assert.Equal(new[] { "582nm - 648nm" }, Ranges(form));
+            form.Dispose();
+        }
+
         static string[] Ranges(MainForm form)
         {
             return form.currentModel.SpectraRangeRows[0].SpectraRanges.Select(r => r.Range).ToArray();
@@ -180,6 +204,11 @@ namespace Tests
             form.currentModel.SpectraRangeRows[0].WavelengthHuntMinimumR2 = 0.5f;
             Call(form, "ApplyHuntResults", 0);
             Assert.Equal(new[] { "582nm - 648nm", "882nm - 903nm" }, Ranges(form));
+
+            // Over a minimum of 0.005 one range runs to the last pixel, so none is kept.
+            form.currentModel.SpectraRangeRows[0].WavelengthHuntMinimumR2 = 0.005f;
+            Call(form, "ApplyHuntResults", 0);
+            Assert.Equal(new[] { "729nm - 975nm" }, Ranges(form));
         }
 
         [Fact]

@@ -251,8 +251,8 @@ namespace ModelBuilder
 						//search to the end of the range
 						i++;
 						// Ranges end on the first pixel at or below the floor, so each range
-						// includes one boundary pixel on each side.
-						while (r2s[i] > minimumR2)
+						// includes one boundary pixel on each side, or on the last pixel.
+						while (i < r2s.Length - 1 && r2s[i] > minimumR2)
 						{
 							i++;
 						}
@@ -299,8 +299,13 @@ namespace ModelBuilder
 				currentModel.SpectraRangeRows[aReferenceValue].SpectraRanges.Add(new SpectraRange(currentModel.SpectraRangeRows[aReferenceValue]));
 			}
 
+			// Rebuilding the grid raises SelectionChanged under Mono; with the form disabled,
+			// gridModelSpectra_SelectionChanged leaves it alone.
+			bool wasEnabled = this.Enabled;
+			this.Enabled = false;
 			SyncModelSpectraGridWithModel();
 			gridModelSpectra.ClearSelection();
+			this.Enabled = wasEnabled;
 		}
 
 		private void panel2_Resize(object sender, EventArgs e)
@@ -617,8 +622,9 @@ namespace ModelBuilder
 				picSpectraGraph.Invalidate();
 
 				//switch the combo box on the other datagrid as well
-				// (until Find Correlation fills it, the box may hold fewer items than the grid has rows)
-				if (gridModelSpectra.SelectedRows.Count > 0 && gridModelSpectra.SelectedRows[0].Index < cboHuntingReferenceValues.Items.Count)
+				// (until Find Correlation has results there is nothing to switch, and the box may
+				// hold fewer items than the grid has rows)
+				if (currentModel.huntingResults != null && gridModelSpectra.SelectedRows.Count > 0 && gridModelSpectra.SelectedRows[0].Index < cboHuntingReferenceValues.Items.Count)
 				{
 					cboHuntingReferenceValues.SelectedIndex = gridModelSpectra.SelectedRows[0].Index;
 				}
