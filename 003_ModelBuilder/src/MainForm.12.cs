@@ -372,6 +372,8 @@ namespace ModelBuilder
             Application.DoEvents();
             searchSpectraBackgroundWorker = new BackgroundWorker();
             searchSpectraBackgroundWorker.DoWork += new DoWorkEventHandler(searchSpectraBackgroundWorker_DoWork);
+            // A Cancel handled after the last search ended must not stop this one.
+            SearchSpectra.Cancel = false;
             searchSpectraBackgroundWorker.RunWorkerAsync();
         }
 
