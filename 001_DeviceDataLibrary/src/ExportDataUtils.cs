@@ -336,9 +336,8 @@ namespace DeviceDataLibrary
                         {
                           RawData = m.ReflectanceSpectra;
                           // Reflectance rows put both integration times in one cell as
-                          // "open/closed" and add no comma after it, so the first interpolated
-                          // value shares that cell.
-                          csv_file.Write(m.ShutterOpenIntegrationTime + "/" + m.ShutterClosedIntegrationTime);
+                          // "open/closed", followed by a separator like the other spectra.
+                          csv_file.Write(m.ShutterOpenIntegrationTime + "/" + m.ShutterClosedIntegrationTime + ", ");
                         }
 
                         InterpolatedData = new float[m.InterpolatedWavelengths.Length];
