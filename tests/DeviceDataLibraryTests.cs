@@ -178,6 +178,30 @@ namespace Tests
             Assert.Equal("", lines[3]);
         }
 
+        /// <summary>
+        /// The record details export (mode -1) of a measurement taken in 2023: its own timestamp,
+        /// its prediction, and each value under its header.
+        /// </summary>
+        [Fact]
+        public void ExportOfRecordDetailsPutsEachValueUnderItsHeader()
+        {
+            byte[] bytes = MeasurementFiles.Bytes("Alpha", 300f, 285, 0.5f, 1.5f, 2.5f, 3.5f);
+            DateTime taken = new DateTime(2023, 6, 1, 12, 30, 0);
+            BitConverter.GetBytes(taken.Ticks - new DateTime(1601, 1, 1).Ticks).CopyTo(bytes, 1);
+            string a = Path.Combine(dir, "a.msr");
+            File.WriteAllBytes(a, bytes);
+            string csv = Path.Combine(dir, "out.csv");
+            MeasurementDataUtils.Export(csv, -1, new[] { a });
+
+            string[] lines = File.ReadAllText(csv).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            string[] header = lines[0].Split(',');
+            string[] row = lines[1].TrimEnd(',').Split(',');
+            Assert.Equal(header.Length, row.Length);
+            Assert.Equal(taken.ToString(), row[1]);
+            Assert.Equal(new[] { "Protein", "12.5", "0.75", "N/A" }, row.Skip(5).Take(4));
+            Assert.Equal("2.50000", row[Array.IndexOf(header, "Battery Level Raw")]);
+        }
+
         [Fact]
         public void ExportDataExWritesAbsorbanceOnThe285To1200Grid()
         {

@@ -658,8 +658,6 @@ namespace DeviceDataLibrary
 					streamWriter.Write("Lamp On Shutter Closed Voltage,");
 					streamWriter.Write("Lamp Off Shutter Open Voltage,");
 					streamWriter.Write("Lamp Off Shutter Closed Voltage,");
-					streamWriter.Write("Shutter Open Integration Time Voltage,");
-					streamWriter.Write("Shutter Closed Integration Time Voltage,");
 					streamWriter.Write("Battery Level Raw,");
 					streamWriter.Write("Lamp Stability");
 					streamWriter.Write("\r\n");
@@ -715,7 +713,7 @@ namespace DeviceDataLibrary
 					currentTime = BitConverter.ToInt64(time, 0);
 					currentTime += DateTime.Parse("01/01/1601 00:00:00").Ticks;
 					tempDateTime = new DateTime(currentTime);
-					if (tempDateTime.Ticks < new DateTime(2012, 01, 01).Ticks || tempDateTime.Ticks > new DateTime(2020, 01, 01).Ticks)
+					if (tempDateTime.Ticks < new DateTime(2012, 01, 01).Ticks || tempDateTime.Ticks > DateTime.Now.Ticks)
 						throw new Exception("Error!");
 					streamWriter.Write(tempDateTime.ToString() + ",");
 				}
@@ -753,7 +751,7 @@ namespace DeviceDataLibrary
 				{
 					// Skips all five raw blocks: 5 × 256 × 4 = 5120 bytes.
 					fs.Seek(SPECTROMETER_PIXEL_COUNT * 4 * 5, SeekOrigin.Current);
-					fs.Seek((interpolatedWavelengths.Length * 3) * 4, SeekOrigin.Current);
+					fs.Seek((interpolatedWavelengths.Length * 4) * 4, SeekOrigin.Current);
 
 					int count = fs.ReadByte();
 
@@ -929,18 +927,6 @@ namespace DeviceDataLibrary
 
 						byte[] voltageTempBytes = new byte[4];
 						float voltageTemp = 0;
-						try
-						{
-							fs.Read(voltageTempBytes, 0, 4);
-							voltageTemp = BitConverter.ToSingle(voltageTempBytes, 0);
-							streamWriter.Write(voltageTemp.ToString("0.00000"));
-							streamWriter.Write(",");
-						}
-						catch (Exception)
-						{
-							streamWriter.Write("NaN,");
-						}
-
 						try
 						{
 							fs.Read(voltageTempBytes, 0, 4);
