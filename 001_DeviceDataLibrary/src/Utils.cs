@@ -59,10 +59,10 @@ namespace DeviceDataLibrary
             {
                 for (int j = 1; j <= (SGCoeff.Length - 1) / 2; j++)
                 {
-                    smoothedDerivativeAbsorbanceSpectra[i + 4] += absorbanceSpectra[i + j - 1] / SGCoeff[(SGCoeff.Length - 1) / 2 - (j - 1)];
-                    smoothedDerivativeAbsorbanceSpectra[i + 4] += absorbanceSpectra[i + j + 4] / SGCoeff[SGCoeff.Length - j];
+                    smoothedDerivativeAbsorbanceSpectra[i + 4] += absorbanceSpectra[i + j - 1] * SGCoeff[(SGCoeff.Length - 1) / 2 - (j - 1)];
+                    smoothedDerivativeAbsorbanceSpectra[i + 4] += absorbanceSpectra[i + j + 4] * SGCoeff[SGCoeff.Length - j];
                 }
-                smoothedDerivativeAbsorbanceSpectra[i + 4] += absorbanceSpectra[i + 4] / SGCoeff[0];
+                smoothedDerivativeAbsorbanceSpectra[i + 4] += absorbanceSpectra[i + 4] * SGCoeff[0];
             }
             SGCoeff = null;
         }
