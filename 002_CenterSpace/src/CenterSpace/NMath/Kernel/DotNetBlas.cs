@@ -2381,7 +2381,7 @@ namespace CenterSpace.NMath.Kernel
 
     /// <summary>
     /// This computes C = A + B one column at a time. B is copied into C and A is then added. If C
-    /// shares storage with A, the copy overwrites A before the add.
+    /// is the same block and layout as A, B is added to C directly without the copy.
     /// </summary>
     public unsafe void Add( int rows, int cols, FloatDataBlock AData, int ARowStride,
       int AColStride, FloatDataBlock BData, int BRowStride, int BColStride,
@@ -2400,13 +2400,23 @@ namespace CenterSpace.NMath.Kernel
 
         fixed( float* a = &AData.Data[AOffset], b = &BData.Data[BOffset], c = &CData.Data[COffset] )
         {
-          if( NMathConfiguration.LogVerbose )
-            NMathConfiguration.Log( "Native call: scopy" );
-          scopy_( &dim, b, &BRowStride, c, &CRowStride );
-          if( NMathConfiguration.LogVerbose )
-            NMathConfiguration.Log( "Native call: saxpy" );
-          // y = alpha * x + y, or here, c = alpha * a + c
-          saxpy_( &dim, &alpha, a, &ARowStride, c, &CRowStride );
+          if( (object)AData == (object)CData && ARowStride == CRowStride && AColStride == CColStride )
+          {
+            if( NMathConfiguration.LogVerbose )
+              NMathConfiguration.Log( "Native call: saxpy" );
+            // c already holds a, so c = alpha * b + c
+            saxpy_( &dim, &alpha, b, &BRowStride, c, &CRowStride );
+          }
+          else
+          {
+            if( NMathConfiguration.LogVerbose )
+              NMathConfiguration.Log( "Native call: scopy" );
+            scopy_( &dim, b, &BRowStride, c, &CRowStride );
+            if( NMathConfiguration.LogVerbose )
+              NMathConfiguration.Log( "Native call: saxpy" );
+            // y = alpha * x + y, or here, c = alpha * a + c
+            saxpy_( &dim, &alpha, a, &ARowStride, c, &CRowStride );
+          }
         }
       }
     }
@@ -2873,9 +2883,10 @@ namespace CenterSpace.NMath.Kernel
       DoubleComplexDataBlock x, int incx,
       DoubleComplexDataBlock y, int incy )
     {
-      // Both offsets use n, the length of x, for the negative-stride adjustment. y's length is m.
+      // The x offset uses n, the length of x, and the y offset uses m, the length of y, for the
+      // negative-stride adjustment.
       int xOffset = AdjustVectorOffset( n, incx, x.Offset );
-      int yOffset = AdjustVectorOffset( n, incy, y.Offset );
+      int yOffset = AdjustVectorOffset( m, incy, y.Offset );
 
       fixed( DoubleComplex* xPtr = &x.Data[xOffset], yPtr = &y.Data[yOffset] )
       {
@@ -2954,7 +2965,7 @@ namespace CenterSpace.NMath.Kernel
       FloatComplexDataBlock y, int incy )
     {
       int xOffset = AdjustVectorOffset( n, incx, x.Offset );
-      int yOffset = AdjustVectorOffset( n, incy, y.Offset );
+      int yOffset = AdjustVectorOffset( m, incy, y.Offset );
 
       fixed( FloatComplex* xPtr = &x.Data[xOffset], yPtr = &y.Data[yOffset] )
       {
