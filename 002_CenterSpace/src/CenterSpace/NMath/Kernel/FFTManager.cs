@@ -561,6 +561,27 @@ namespace CenterSpace.NMath.Kernel
       return false;
     }
 
+    private int[] GetInputStrides()
+    {
+      int[] strides = new int[dimension_ + 1];
+      unsafe
+      {
+        fixed (int* strPtr = &strides[0])
+        {
+          if (NMathConfiguration.LogVerbose)
+          {
+            NMathConfiguration.Log("Native call: DftiGetValue");
+          }
+
+          int err =
+           DftiNative.GetValue(desc_,
+                               ConfigKey.DFTI_INPUT_STRIDES,
+                               strPtr);
+        }
+      }
+      return strides;
+    }
+
     /// <summary>
     /// Gets/Sets the spacing between the samples of each 
     /// dimension in the data storage.
@@ -569,10 +590,10 @@ namespace CenterSpace.NMath.Kernel
     {
       get
       {
-        // The native strides array has two entries: the first is the offset of the first element
-        // and the second is the spacing between samples. For example, {0, 2} reads every second
-        // element starting at index 0.
-        int[] strides = { 0, 0 };
+        // The native strides array has dimension + 1 entries: the first is the offset of the first
+        // element and the second is the spacing between samples. For example, {0, 2} reads every
+        // second element starting at index 0.
+        int[] strides = new int[dimension_ + 1];
         unsafe
         {
           fixed (int* strPtr = &strides[0])
@@ -593,9 +614,10 @@ namespace CenterSpace.NMath.Kernel
       }
       set
       {
-        // The current offset is read back first so that setting the stride leaves the offset
+        // The current strides are read back first so that setting the stride leaves the offset
         // unchanged.
-        int[] strides = { DataOffset, value };
+        int[] strides = GetInputStrides();
+        strides[1] = value;
         unsafe
         {
           fixed (int* strPtr = &strides[0])
@@ -633,7 +655,8 @@ namespace CenterSpace.NMath.Kernel
       {
         // The current stride is read back first so that setting the offset leaves the stride
         // unchanged. For example, with stride 3, setting the offset to 5 writes {5, 3}.
-        int[] strides = { value, DataStride };
+        int[] strides = GetInputStrides();
+        strides[0] = value;
         unsafe
         {
           fixed (int* strPtr = &strides[0])
@@ -659,7 +682,7 @@ namespace CenterSpace.NMath.Kernel
       }
       get
       {
-        int[] strides = { 0, 0 };
+        int[] strides = new int[dimension_ + 1];
         unsafe
         {
           fixed (int* strPtr = &strides[0])
