@@ -23,13 +23,13 @@ namespace CenterSpace.NMath.Kernel
                                   FloatComplexDataBlock x, FloatComplexDataBlock y )
       {
          // Marshall arrays
-         fixed( FloatComplex* xa = &x.Data[ x.Offset ], ya = &y.Data[ 0 ],
+         fixed( FloatComplex* xa = &x.Data[ x.Offset ], ya = &y.Data[ y.Offset ],
                 a_ptr = &a[ 0 ] )
          {
             // Taking &ia[0] and &ja[0] throws IndexOutOfRangeException for an empty array, so even
             // a matrix with no rows or no nonzeros needs at least one element in each index array.
-            // x is pinned at x.Offset while y is pinned at element 0, so any offset carried by y
-            // is not applied.
+            // x is pinned at x.Offset and y at y.Offset, so the offsets of both blocks are
+            // applied.
             fixed( int* iap = &ia[ 0 ], jap = &ja[ 0 ] )
             {
                // Logging happens before the native call, so a log line appears even if the call
@@ -56,7 +56,7 @@ namespace CenterSpace.NMath.Kernel
                                   DoubleDataBlock x, DoubleDataBlock y )
       {
          // Marshall arrays
-         fixed( double* xa = &x.Data[ x.Offset ], ya = &y.Data[ 0 ],
+         fixed( double* xa = &x.Data[ x.Offset ], ya = &y.Data[ y.Offset ],
                 a_ptr = &a[ 0 ] )
          {
             // The index arrays are pinned for the whole native call; the native routine keeps raw
@@ -86,10 +86,10 @@ namespace CenterSpace.NMath.Kernel
                                   DoubleComplexDataBlock x, DoubleComplexDataBlock y )
       {
          // Marshall arrays
-         fixed( DoubleComplex* xa = &x.Data[ x.Offset ], ya = &y.Data[ 0 ],
+         fixed( DoubleComplex* xa = &x.Data[ x.Offset ], ya = &y.Data[ y.Offset ],
                 a_ptr = &a[ 0 ] )
          {
-            // Same shape as the single and double overloads: x starts at x.Offset, y at element 0,
+            // Same shape as the single and double overloads: x starts at x.Offset, y at y.Offset,
             // and the empty index array rule applies.
             fixed( int* iap = &ia[ 0 ], jap = &ja[ 0 ] )
             {
@@ -119,15 +119,15 @@ namespace CenterSpace.NMath.Kernel
                                 char[] matdescra, float[] val, int[] indx, int[] pntrb,
                                 float[] x, int xOffset, float beta, float[] y )
       {
-         // val, x and y are all pinned from element 0, so xOffset does not shift x; an empty val,
-         // x or y throws before any native work.
-         fixed( float* aa = &val[ 0 ], xa = &x[ 0 ], ya = &y[ 0 ] )
+         // val and y are pinned from element 0 and x from xOffset; an empty val or y, or an x
+         // with no element at xOffset, throws before any native work.
+         fixed( float* aa = &val[ 0 ], xa = &x[ xOffset ], ya = &y[ 0 ] )
          {
-            // xOffset shifts the start of indx, not of x. pntre is pinned at pntrb[1], so pntrb
+            // xOffset shifts the start of x, not of indx. pntre is pinned at pntrb[1], so pntrb
             // serves as both the row start and row end array: row i runs from pntrb[i] to
             // pntrb[i+1]. For m = 3 rows this needs pntrb to hold at least 4 entries, for example
             // {0, 2, 2, 5}, where row 1 is empty.
-            fixed( int* indxp = &indx[ xOffset ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
+            fixed( int* indxp = &indx[ 0 ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
             {
                // Marshall array of characters into array of bytes
                byte[] matdescra_ptr = new byte[ 6 ];
@@ -167,13 +167,13 @@ namespace CenterSpace.NMath.Kernel
                                 FloatComplex[] x, int xOffset,
                                 FloatComplex beta, FloatComplex[] y )
       {
-         // val, x and y are pinned from element 0, so xOffset does not shift x; an empty val, x or
-         // y throws here.
-         fixed( FloatComplex* aa = &val[ 0 ], xa = &x[ 0 ], ya = &y[ 0 ] )
+         // val and y are pinned from element 0 and x from xOffset; an empty val or y, or an x
+         // with no element at xOffset, throws here.
+         fixed( FloatComplex* aa = &val[ 0 ], xa = &x[ xOffset ], ya = &y[ 0 ] )
          {
-            // xOffset applies to indx, and pntre is pntrb shifted by one, so pntrb needs m + 1
+            // xOffset applies to x, and pntre is pntrb shifted by one, so pntrb needs m + 1
             // entries holding row starts followed by the end of the last row.
-            fixed( int* indxp = &indx[ xOffset ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
+            fixed( int* indxp = &indx[ 0 ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
             {
                // Marshall array of characters into array of bytes
                byte[] matdescra_ptr = new byte[ 6 ];
@@ -211,13 +211,13 @@ namespace CenterSpace.NMath.Kernel
                                 char[] matdescra, double[] val, int[] indx, int[] pntrb,
                                 double[] x, int xOffset, double beta, double[] y )
       {
-         // val, x and y are pinned from element 0, so xOffset does not shift x; an empty val, x or
-         // y throws here.
-         fixed( double* aa = &val[ 0 ], xa = &x[ 0 ], ya = &y[ 0 ] )
+         // val and y are pinned from element 0 and x from xOffset; an empty val or y, or an x
+         // with no element at xOffset, throws here.
+         fixed( double* aa = &val[ 0 ], xa = &x[ xOffset ], ya = &y[ 0 ] )
          {
-            // xOffset shifts indx. pntre is pntrb offset by one element, so for m rows pntrb must
+            // xOffset shifts x. pntre is pntrb offset by one element, so for m rows pntrb must
             // hold m + 1 entries.
-            fixed( int* indxp = &indx[ xOffset ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
+            fixed( int* indxp = &indx[ 0 ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
             {
                // Marshall array of characters into array of bytes
                byte[] matdescra_ptr = new byte[ 6 ];
@@ -256,13 +256,13 @@ namespace CenterSpace.NMath.Kernel
                                 DoubleComplex[] x, int xOffset,
                                 DoubleComplex beta, DoubleComplex[] y )
       {
-         // val, x and y are pinned from element 0, so xOffset does not shift x; an empty val, x or
-         // y throws here.
-         fixed( DoubleComplex* aa = &val[ 0 ], xa = &x[ 0 ], ya = &y[ 0 ] )
+         // val and y are pinned from element 0 and x from xOffset; an empty val or y, or an x
+         // with no element at xOffset, throws here.
+         fixed( DoubleComplex* aa = &val[ 0 ], xa = &x[ xOffset ], ya = &y[ 0 ] )
          {
-            // xOffset shifts indx, and pntre is pntrb shifted by one, so pntrb must hold m + 1 row
+            // xOffset shifts x, and pntre is pntrb shifted by one, so pntrb must hold m + 1 row
             // boundaries.
-            fixed( int* indxp = &indx[ xOffset ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
+            fixed( int* indxp = &indx[ 0 ], pntrbp = &pntrb[ 0 ], pntrep = &pntrb[ 1 ] )
             {
                // Marshall array of characters into array of bytes
                byte[] matdescra_ptr = new byte[ 6 ];
