@@ -664,10 +664,9 @@ namespace CenterSpace.NMath.Kernel
 						int w_offset = w.Offset + ioffset;
 						for (int i=0; i < n_w; ++i)
 						{
-							// The source index ioffset + i is not shifted by w.Offset while the
-							// destination is, so the copy relies on how the native routine places
-							// its output in w.Data.
-							w.Data[w_offset + i] = w.Data[ioffset + i];
+							// Both indices are shifted by w.Offset, where the native routine
+							// places its output.
+							w.Data[w_offset + i] = w.Data[w.Offset + ioffset + i];
 						}
 						return n_w;
 					}
@@ -720,12 +719,12 @@ namespace CenterSpace.NMath.Kernel
 						// ilo and info; the slice starting at ilo - 1 is moved and the return
 						// counts ilo - 1 + n - info values. Example: n = 6, ilo = 1, info = 3
 						// gives n_w = 3 and a return of 3.
-						int ioffset = info - 1;
+						int ioffset = info;
 						int n_w = n - info;
 						int w_offset = w.Offset + ilo - 1;
 						for (int i=0; i < n_w; ++i)
 						{
-							w.Data[w_offset + i] = w.Data[ioffset + i];
+							w.Data[w_offset + i] = w.Data[w.Offset + ioffset + i];
 						}
 						// This count includes the ilo - 1 leading eigenvalues that were already in
 						// place, so it can exceed n_w.
