@@ -214,11 +214,11 @@ namespace CenterSpace.NMath.Kernel
       int lwork1;
       int minmn = (m < n) ? m : n;
       // Real workspace size depends on whether singular vectors are wanted: 7*min(m,n) for values
-      // only, otherwise 5*min^2 + 5*min; with m=4, n=6 that is 28 or 100.
+      // only, otherwise min*max(5*min + 7, 2*max + 2*min + 1); with m=4, n=6 that is 28 or 108.
       if ((jobz == 'N') || (jobz == 'n'))
         lwork1 = 7 * minmn;
       else
-        lwork1 = 5 * minmn * minmn + 5 * minmn;
+        lwork1 = minmn * System.Math.Max(5 * minmn + 7, 2 * System.Math.Max(m, n) + 2 * minmn + 1);
 
       float[] rworkArray = new float[lwork1];
       // Integer workspace of 8*min(m,n) entries is needed in either mode.
@@ -411,9 +411,9 @@ namespace CenterSpace.NMath.Kernel
           int eigenValPtrOffset = w.Offset + offset;
           for ( int i = 0; i < count; i++ )
           {
-            // The source index omits w.Offset while the destination includes it, so the two only
-            // coincide when the block starts at zero.
-            w.Data[eigenValPtrOffset + i] = w.Data[offset + i];
+            // The source and destination indices both include w.Offset, so the converged values
+            // keep their positions within the block.
+            w.Data[eigenValPtrOffset + i] = w.Data[w.Offset + offset + i];
           }
           return n - offset;
         }
@@ -456,12 +456,12 @@ namespace CenterSpace.NMath.Kernel
         // 2+10-6 = 6.
         if ( info > 0 )
         {
-          int offset = info - 1;
+          int offset = info;
           int eigenValPtrOffset = w.Offset + ilo - 1;
 
           for ( int i = 0; i < n - info; i++ )
           {
-            w.Data[eigenValPtrOffset + i] = w.Data[offset + i];
+            w.Data[eigenValPtrOffset + i] = w.Data[w.Offset + offset + i];
           }
           return ilo - 1 + n - info;
         }
