@@ -547,10 +547,10 @@ namespace CenterSpace.NMath.Kernel
 			}
 			else
 			{
-				// Worked example: minmn = 3 gives 5 * 9 + 5 * 3 = 60 doubles when vectors are
-				// requested, against 7 * 3 = 21 for jobz 'N'. The size grows with the square of
-				// min(m, n), so large matrices allocate much more when vectors are wanted.
-				rwork = new Double[ 5 * minmn * minmn + 5 * minmn ];
+				// Worked example: m = n = 3 gives 3 * max(5 * 3 + 7, 2 * 3 + 2 * 3 + 1) = 66 doubles
+				// when vectors are requested, against 7 * 3 = 21 for jobz 'N'. The size grows with
+				// min(m, n) times max(m, n), so large matrices allocate much more when vectors are wanted.
+				rwork = new Double[ minmn * Math.Max( 5 * minmn + 7, 2 * Math.Max( m, n ) + 2 * minmn + 1 ) ];
 			}
 
 			// The integer workspace is 8 * min(m, n) whatever jobz is, so minmn = 3 gives 24
@@ -633,9 +633,9 @@ namespace CenterSpace.NMath.Kernel
 			DoubleComplex[] v,
 			DoubleComplex[] q )
 		{
-			// Worked example: m = 4, n = 3, p = 2 gives max(3 * 3, 4 + 3) = 9 complex workspace
+			// Worked example: m = 4, n = 3, p = 2 gives max(3 * 3, 4, 2) + 3 = 12 complex workspace
 			// entries.
-			Int32 lwork = Math.Max( 3 * n, Math.Max( m, p ) + n );
+			Int32 lwork = Math.Max( 3 * n, Math.Max( m, p ) ) + n;
 
 			DoubleComplex[] work = new DoubleComplex[ lwork ];
 			// The integer and real workspaces are sized at least 1, so they stay pinnable when n
