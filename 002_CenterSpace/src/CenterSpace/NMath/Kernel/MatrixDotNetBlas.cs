@@ -67,10 +67,10 @@ namespace CenterSpace.NMath.Kernel
         int wiStart = wi.Offset + info;
         for ( int i = 0; i < converged; i++ )
         {
-          // The source index leaves out wr.Offset and the destination includes it. With a zero
-          // offset each value is copied onto itself.
-          wr.Data[wrStart + i] = wr.Data[info + i];
-          wi.Data[wiStart + i] = wi.Data[info + i];
+          // The source and destination indices both include the block offsets, so each value is
+          // copied onto itself.
+          wr.Data[wrStart + i] = wr.Data[wr.Offset + info + i];
+          wi.Data[wiStart + i] = wi.Data[wi.Offset + info + i];
         }
         // The caller gets the count of converged eigenvalues, so a positive return here is never
         // LAPACK's own info.
@@ -128,13 +128,13 @@ namespace CenterSpace.NMath.Kernel
       // Return the index of the smallest eigenvalue of a[info, ..., n]
       if ( info > 0 )
       {
-        // On failure the n - info converged values start at index info - 1 and are moved to the
-        // start of the balanced range, ilo - 1 past each offset.
-        for ( int i = 0, src = info - 1, j = wr.Offset + ilo - 1, k = wi.Offset + ilo - 1;
+        // On failure the n - info converged values start at index info past each offset and are
+        // moved to the start of the balanced range, ilo - 1 past each offset.
+        for ( int i = 0, src = info, j = wr.Offset + ilo - 1, k = wi.Offset + ilo - 1;
           i < n - info; i++ )
         {
-          wr.Data[j + i] = wr.Data[src + i];
-          wi.Data[k + i] = wi.Data[src + i];
+          wr.Data[j + i] = wr.Data[wr.Offset + src + i];
+          wi.Data[k + i] = wi.Data[wi.Offset + src + i];
         }
 
         // For n = 6, info = 2 and ilo = 1, four values are moved and 4 is returned.
@@ -843,8 +843,8 @@ namespace CenterSpace.NMath.Kernel
         int wiStart = wi.Offset + info;
         for ( int i = 0; i < converged; i++ )
         {
-          wr.Data[wrStart + i] = wr.Data[info + i];
-          wi.Data[wiStart + i] = wi.Data[info + i];
+          wr.Data[wrStart + i] = wr.Data[wr.Offset + info + i];
+          wi.Data[wiStart + i] = wi.Data[wi.Offset + info + i];
         }
         return converged;
       }
@@ -891,11 +891,11 @@ namespace CenterSpace.NMath.Kernel
       // QR algorithm failed to compute all the eigenvalues
       if ( info > 0 )
       {
-        for ( int i = 0, src = info - 1, j = wr.Offset + ilo - 1, k = wi.Offset + ilo - 1;
+        for ( int i = 0, src = info, j = wr.Offset + ilo - 1, k = wi.Offset + ilo - 1;
           i < n - info; i++ )
         {
-          wr.Data[j + i] = wr.Data[src + i];
-          wi.Data[k + i] = wi.Data[src + i];
+          wr.Data[j + i] = wr.Data[wr.Offset + src + i];
+          wi.Data[k + i] = wi.Data[wi.Offset + src + i];
         }
 
         return ilo - 1 + n - info;
