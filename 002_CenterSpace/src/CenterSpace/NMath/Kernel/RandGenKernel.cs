@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security;
 
@@ -13,6 +14,9 @@ namespace CenterSpace.NMath.Kernel
   [SuppressUnmanagedCodeSecurity]
   public class RandGenKernel : KernelBase, IRandGenKernel
   {
+    // Keeps abstract stream callbacks reachable while native code may still call them.
+    private static readonly List<AbstractStreamCallback> abstractStreamCallbacks_ =
+      new List<AbstractStreamCallback>();
 
     #region  Float Native Method Prototypes
 
@@ -1460,6 +1464,10 @@ namespace CenterSpace.NMath.Kernel
       //  needs to be evaluated!)
       AbstractStreamCallback func =
         new AbstractStreamCallback( new RandomNumberAdapter( randomNumbers ).ProcessStreamBlock );
+      lock ( abstractStreamCallbacks_ )
+      {
+        abstractStreamCallbacks_.Add( func );
+      }
 
       // The native status code is discarded here, unlike the other stream methods that map it
       // through ToStreamStatus. The caller receives the buffer whether or not creation succeeded.
