@@ -91,7 +91,12 @@ public class TrustRegionKernel : KernelBase, ITrustRegionKernel
               if ( jacobian_function != null )
                  Array.Copy( jacobian_function(x), jacx, jacx.Length );
               else
-                 ComputeJacobian( n, m, objective_function, x, ref jacx, eps[0] );
+              {
+                 double[] xs = new double[ n ];
+                 Array.Copy( x, xOffset, xs, 0, n );
+                 ComputeJacobian( n, m, delegate( double[] v ) { Array.Copy( v, 0, x, xOffset, n ); return objective_function( x ); }, xs, ref jacx, eps[0] );
+                 Array.Copy( xs, 0, x, xOffset, n );
+              }
        }
          }
 
