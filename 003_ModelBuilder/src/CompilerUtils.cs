@@ -109,8 +109,9 @@ namespace ModelBuilder
             {
                 Process tProcess = Process.Start(new ProcessStartInfo("cmd.exe", "/c " + command) { CreateNoWindow = true, UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
                 // Standard output is read to the end before waiting, so a full pipe cannot block
-                // the child while this thread waits on it. Standard error is redirected but never
-                // read.
+                // the child while this thread waits on it. Standard error is drained in the
+                // background and discarded.
+                tProcess.BeginErrorReadLine();
                 compilerResponse = tProcess.StandardOutput.ReadToEnd();
                 tProcess.WaitForExit();
                 success = (tProcess.ExitCode == 0);
