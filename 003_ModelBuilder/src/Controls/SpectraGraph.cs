@@ -103,6 +103,7 @@ namespace ModelBuilder.Controls {
             g.DrawImage(selectionLayer, 0, 0, aWidth, aHeight);
 
             g.Flush();
+            g.Dispose();
 
             Control ctrl = this;
             Rectangle r = ctrl.RectangleToScreen(ctrl.ClientRectangle);
@@ -115,7 +116,9 @@ namespace ModelBuilder.Controls {
 
             // The composed bitmap replaces BackgroundImage, so the control shows a new frame only
             // when this runs.
+            Image oldImage = BackgroundImage;
             BackgroundImage = (Image)bmp;
+            if (oldImage != null) { oldImage.Dispose(); }
         }
 
         /// <summary>
@@ -262,6 +265,7 @@ namespace ModelBuilder.Controls {
                     vals.AddRange(aModel.TrainingSetRows[i].Spectra);
                 }
             }
+            if (vals.Count == 0) { return ret; }
             ret[0] = vals.Min();
             ret[1] = vals.Max();
             return ret;
@@ -293,7 +297,7 @@ namespace ModelBuilder.Controls {
             for (int i = 0; i < aValues.Length; i++)
             {
                 ret[i].X = i * wPer;
-                ret[i].Y = hOffset + (aValues[i] * hPer);                
+                ret[i].Y = hOffset - (aValues[i] * hPer);                
             }
             return ret;
         }
