@@ -211,12 +211,12 @@ namespace ModelBuilder
 			
 			
             // xClick comes from a hit test limited to data points, while result comes from a
-            // general hit test. Only result is checked, but xClick.PointIndex is what gets used,
-            // so both must land on the same point.
+            // general hit test. xClick is checked as well, since xClick.PointIndex is what gets
+            // used, so a click that misses the data points themselves selects nothing.
             var xClick = ((DataVisualization.Charting.Chart)sender).HitTest(e.X, e.Y, DataVisualization.Charting.ChartElementType.DataPoint);
             // Hit testing
             DataVisualization.Charting.HitTestResult result = ((DataVisualization.Charting.Chart)sender).HitTest(e.X, e.Y);
-            if (result != null && result.PointIndex != -1)
+            if (result != null && result.PointIndex != -1 && xClick != null && xClick.PointIndex != -1)
             {
                 // The X value of a point in series 0 is its component count, so the point at index
                 // j stands for j + 1 components.
