@@ -182,14 +182,14 @@ namespace ModelBuilder
                         // The specimen name is added in brackets only when it is not blank after
                         // trimming, for example "#12 (Leaf A) ". Otherwise the label is just
                         // "#12".
-                        if (currentModel.TrainingSetRows[i].Name.Trim().Length > 0)
+                        if (results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenTitles[i].ToString().Trim().Length > 0)
                         {
-                            label = "#" + currentModel.TrainingSetRows[i].SpecimenNumber.ToString()
-                                    + " (" + currentModel.TrainingSetRows[i].Name.Trim() + ") ";
+                            label = "#" + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenIDs[i].ToString()
+                                    + " (" + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenTitles[i].ToString().Trim() + ") ";
                         }
                         else
                         {
-                            label = "#" + currentModel.TrainingSetRows[i].SpecimenNumber.ToString();
+                            label = "#" + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenIDs[i].ToString();
                         }
 
                         string xVal = "";
@@ -417,7 +417,7 @@ namespace ModelBuilder
                         {
                             if (results[w][z - 1].IsBest)
                             {
-                                bestCoefficient[w] = z - 1;
+                                bestCoefficient[w] = z;
                             }
                             z++;
 
@@ -430,10 +430,10 @@ namespace ModelBuilder
                 {
                     if (i == result.PointIndex)
                     {
-                        // The index used into results is kept at 1 or above.
+                        // The index used into results is kept at 0 or above.
                         int bestCoefficientValue = bestCoefficient[cboAnalysisReferenceValues.SelectedIndex] - 1;
-                        if (bestCoefficientValue <= 0)
-                            bestCoefficientValue = 1;
+                        if (bestCoefficientValue < 0)
+                            bestCoefficientValue = 0;
                         // The point's X value is a position in that result's Wavelengths array,
                         // and the label shows the Y value as a percentage at that wavelength.
                         chartWavelengthInfluence.Series[0].Points[i].Label = chartWavelengthInfluence.Series[0].Points[i].YValues[0].ToString("F2") + "% @ " + this.results[cboAnalysisReferenceValues.SelectedIndex][bestCoefficientValue].Wavelengths[(int)chartWavelengthInfluence.Series[0].Points[i].XValue] + " nm";
