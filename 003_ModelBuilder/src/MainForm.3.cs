@@ -557,7 +557,7 @@ namespace ModelBuilder
                         useWavelengthHunt = true;
                         selectedRef_WhichValue = cboHuntingReferenceValues.SelectedIndex;
                     }
-                    else if (tcModel.SelectedIndex == 1 && gridReferenceValues.CurrentCell.ColumnIndex > 0)
+                    else if (tcModel.SelectedIndex == 1 && gridReferenceValues.CurrentCell != null && gridReferenceValues.CurrentCell.ColumnIndex > 0)
                     {
 
                         selectedRef_WhichValue = gridReferenceValues.CurrentCell.ColumnIndex - 1;
@@ -606,10 +606,9 @@ namespace ModelBuilder
                         {
                             // selectedRef_CurrentValue holds the span (max - min) here, not a
                             // current value. It is used as the divisor in the colouring below.
-                            // Both ends go through Math.Abs, so the result depends on the sign of
-                            // the data.
-                            selectedRef_MinValue = Math.Abs(allRefValues.Min());
-                            selectedRef_CurrentValue = Math.Abs(allRefValues.Max()) - selectedRef_MinValue;
+                            // Both ends keep their sign, so negative data is handled as is.
+                            selectedRef_MinValue = allRefValues.Min();
+                            selectedRef_CurrentValue = allRefValues.Max() - selectedRef_MinValue;
                         }
                     }
                 }
@@ -649,7 +648,7 @@ namespace ModelBuilder
                                         if (currentModel.KnownValueRows[refValueIterator].SpecimenNumber == currentTrainingSetRow.SpecimenNumber)
                                         {
                                             // Normalises the reference value into [0.001, ∞) using
-                                            // the absolute minimum and the span. For example,
+                                            // the minimum and the span. For example,
                                             // values from 2 to 10 give min 2 and span 8, so a
                                             // value of 6 maps to 0.5. The floor keeps the colour
                                             // index off the very start of the palette.
