@@ -45,7 +45,8 @@ namespace Tests
         public void UntickByMouseStaysUntickedWhenTheGridIsReadBack()
         {
             MainForm form = ShownForm(out DataGridView grid);
-            form.currentModel.TrainingSetRows.Add(new TrainingSetRow(form.currentModel) { SpecimenNumber = 1, Name = "Grape", Spectra = new float[308], Exclude = true });
+            float[] spectra = Enumerable.Range(1, form.currentModel.ModelWavelengths.Length).Select(i => (float)i).Concat(new float[2]).ToArray();
+            form.currentModel.TrainingSetRows.Add(new TrainingSetRow(form.currentModel) { SpecimenNumber = 1, Name = "Grape", Spectra = spectra, Exclude = true });
             ShowModel(form);
 
             MouseClick(grid, 0, 0);
@@ -53,6 +54,15 @@ namespace Tests
             Assert.Equal(false, grid.Rows[0].Cells[0].Value);
             Call(form, "ApplyTrainingSetGridChanges");
             Assert.False(form.currentModel.TrainingSetRows.Single().Exclude);
+            // Every wavelength's cell is read back, the last one too, into an array as long as an
+            // import makes it.
+            Assert.Equal(spectra, form.currentModel.TrainingSetRows.Single().Spectra);
+            Assert.False(Field<bool>(form, "trainingSetGridChanged"));
+
+            // A value edited in place marks the grid as changed.
+            grid[4, 0].Value = "7";
+            Call(form, "ApplyTrainingSetGridChanges");
+            Assert.True(Field<bool>(form, "trainingSetGridChanged"));
             form.Close();
         }
 

@@ -316,6 +316,8 @@ namespace ModelBuilder
 			// Snapshot of the rows before rebuilding. Rows are matched by the Guid in row.Tag, so
 			// an edited row keeps its identity and its transform arrays.
 			List<TrainingSetRow> causedByAddsOrDeletes = new List<TrainingSetRow>(currentModel.TrainingSetRows);
+			var oldSpecimenNumbers = causedByAddsOrDeletes.Select(x => x.SpecimenNumber).ToList();
+			var oldSpectra = causedByAddsOrDeletes.Select(x => x.Spectra).ToList();
 
 			currentModel.TrainingSetRows.Clear();
 
@@ -421,9 +423,9 @@ namespace ModelBuilder
 
 						// Grid columns 0 to 2 hold Exclude, specimen number and name, so spectrum
 						// cell i fills Spectra[i - 3]. The array has ModelWavelengths.Length + 2
-						// entries and the loop starts at 3, so only Length - 1 cells are read; the
-						// last two entries stay 0.
-						for (int i = 3; i < newTrainingRow.Spectra.Length; i++)
+						// entries, as an import makes them; one cell is read for each wavelength
+						// and the last two entries stay 0.
+						for (int i = 3; i < currentModel.ModelWavelengths.Length + 3; i++)
 						{
 							object cellValue = row.Cells[i].Value;
 							string value = cellValue == null ? "0" : cellValue.ToString();
@@ -460,19 +462,19 @@ namespace ModelBuilder
 					rowOld = causedByAddsOrDeletes[i];
 					rowNew = currentModel.TrainingSetRows[i];
 
-					if (rowOld.SpecimenNumber != rowNew.SpecimenNumber)
+					if (oldSpecimenNumbers[i] != rowNew.SpecimenNumber)
 					{
 						trainingSetGridChanged = true;
 						break;
 					}
-					if (rowOld.Spectra.Length != rowNew.Spectra.Length)
+					if (oldSpectra[i].Length != rowNew.Spectra.Length)
 					{
 						trainingSetGridChanged = true;
 						break;
 					}
-					for (int j = 0; j < rowOld.Spectra.Length; j++)
+					for (int j = 0; j < oldSpectra[i].Length; j++)
 					{
-						if (rowOld.Spectra[j] != rowNew.Spectra[j])
+						if (oldSpectra[i][j] != rowNew.Spectra[j])
 						{
 							trainingSetGridChanged = true;
 							// This break only leaves the inner value loop; the outer loop goes on
@@ -524,13 +526,13 @@ namespace ModelBuilder
         {
             LogUtils.Start(new StackFrame().GetMethod().Name);
 
-            // previousIDs is keyed by title, so two value columns with the same title make Add
-            // throw.
+            // previousIDs is keyed by title, so of two value columns with the same title only
+            // the last one is kept.
             previousIDs.Clear();
 
             foreach (KnownValueColumn kvc in currentModel.KnownValueColumns)
             {
-                previousIDs.Add(kvc.Title, kvc.ID);
+                previousIDs[kvc.Title] = kvc.ID;
             }
 
             foreach (DataGridViewColumn col in gridReferenceValues.Columns)
