@@ -297,13 +297,8 @@ namespace ModelBuilder
 					compiled = new byte[0];
 				}
 				
-				// A failed export is ignored and the save still goes ahead with whatever the temp
-				// file holds.
-				try
-				{
-					Export(currentModel, currentTempFileName, Path.GetFileNameWithoutExtension(currentFileName));
-				}
-				catch (Exception) { }
+				// A failed export stops the save and is reported below as an error.
+				Export(currentModel, currentTempFileName, Path.GetFileNameWithoutExtension(currentFileName));
 				F750ModelFileData.Save(currentFileName, currentModel, currentTempFileName, compiled);
 				
 				result = true;
@@ -361,7 +356,21 @@ namespace ModelBuilder
 						return;
 					}
 				}
-				LoadFilePath(openModelDialog.FileName);		
+				try
+				{
+					LoadFilePath(openModelDialog.FileName);
+				}
+				catch (Exception)
+				{
+					MessageBox.Show("Error loading model!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					if (tcModel.TabPages.Count == 0)
+					{
+						tcModel.TabPages.Add(tpTrainingSet);
+						tcModel.TabPages.Add(tpReferenceValues);
+						tcModel.TabPages.Add(tpModelSpectra);
+						tcModel.TabPages.Add(tpDeviceView);
+					}
+				}
 			}
 			this.Enabled = true;
 		}
