@@ -234,18 +234,17 @@ namespace ModelBuilder {
             float max = 0;
 
             for (int i = 0; i < aRMSEC_PCs.Length; i++) {
-                // The standard error is clamped to the range 0.001 to 0.999. This caps the ratio
-                // at deviation / 0.001 and avoids dividing by zero. It also means an error above
-                // 0.999 is plotted as if it were 0.999. For example, a deviation of 2.5 and an
-                // error of 0.5 give a ratio of 5.0.
-                seriesRPD.Points.AddXY(i + 1, deviation / Math.Max(Math.Min(results[cboAnalysisReferenceValues.SelectedIndex][i].StandardError, 0.999), 0.001));
+                // The standard error is held at no less than 0.001. This caps the ratio
+                // at deviation / 0.001 and avoids dividing by zero. For example, a deviation of
+                // 2.5 and an error of 0.5 give a ratio of 5.0.
+                seriesRPD.Points.AddXY(i + 1, deviation / Math.Max(results[cboAnalysisReferenceValues.SelectedIndex][i].StandardError, 0.001));
                 // max tracks the largest ratio across both series. Starting it at 0 works because
                 // every ratio with a nonnegative deviation is at least 0.
                 if (seriesRPD.Points[i].YValues[0] > max) {
                     max = (float)seriesRPD.Points[i].YValues[0];
                 }
                 
-                seriesCVRPD.Points.AddXY(i + 1, deviation / Math.Max(Math.Min(results[cboAnalysisReferenceValues.SelectedIndex][i].CVStandardError, 0.999), 0.001));
+                seriesCVRPD.Points.AddXY(i + 1, deviation / Math.Max(results[cboAnalysisReferenceValues.SelectedIndex][i].CVStandardError, 0.001));
                 if (seriesCVRPD.Points[i].YValues[0] > max) {
                     max = (float)seriesCVRPD.Points[i].YValues[0];
                 }
