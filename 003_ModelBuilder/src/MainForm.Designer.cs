@@ -81,9 +81,9 @@ namespace ModelBuilder
         }
 
         double AxisXMin = (Math.Max(Math.Abs(xVals.Min()), Math.Abs(xVals.Max()))) * -1.05;
-        double AxisXMax = (Math.Max(Math.Abs(xVals.Min()), Math.Abs(xVals.Max()))) *  0.95;
+        double AxisXMax = (Math.Max(Math.Abs(xVals.Min()), Math.Abs(xVals.Max()))) *  1.05;
         double AxisYMin = (Math.Max(Math.Abs(yVals.Min()), Math.Abs(yVals.Max()))) * -1.05;
-        double AxisYMax = (Math.Max(Math.Abs(yVals.Min()), Math.Abs(yVals.Max()))) *  0.95;
+        double AxisYMax = (Math.Max(Math.Abs(yVals.Min()), Math.Abs(yVals.Max()))) *  1.05;
 
         lineSeries1.Points.AddXY(AxisXMax / 2, AxisYMin);
         lineSeries1.Points.AddXY(AxisXMax / 2, AxisYMax);
@@ -209,10 +209,10 @@ namespace ModelBuilder
             double YminTemp = tmpChart.ChartAreas[0].AxisY.ScaleView.ViewMinimum;
             double YmaxTemp = tmpChart.ChartAreas[0].AxisY.ScaleView.ViewMaximum;
 
-            double posXStart = tmpChart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) - (XmaxTemp - XminTemp) / 2;
-            double posXFinish = tmpChart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) + (XmaxTemp - XminTemp) / 2;
-            double posYStart = tmpChart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) - (YmaxTemp - YminTemp) / 2;
-            double posYFinish = tmpChart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) + (YmaxTemp - YminTemp) / 2;
+            double posXStart = tmpChart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) - (XmaxTemp - XminTemp) / 4;
+            double posXFinish = tmpChart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) + (XmaxTemp - XminTemp) / 4;
+            double posYStart = tmpChart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) - (YmaxTemp - YminTemp) / 4;
+            double posYFinish = tmpChart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) + (YmaxTemp - YminTemp) / 4;
 
             tmpChart.ChartAreas[0].AxisX.ScaleView.Zoom(posXStart, posXFinish);
             tmpChart.ChartAreas[0].AxisY.ScaleView.Zoom(posYStart, posYFinish);
