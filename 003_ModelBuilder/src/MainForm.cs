@@ -619,8 +619,7 @@ namespace ModelBuilder
         {
             DataGridViewRow[] rows = new DataGridViewRow[currentModel.TrainingSetRows.Count];
             // The buffer has a fixed 309 slots: Exclude, Specimen #, Name, and up to 306 spectral
-            // values. It is reused across rows, so a row with fewer spectra than the previous one
-            // keeps that row's trailing values.
+            // values. It is reused across rows, so every slot is rewritten on each pass.
             object[] data = new object[309];
 
             TrainingSetRow row = null;
@@ -661,7 +660,7 @@ namespace ModelBuilder
                 data[2] = row.Name;
 
                 // A row with no Spectra shows zeros in every spectral column. Values past the end
-                // of Spectra are left as they were in the buffer.
+                // of Spectra show as blank cells.
                 for (int j = 3; j < data.Length; j++)
                 {
                     if (row.Spectra == null)
@@ -671,6 +670,10 @@ namespace ModelBuilder
                     else if (row.Spectra.Length > j - 3)
                     {
                         data[j] = row.Spectra[j - 3].ToString();
+                    }
+                    else
+                    {
+                        data[j] = null;
                     }
                 }
                 rows[i].CreateCells(gridTrainingSet, data);
