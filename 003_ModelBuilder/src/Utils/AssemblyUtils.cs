@@ -139,30 +139,16 @@ namespace ModelBuilder.Utils
                 // Same ".dll" suffix test as ExceuteModelCode.
                 if (aAssemblyFile.ToLower().IndexOf(".dll") == (aAssemblyFile.Length - 4))
                 {
-                    AppDomain dom = AppDomain.CreateDomain("NewDomain");
+                    AppDomain dom = AppDomain.CreateDomain("NewDomain", null, AppDomain.CurrentDomain.SetupInformation);
 
-                    // LoadFile loads into the current domain, not into dom, so unloading dom does
-                    // not unload this assembly.
-                    Assembly dynamicAssembly = Assembly.LoadFile(aAssemblyFile);
-                    // The plug-in must define Plugin.TransformMacro with an Execute(int, float[],
-                    // float[], float[]) that returns float[].
-                    Type modelType = dynamicAssembly.GetType("Plugin.TransformMacro");
-
-                    object dynamicModel = dynamicAssembly.CreateInstance("Plugin.TransformMacro");
-
-                    MethodInfo executionMethod = modelType.GetMethod("Execute");
+                    // The plug-in is loaded and run inside dom, so unloading dom unloads it.
+                    TransformRunner runner = (TransformRunner)dom.CreateInstanceAndUnwrap(typeof(TransformRunner).Assembly.FullName, typeof(TransformRunner).FullName);
 
                     // The returned array replaces TransformResults only when Execute succeeds; on
                     // an exception the previous results remain.
-                    TransformResults = (float[])executionMethod.Invoke(dynamicModel, new object[]
-                    {
-                        aFirstWavelength,
-                        aAbs,
-                        a1DA,
-                        a2DA
-                    });
+                    TransformResults = runner.Run(aAssemblyFile, aFirstWavelength, aAbs, a1DA, a2DA);
 
-                    dynamicModel = null;
+                    runner = null;
 
                     GC.Collect(0, GCCollectionMode.Forced);
 
@@ -185,6 +171,29 @@ namespace ModelBuilder.Utils
             }
 
             return retvalue;
+        }
+
+        private class TransformRunner : MarshalByRefObject
+        {
+            public float[] Run(string aAssemblyFile, int aFirstWavelength, float[] aAbs, float[] a1DA, float[] a2DA)
+            {
+                Assembly dynamicAssembly = Assembly.LoadFile(aAssemblyFile);
+                // The plug-in must define Plugin.TransformMacro with an Execute(int, float[],
+                // float[], float[]) that returns float[].
+                Type modelType = dynamicAssembly.GetType("Plugin.TransformMacro");
+
+                object dynamicModel = dynamicAssembly.CreateInstance("Plugin.TransformMacro");
+
+                MethodInfo executionMethod = modelType.GetMethod("Execute");
+
+                return (float[])executionMethod.Invoke(dynamicModel, new object[]
+                {
+                    aFirstWavelength,
+                    aAbs,
+                    a1DA,
+                    a2DA
+                });
+            }
         }
     }
 }
