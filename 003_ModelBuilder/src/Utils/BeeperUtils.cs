@@ -25,8 +25,8 @@ namespace ModelBuilder.Utils
             // Phase step per sample at 44100 Hz; 441 Hz gives 2π/100, one cycle every 100 samples.
             double DeltaFT = 2 * Math.PI * Frequency / 44100.0;
 
-            // 4410 samples per tenth of a second, so Duration 5 gives 2205 samples.
-            int Samples = 441 * Duration / 10;
+            // 4410 samples per tenth of a second, so Duration 5 gives 22050 samples.
+            int Samples = 4410 * Duration;
             // Four bytes per sample frame: two 16-bit channels.
             Int32 Bytes = Samples * 4;
             // RIFF/WAVE header for 16-bit stereo PCM at 44100 Hz; 176400 is the byte rate, 44100 ×
