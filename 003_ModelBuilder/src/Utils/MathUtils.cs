@@ -31,9 +31,8 @@ namespace ModelBuilder.Utils
                 diff[i] = aSpectra[i] - aReferenceValues[i];
             }
 
-            // Only the row-0 and column-0 products of the covariance are used, not the full matrix
-            // inverse.
-            double[] t = MultipleDoubleArrays(aCovariance);
+            // t = inverse(covariance) * diff, solved without forming the inverse explicitly.
+            double[] t = SolveLinearSystem(aCovariance, diff);
 
             double distance = 0;
             for (int i = 0; i < diff.Length; i++)
@@ -45,11 +44,61 @@ namespace ModelBuilder.Utils
             return Math.Abs(distance);
         }
 
+        private static double[] SolveLinearSystem(double[,] matrix, double[] rhs)
+        {
+            int n = rhs.Length;
+            double[,] a = (double[,])matrix.Clone();
+            double[] b = (double[])rhs.Clone();
+
+            for (int col = 0; col < n; col++)
+            {
+                int pivot = col;
+                for (int r = col + 1; r < n; r++)
+                {
+                    if (Math.Abs(a[r, col]) > Math.Abs(a[pivot, col]))
+                    {
+                        pivot = r;
+                    }
+                }
+                for (int c = 0; c < n; c++)
+                {
+                    double tmp = a[col, c];
+                    a[col, c] = a[pivot, c];
+                    a[pivot, c] = tmp;
+                }
+                double tb = b[col];
+                b[col] = b[pivot];
+                b[pivot] = tb;
+
+                for (int r = col + 1; r < n; r++)
+                {
+                    double f = a[r, col] / a[col, col];
+                    for (int c = col; c < n; c++)
+                    {
+                        a[r, c] -= f * a[col, c];
+                    }
+                    b[r] -= f * b[col];
+                }
+            }
+
+            double[] x = new double[n];
+            for (int r = n - 1; r >= 0; r--)
+            {
+                double s = b[r];
+                for (int c = r + 1; c < n; c++)
+                {
+                    s -= a[r, c] * x[c];
+                }
+                x[r] = s / a[r, r];
+            }
+
+            return x;
+        }
+
         private static double[] MultipleDoubleArrays(double[,] values)
         {
-            // values.Length is rows × cols, so the indexing runs past the matrix bounds for any
-            // matrix larger than 1×1.
-            double[] x = new double[values.Length];
+            // One entry per matrix row.
+            double[] x = new double[values.GetLength(0)];
 
             for (int i = 0; i < x.Length; i++)
             {
