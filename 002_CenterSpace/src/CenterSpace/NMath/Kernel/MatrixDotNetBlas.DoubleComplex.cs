@@ -1,4 +1,4 @@
-// MatrixDotNetBlas.cs
+// MatrixDotNetBlas.DoubleComplex.cs
 
 using System;
 using System.Security;
