@@ -163,7 +163,6 @@ namespace ModelBuilder
                 float pixelWidthInSpectraPixels = screenWidthInSpectraPixel * pixelsPerLabel;
 
 
-                float screenWidthInUM = graphWidthInSpectraPixels / screenWidthInSpectraPixel;
 
 
                 List<float> pixels = new List<float>();
@@ -380,9 +379,6 @@ namespace ModelBuilder
                 {
                     yOffset = 0;
                 }
-                int trueZero = (int)(picSpectraGraph.Height / 2);
-                float ttt = picSpectraGraph.Height;
-                float ccc = (float)picSpectraGraph.Zoom;
 
 
                 for (float i = 0; i < totalWidthOfSpectraCurveContainer; i += pixelsPerLabel)
@@ -538,7 +534,7 @@ namespace ModelBuilder
                 
 
                 float selectedRef_MinValue = 0;
-                float selectedRef_CurrentValue = 0;
+                float selectedRef_Range = 0;
                 int selectedRef_WhichValue = -1;
                 bool useWavelengthHunt = false;
 
@@ -604,11 +600,11 @@ namespace ModelBuilder
                         }
                         else
                         {
-                            // selectedRef_CurrentValue holds the span (max - min) here, not a
-                            // current value. It is used as the divisor in the colouring below.
+                            // selectedRef_Range holds the span (max - min). It is used as the
+                            // divisor in the colouring below.
                             // Both ends keep their sign, so negative data is handled as is.
                             selectedRef_MinValue = allRefValues.Min();
-                            selectedRef_CurrentValue = allRefValues.Max() - selectedRef_MinValue;
+                            selectedRef_Range = allRefValues.Max() - selectedRef_MinValue;
                         }
                     }
                 }
@@ -652,15 +648,15 @@ namespace ModelBuilder
                                             // values from 2 to 10 give min 2 and span 8, so a
                                             // value of 6 maps to 0.5. The floor keeps the colour
                                             // index off the very start of the palette.
-                                            float temp = Math.Max(((currentModel.KnownValueRows[refValueIterator].Values[selectedRef_WhichValue] - selectedRef_MinValue) / selectedRef_CurrentValue), 0.001f);
+                                            float temp = Math.Max(((currentModel.KnownValueRows[refValueIterator].Values[selectedRef_WhichValue] - selectedRef_MinValue) / selectedRef_Range), 0.001f);
 
                                             // A span of zero or NaN would make temp meaningless,
                                             // so every curve falls back to white.
-                                            if (!float.IsNaN(selectedRef_CurrentValue) && selectedRef_CurrentValue != 0)
+                                            if (!float.IsNaN(selectedRef_Range) && selectedRef_Range != 0)
                                             {
                                                 if (useWavelengthHunt)
                                                 {
-                                                    dataColor = getColorForBrightness2((float)temp);
+                                                    dataColor = getColorForBrightness2(temp);
                                                 }
                                                 else
                                                 {
