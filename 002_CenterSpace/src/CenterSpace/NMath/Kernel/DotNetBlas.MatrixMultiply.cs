@@ -352,15 +352,15 @@ namespace CenterSpace.NMath.Kernel
       int retRows = m;
       int dotLength = k;
 
-      bool conjTransA = ( transa == 'T' || transa == 't' );
-      if( conjTransA )
+      bool transposeA = ( transa == 'T' || transa == 't' );
+      if( transposeA )
       {
         Swap( &m, &k, &aRowStride, &aColStride );
         retRows = k;
       }
       int retCols = n;
-      bool conjTransB = ( transb == 'T' || transb == 't' );
-      if( conjTransB )
+      bool transposeB = ( transb == 'T' || transb == 't' );
+      if( transposeB )
       {
         Swap( &k, &n, &bRowStride, &bColStride );
         retCols = k;
@@ -393,15 +393,15 @@ namespace CenterSpace.NMath.Kernel
       int retRows = m;
       int dotLength = k;
 
-      bool conjTransA = ( transa == 'T' || transa == 't' );
-      if( conjTransA )
+      bool transposeA = ( transa == 'T' || transa == 't' );
+      if( transposeA )
       {
         Swap( &m, &k, &aRowStride, &aColStride );
         retRows = k;
       }
       int retCols = n;
-      bool conjTransB = ( transb == 'T' || transb == 't' );
-      if( conjTransB )
+      bool transposeB = ( transb == 'T' || transb == 't' );
+      if( transposeB )
       {
         Swap( &k, &n, &bRowStride, &bColStride );
         retCols = k;

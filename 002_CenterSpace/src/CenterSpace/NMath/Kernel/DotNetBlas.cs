@@ -2509,8 +2509,8 @@ namespace CenterSpace.NMath.Kernel
 
       // A transpose is handled by swapping A's dimensions and strides, so the same
       // row-times-column loop reads A^T. Only 'T' or 't' triggers the swap.
-      bool conjTransA = ( transa == 'T' || transa == 't' );
-      if( conjTransA )
+      bool transposeA = ( transa == 'T' || transa == 't' );
+      if( transposeA )
       {
         Swap( &m, &k, &aRowStride, &aColStride );
         // After the swap, k holds the former m, which is the number of output rows.
@@ -2519,8 +2519,8 @@ namespace CenterSpace.NMath.Kernel
       int retCols = n;
       // B's transpose is likewise a swap of its inner and outer dimension and strides, so the
       // column walk reads rows of B.
-      bool conjTransB = ( transb == 'T' || transb == 't' );
-      if( conjTransB )
+      bool transposeB = ( transb == 'T' || transb == 't' );
+      if( transposeB )
       {
         Swap( &k, &n, &bRowStride, &bColStride );
         // After the swap, k holds the old n, which is the output column count.
@@ -3015,17 +3015,16 @@ namespace CenterSpace.NMath.Kernel
       int retRows = m;
       int dotLength = k;
 
-      // Only a plain transpose swaps the strides here. No conjugation is applied even though the
-      // flag is named conjTransA.
-      bool conjTransA = ( transa == 'T' || transa == 't' );
-      if( conjTransA )
+      // Only a plain transpose swaps the strides here. No conjugation is applied.
+      bool transposeA = ( transa == 'T' || transa == 't' );
+      if( transposeA )
       {
         Swap( &m, &k, &aRowStride, &aColStride );
         retRows = k;
       }
       int retCols = n;
-      bool conjTransB = ( transb == 'T' || transb == 't' );
-      if( conjTransB )
+      bool transposeB = ( transb == 'T' || transb == 't' );
+      if( transposeB )
       {
         Swap( &k, &n, &bRowStride, &bColStride );
         retCols = k;
