@@ -344,8 +344,8 @@ namespace ModelBuilder
                     return;
                 }
                 // The header flag found above is passed on so the model skips the same first line.
-                bool ovewriteExistingTrainSets = (MessageBox.Show("Would you like to overwrite the existing reference values?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes);
-                currentModel.ImportReferenceValues(this.importReferenceValuesDialog.FileName, ovewriteExistingTrainSets, containsHeaders);
+                bool overwriteExistingReferenceValues = (MessageBox.Show("Would you like to overwrite the existing reference values?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes);
+                currentModel.ImportReferenceValues(this.importReferenceValuesDialog.FileName, overwriteExistingReferenceValues, containsHeaders);
                 SyncReferenceValuesGridWithModel();
                 this.tcModel.SelectedTab = this.tpReferenceValues;
             }
