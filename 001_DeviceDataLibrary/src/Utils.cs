@@ -87,7 +87,7 @@ namespace DeviceDataLibrary
 
             for (int i = 0; i < NUM_OF_OUTPUT_PIXELS; i++)
             {
-                outputWvs[i] = (int)(285 + i * bucketWidth);
+                outputWvs[i] = 285 + i * bucketWidth;
             }
 
             interpolatedDerivativeAbsorbanceSpectra = new float[NUM_OF_OUTPUT_PIXELS];

@@ -117,7 +117,7 @@ namespace ModelBuilder.Controls {
             // The composed bitmap replaces BackgroundImage, so the control shows a new frame only
             // when this runs.
             Image oldImage = BackgroundImage;
-            BackgroundImage = (Image)bmp;
+            BackgroundImage = bmp;
             if (oldImage != null) { oldImage.Dispose(); }
         }
 
@@ -187,7 +187,7 @@ namespace ModelBuilder.Controls {
             for ( float i = 0; i < spectraLayer.Width * Zoom; i+= spectraOffset)
             {                
                 if (i * spectraWidth < spectraLayer.Width * Zoom)
-                { vertLinePositions.Add((float)i * spectraWidth); }
+                { vertLinePositions.Add(i * spectraWidth); }
             }
 
             float spectraLblWidth = spectraWidth * spectraOffset;

@@ -318,7 +318,7 @@ namespace ModelBuilder.Utils
             for (int i = aMinPCs; i <= aMaxPCs; i++)
             {
                 // Counts where the algorithm fails leave IsGood false and are skipped.
-                xv.DoCrossValidation(aSourceData, aReferenceValues, (int)i);
+                xv.DoCrossValidation(aSourceData, aReferenceValues, i);
                 if (xv.IsGood)
                 {
                     // get the square root of the average mean square error

@@ -2372,7 +2372,7 @@ namespace CenterSpace.NMath.Kernel
       {
         fixed( int* ipivPtr = ipvt )
         {
-          ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Cgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
+          ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Cgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
         }
       }
       AdjustIndicesDown( ipvt );
@@ -2559,7 +2559,7 @@ namespace CenterSpace.NMath.Kernel
       {
         fixed( int* ipivPtr = ipvt )
         {
-          ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Sgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
+          ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Sgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
         }
       }
       AdjustIndicesDown( ipvt );
@@ -2717,7 +2717,7 @@ namespace CenterSpace.NMath.Kernel
       {
         fixed( int* ipivPtr = ipvt )
         {
-          ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Dgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
+          ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Dgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
         }
       }
       AdjustIndicesDown( ipvt );
@@ -2921,7 +2921,7 @@ namespace CenterSpace.NMath.Kernel
       {
         fixed( int* ipivPtr = ipvt )
         {
-          ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Zgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
+          ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Zgetrf( &rows, &cols, aPtr, &rows, ipivPtr, &info );
         }
       }
       AdjustIndicesDown( ipvt );

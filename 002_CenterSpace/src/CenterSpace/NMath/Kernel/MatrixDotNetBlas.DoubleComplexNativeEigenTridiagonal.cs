@@ -134,7 +134,7 @@ namespace CenterSpace.NMath.Kernel
       int* __lda, DoubleComplex* __w, DoubleComplex* __vl, int* __ldvl, DoubleComplex* __vr, int* __ldvr,
       DoubleComplex* __work, int* __lwork, double* __rwork, int* __info)
     {
-      BridgeKernel bridgeKernel = (BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel;
+      BridgeKernel bridgeKernel = (BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel;
       int result = bridgeKernel.Zgeev(__jobvl, __jobvr, __n, __a, __lda, __w, __vl, __ldvl, __vr, __ldvr, __work, __lwork, __rwork, __info);
     }
 

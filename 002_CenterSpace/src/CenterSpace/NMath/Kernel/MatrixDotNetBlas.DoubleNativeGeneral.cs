@@ -41,7 +41,7 @@ namespace CenterSpace.NMath.Kernel
     /// </summary>
     private static unsafe void DispatchBridgeKernelCallOne( int* m_p , int* n_p , double* A_p , int* lda_p , double* vt_p , double* tau_p , int* lwork_p , int* info_p )
     {
-      ( (BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel ).Dgeqrf( m_p , n_p , A_p , lda_p , vt_p , tau_p , lwork_p , info_p );
+      ( (BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel ).Dgeqrf( m_p , n_p , A_p , lda_p , vt_p , tau_p , lwork_p , info_p );
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ namespace CenterSpace.NMath.Kernel
     /// </summary>
     private static unsafe void DispatchBridgeKernelCallTwo( int* m_p , int* n_p , int* k_p , double* a_p , int* lda_p , double* c_p , double* vt_p , int* lwork_p , int* info_p )
     {
-      ( (BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel ).Dorgqr( m_p , n_p , k_p , a_p , lda_p , c_p , vt_p , lwork_p , info_p );
+      ( (BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel ).Dorgqr( m_p , n_p , k_p , a_p , lda_p , c_p , vt_p , lwork_p , info_p );
     }
 
     /// <summary>
@@ -103,7 +103,7 @@ namespace CenterSpace.NMath.Kernel
     /// </summary>
     private static unsafe void DispatchBridgeKernelCallThree( char* jobu_p , char* jobvt_p , int* m_p , int* n_p , double* A_p , int* lda_p , double* s_p , double* U_p , int* ldu_p , double* VT_p , int* ldvt_p , double* work_p , int* lwork_p , int* info_p )
     {
-      ( (BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel ).Dgesvd( jobu_p , jobvt_p , m_p , n_p , A_p , lda_p , s_p , U_p , ldu_p , VT_p , ldvt_p , work_p , lwork_p , info_p );
+      ( (BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel ).Dgesvd( jobu_p , jobvt_p , m_p , n_p , A_p , lda_p , s_p , U_p , ldu_p , VT_p , ldvt_p , work_p , lwork_p , info_p );
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ private unsafe static void ComplexGeneralEigenExpert (char* balanc, char* jobvl,
 
 private unsafe static void ComplexGeneralSolveViaBridge (char* jobvl, char* jobvr, int* n, FloatComplex* a, int* lda, FloatComplex* w, FloatComplex* vl, int* ldvl, FloatComplex* vr, int* ldvr, FloatComplex* work, int* lwork, float* rwork, int* info)
 {
-		((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Cgeev(jobvl,jobvr,n,a,lda,w,vl,ldvl,vr,ldvr,work,lwork,rwork,info);
+		((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Cgeev(jobvl,jobvr,n,a,lda,w,vl,ldvl,vr,ldvr,work,lwork,rwork,info);
 }
 
 /// <summary>

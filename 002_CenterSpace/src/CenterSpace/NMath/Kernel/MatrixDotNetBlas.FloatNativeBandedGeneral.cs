@@ -148,7 +148,7 @@ namespace CenterSpace.NMath.Kernel
         unsafe static void GenerateOrthogonalQ(int* mRef, int* nRef, float* a, int* ldaRef, float* tau,
             float* work, int* lWorkRef, int* infoRef)
         {
-            ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Sgeqrf(mRef, nRef, a,
+            ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Sgeqrf(mRef, nRef, a,
                 ldaRef, tau, work, lWorkRef, infoRef);
         }
 
@@ -183,7 +183,7 @@ namespace CenterSpace.NMath.Kernel
         unsafe static void ApplyQrReflectors(int* mRef, int* nRef, int* k, float* a, int* ldaRef,
             float* tau, float* work, int* lWorkRef, int* infoRef)
         {
-            ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Sorgqr(mRef, nRef, k, a,
+            ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Sorgqr(mRef, nRef, k, a,
                 ldaRef, tau, work, lWorkRef, infoRef);
         }
 
@@ -301,7 +301,7 @@ namespace CenterSpace.NMath.Kernel
             float* a, int* ldaRef, float* s, float* u, int* lduRef,
             float* vt, int* ldvtRef, float* work, int* lWorkRef, int* infoRef)
         {
-            ((BridgeKernel)(object)BridgeManager.Instance.CurrentBridgeKernel).Sgesvd(jobuRef, jobvtRef,
+            ((BridgeKernel)BridgeManager.Instance.CurrentBridgeKernel).Sgesvd(jobuRef, jobvtRef,
                 mRef, nRef, a, ldaRef, s, u, lduRef, vt, ldvtRef, work, lWorkRef, infoRef);
         }
 

@@ -823,7 +823,7 @@ namespace CenterSpace.NMath.Kernel
       fixed ( double* vr_ptr = &( vr.Data[vr.Offset] ) )
       fixed ( double* vl_ptr = &( vl.Data[vl.Offset] ) )
       fixed ( double* pWork = &( work[0] ) )
-        ((App.LinearAlgebra.BridgeKernel)(object)CenterSpace.NMath.Core.BridgeManager.Instance.CurrentBridgeKernel).Dgeev(&jobvl, &jobvr,
+        ((App.LinearAlgebra.BridgeKernel)CenterSpace.NMath.Core.BridgeManager.Instance.CurrentBridgeKernel).Dgeev(&jobvl, &jobvr,
           &n, a_ptr, &lda, wr_ptr, wi_ptr, vl_ptr, &ldvl, vr_ptr, &ldvr ,
           pWork, &lwork, &info );
 
@@ -947,8 +947,8 @@ namespace CenterSpace.NMath.Kernel
 		int incy = 1;
 		int actualYOffset = DotNetBlas.AdjustVectorOffset(n, incy, y.Offset);
 
-		double alpha = (double) 1.0;
-		double beta  = (double) 0.0;
+		double alpha = 1.0;
+		double beta  = 0.0;
 		fixed(double* m_ptr = &(m.Data[m.Offset]))
 		fixed(double* x_ptr = &(x.Data[actualXOffset]))
 		fixed(double* y_ptr = &(y.Data[actualYOffset]))
