@@ -3,7 +3,7 @@
    and calls, with the arguments and return value of its declaration and the value its wrapper
    documents, and hands on to GSL (Debian libgsl27). GSL's error handler is turned off, so a
    domain error comes back as GSL's NaN (or a nonzero status) instead of aborting the program.
-   Built as libnmath_sf.so by 002_CenterSpace/NMath.csproj; NMath.dll.config maps
+   Built as libnmath_sf.so by NMath/NMath.csproj; NMath.dll.config maps
    nmath_sf_x64.dll to it. */
 #include <math.h>
 #include <gsl/gsl_errno.h>
