@@ -131,14 +131,14 @@ namespace ModelBuilder
 					}
 					else
 					{
-						// With no user choice, the index of the result flagged IsBest is used. If
-						// several are flagged, the last one wins.
+						// With no user choice, the component count of the result flagged IsBest is
+						// used. If several are flagged, the last one wins.
 						int q = 1;
 						while (q <= results[r].Max(x => x.PrincipleComponents))
 						{
 							if (results[r][q - 1].IsBest)
 							{
-								pcs[r] = q - 1;
+								pcs[r] = q;
 							}
 							q++;
 						}
@@ -149,12 +149,12 @@ namespace ModelBuilder
 				{
 					if (i == dataPointHitTest.PointIndex)
 					{
-						// The principal-component index is shifted down by one and held at 1 or
-						// more before indexing results.
+						// The component count is shifted down by one and held at 0 or more before
+						// indexing results.
 						int pc = pcs[cboAnalysisReferenceValues.SelectedIndex] - 1;
-						if (pc <= 0)
+						if (pc < 0)
 						{
-							pc = 1;
+							pc = 0;
 						}
 
 						chartRegressionCoefficients.Series[0].Points[i].Label = chartRegressionCoefficients.Series[0].Points[i].YValues[0].ToString("F2") + " @ " + results[cboAnalysisReferenceValues.SelectedIndex][pc].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue] + " nm";
