@@ -189,9 +189,9 @@ namespace DeviceDataLibrary
 
                 // The third sub-item reading exactly "Measurement" selects a single-measurement
                 // load; any other text is read as a multi-packet file.
-                List<Measurement> mm = getMeasurements(full_path_filename, (lvi.SubItems[2].Text.Equals("Measurement")));
+                List<Measurement> measurements = getMeasurements(full_path_filename, (lvi.SubItems[2].Text.Equals("Measurement")));
 
-                foreach (Measurement m in mm)
+                foreach (Measurement m in measurements)
                 {
                   if (m == null)
                   {
@@ -519,11 +519,11 @@ namespace DeviceDataLibrary
     /// </summary>
     public static List<Measurement> getMeasurements(string aFilename, bool aMeasurement)
     {
-      List<Measurement> mm = new List<Measurement>();
+      List<Measurement> measurements = new List<Measurement>();
 
       if (aMeasurement)
       {
-        mm.Add(MeasurementDataUtils.LoadMeasurement(aFilename));
+        measurements.Add(MeasurementDataUtils.LoadMeasurement(aFilename));
       }
       else
       {
@@ -562,14 +562,14 @@ namespace DeviceDataLibrary
         // 4, packets start at offsets 2, 16385, 32768 and so on, twelve in all.
         for (int i = 0; i < (count * 3); i++)
         {
-            Measurement mmm = new Measurement();
+            Measurement packet = new Measurement();
 
             // A packet that fails to load is swallowed here, and the blank Measurement created
             // above is kept in its place, so the specimen and temp numbering still advances by one
             // packet.
             try
             {
-                mmm = MeasurementDataUtils.LoadMeasurement(Path.GetFileName(aFilename), fs, current_offset);
+                packet = MeasurementDataUtils.LoadMeasurement(Path.GetFileName(aFilename), fs, current_offset);
             }
             catch (Exception)
             {
@@ -586,14 +586,14 @@ namespace DeviceDataLibrary
             // specimen counts packets, so dividing by 3 gives specimen numbers 1,1,1,2,2,2 and so
             // on. A value above zero here makes the measurement export write "Specimen #" instead
             // of the model name.
-            mmm.TrainingSetSpecimenNumber = (1 + (specimen / 3));
-            mmm.TrainingSetTemp = temp;
+            packet.TrainingSetSpecimenNumber = (1 + (specimen / 3));
+            packet.TrainingSetTemp = temp;
 
             // Only packets whose C0 lies strictly between 250 and 360 are returned, so blank or
             // unreadable packets are normally dropped. The list can end up shorter than count * 3,
             // or empty.
-            if(mmm.C0 > 250 && mmm.C0 < 360)
-              mm.Add(mmm);
+            if(packet.C0 > 250 && packet.C0 < 360)
+              measurements.Add(packet);
 
             current_offset += offset_between_packets;
 
@@ -602,7 +602,7 @@ namespace DeviceDataLibrary
 
         fs.Close();
       }
-      return mm;
+      return measurements;
     }
   }
 }
