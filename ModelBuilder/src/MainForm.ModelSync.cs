@@ -672,11 +672,11 @@ namespace ModelBuilder
 
             // Font sizes are scaled by 96 / DPI, so the labels keep the same pixel size on the
             // 400x240 preview whatever the screen scaling.
-            float cf = 96 / picPreview.CreateGraphics().DpiX;
+            float dpiScale = 96 / picPreview.CreateGraphics().DpiX;
 
-            smallFont = new Font("Arial", (float)11.25 * cf);
-            mediumFont = new Font("Arial", (float)16 * cf);
-            largeFont = new Font("Arial", (float)53.25 * cf);
+            smallFont = new Font("Arial", 11.25f * dpiScale);
+            mediumFont = new Font("Arial", 16f * dpiScale);
+            largeFont = new Font("Arial", 53.25f * dpiScale);
 
             Bitmap b = new Bitmap(400, 240);
             Graphics.FromImage(b).Clear(Color.Black);
