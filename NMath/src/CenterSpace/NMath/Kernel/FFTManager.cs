@@ -592,25 +592,9 @@ namespace CenterSpace.NMath.Kernel
       {
         // The native strides array has dimension + 1 entries: the first is the offset of the first
         // element and the second is the spacing between samples. For example, {0, 2} reads every
-        // second element starting at index 0.
-        int[] strides = new int[dimension_ + 1];
-        unsafe
-        {
-          fixed (int* strPtr = &strides[0])
-          {
-            if (NMathConfiguration.LogVerbose)
-            {
-              NMathConfiguration.Log("Native call: DftiGetValue");
-            }
-
-            int err =
-             DftiNative.GetValue(desc_,
-                                 ConfigKey.DFTI_INPUT_STRIDES,
-                                 strPtr);
-          }
-        }
-        // Only the second entry is returned, which is the stride itself.
-        return strides[1];
+        // second element starting at index 0. Only the second entry is returned, which is the
+        // stride itself.
+        return GetInputStrides()[1];
       }
       set
       {
@@ -682,24 +666,8 @@ namespace CenterSpace.NMath.Kernel
       }
       get
       {
-        int[] strides = new int[dimension_ + 1];
-        unsafe
-        {
-          fixed (int* strPtr = &strides[0])
-          {
-            if (NMathConfiguration.LogVerbose)
-            {
-              NMathConfiguration.Log("Native call: DftiGetValue");
-            }
-
-            int err =
-             DftiNative.GetValue(desc_,
-                                 ConfigKey.DFTI_INPUT_STRIDES,
-                                 strPtr);
-          }
-        }
         // Only the first entry is returned, which is the offset.
-        return strides[0];
+        return GetInputStrides()[0];
       }
     }
 
