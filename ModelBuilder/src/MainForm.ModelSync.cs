@@ -455,11 +455,10 @@ namespace ModelBuilder
 			}
 			else
 			{
-				TrainingSetRow rowNew, rowOld;
+				TrainingSetRow rowNew;
 
 				for (int i = 0; i < causedByAddsOrDeletes.Count; i++)
 				{
-					rowOld = causedByAddsOrDeletes[i];
 					rowNew = currentModel.TrainingSetRows[i];
 
 					if (oldSpecimenNumbers[i] != rowNew.SpecimenNumber)
