@@ -224,8 +224,8 @@ public class TrustRegionKernel : KernelBase, ITrustRegionKernel
 
      unsafe
      {
-      // x is pinned here as well; when called from Solve it is already pinned, and nested fixed
-      // statements on the same array are allowed.
+      // x is pinned here as well; when called from SolveWithBoundaryContraints it is already
+      // pinned, and nested fixed statements on the same array are allowed.
       fixed (double* pX = x, pJacx = jacx, pFx1 = fx1, pFx2 = fx2)
       {
 
