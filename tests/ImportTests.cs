@@ -33,6 +33,15 @@ namespace Tests
         /// </summary>
         string WritePre3TrainingSet(params bool[] blankSpecimens)
         {
+            return WritePre3TrainingSet(-1, blankSpecimens);
+        }
+
+        /// <summary>
+        /// As above, with record alertRecord one byte later and the byte before it nonzero, so its
+        /// version byte (2) is at byte 2 of the record read.
+        /// </summary>
+        string WritePre3TrainingSet(int alertRecord, params bool[] blankSpecimens)
+        {
             byte[] file = new byte[3 + blankSpecimens.Length * 3 * 16383];
             file[0] = 2;
             BitConverter.GetBytes((ushort)blankSpecimens.Length).CopyTo(file, 1);
@@ -48,7 +57,8 @@ namespace Tests
                 w.Write(new byte[10240 + 4 * 301]);
                 for (int i = 0; i < 301; i++) w.Write(k * 1000f + i);
                 w.Flush();
-                ms.ToArray().CopyTo(file, 3 + k * 16383);
+                ms.ToArray().CopyTo(file, 3 + k * 16383 + (k == alertRecord ? 1 : 0));
+                if (k == alertRecord) file[2 + k * 16383] = 7;
             }
             string path = Path.Combine(dir, "old.f750ts");
             File.WriteAllBytes(path, file);
@@ -79,6 +89,10 @@ namespace Tests
             Assert.Equal(6, model.TrainingSetRows.Count);
             Assert.Equal(2, model.TrainingSetRows[5].SpecimenNumber);
             Assert.All(model.TrainingSetRows[5].Spectra, v => Assert.Equal(0f, v));
+
+            // A later record in that layout is read from the same start as the first record.
+            model.ImportTrainingSet(WritePre3TrainingSet(2, false), true, false, 0, 0);
+            Assert.Equal(2015f, model.TrainingSetRows[2].Spectra[20]);
         }
 
         [Fact]

@@ -440,6 +440,8 @@ namespace ModelBuilder.Data
             // first.
             indexTemp = 1;
             specimenNumber = 1;
+            // Where the file header leaves the first record's offset; every record starts from it.
+            int recordOffset = offset;
 
             foreach (byte[] b in spectraList)
             {
@@ -558,9 +560,8 @@ namespace ModelBuilder.Data
                     TrainingSetRows.Add(aRow);
                 }
 
-                // offset is not reset between records, so this addition carries over into the next
-                // record's parse unless the branch above resets it.
-                offset += this.lengthOfTrainingSetRecord;
+                // Each record is its own array, so the next one is read from the same start.
+                offset = recordOffset;
             }
         }
 
