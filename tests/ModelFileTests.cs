@@ -82,6 +82,9 @@ namespace Tests
             Assert.Equal(new[] { 1, 2 }, model.TrainingSetRows.Select(r => r.SpecimenNumber));
             Assert.Equal(new[] { "Grape 1", "Grape 2" }, model.TrainingSetRows.Select(r => r.Name));
             Assert.Equal(Model(2).TrainingSetRows[1].Spectra, model.TrainingSetRows[1].Spectra.Take(306));
+            // The empty absorbance and first derivative arrays are not written; they load as the
+            // stored spectra, as a model from before those arrays does.
+            Assert.Equal(model.TrainingSetRows[1].Spectra, model.TrainingSetRows[1].FirstDerivativeSpectra);
             Assert.Equal(new[] { "Brix", "Acid" }, model.KnownValueColumns.Select(c => c.Title));
             Assert.Equal(new[] { 12.5f, 0.25f, 15f, 0.5f }, model.KnownValueRows.SelectMany(r => r.Values.Take(2)));
             Assert.Equal("480nm - 1050nm", model.SpectraRangeRows[0].SpectraRanges.Single().Range);

@@ -851,9 +851,9 @@ namespace ModelBuilder.Data
                 // the stored Spectra is used in their place.
                 if (row.AbsorbanceSpectra == null)
                     row.AbsorbanceSpectra = row.Spectra;
-                else if (row.FirstDerivativeSpectra == null)
+                if (row.FirstDerivativeSpectra == null)
                     row.FirstDerivativeSpectra = row.Spectra;
-                else if (row.SecondDerivativeSpectra == null)
+                if (row.SecondDerivativeSpectra == null)
                     row.SecondDerivativeSpectra = row.Spectra;
 
                 // Removes line breaks that may have been stored in names.
