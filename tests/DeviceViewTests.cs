@@ -54,6 +54,10 @@ namespace Tests
             Assert.Equal(new[] { false, false, true }, AssemblyUtils.AlignRight);
             Assert.Equal(new[] { 300 }, AssemblyUtils.Beeps);
             Assert.True(File.Exists(CompilerUtils.resultingPE));
+
+            // A wavelength bracket left open is no wavelength: the compile reports it.
+            ratio.Formula = "(A[600 / 2)";
+            Assert.False((bool)Call(form, "CompileModelCode"));
         }
 
         [Fact]

@@ -367,9 +367,10 @@ namespace ModelBuilder
                                 int nextIndex = ratioFormula.IndexOf(originalZeroIndexStart);
                                 while (nextIndex > -1)
                                 {
-                                    // A formula with "A[" but no later "]" gives -1 here and
-                                    // Substring throws.
+                                    // A formula with "A[" but no later "]" is left as typed, and
+                                    // the compile reports it.
                                     int nextEndIndex = ratioFormula.IndexOf(originalZeroIndexEnd, nextIndex);
+                                    if (nextEndIndex == -1) break;
                                     string integerInBrackets = ratioFormula.Substring(nextIndex + originalZeroIndexStart.Length, nextEndIndex - (nextIndex + originalZeroIndexStart.Length));
 
                                     int zeroIndicedWavelength = 0;
