@@ -101,17 +101,19 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(ScreenRule.ScreenRuleConditionType.GreaterThan, true)]
-        [InlineData(ScreenRule.ScreenRuleConditionType.LessThan, false)]
-        public void RuleHidesItsElementWhenItsConditionHolds(ScreenRule.ScreenRuleConditionType condition, bool hidden)
+        [InlineData(ScreenRule.ScreenRuleConditionType.GreaterThan, "5", new[] { true })]
+        [InlineData(ScreenRule.ScreenRuleConditionType.LessThan, "5", new[] { false })]
+        // Prediction1 12.34 below the rule value: the preview leaves the element out.
+        [InlineData(ScreenRule.ScreenRuleConditionType.LessThan, "20", new bool[0])]
+        public void RuleHidesItsElementWhenItsConditionHolds(ScreenRule.ScreenRuleConditionType condition, string value, bool[] hidden)
         {
-            ScreenRule rule = new ScreenRule { Name = "A_Rule", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Condition = condition, Value = "5", Action = ScreenRule.ScreenRuleActionType.HideScreenElement };
+            ScreenRule rule = new ScreenRule { Name = "A_Rule", Variable = ProgramVariableLabel.ProgramVariableType.Prediction1, Condition = condition, Value = value, Action = ScreenRule.ScreenRuleActionType.HideScreenElement };
             ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide = "B_Title";
             MainForm form = NewForm(rule, new StaticTextLabel { Name = "B_Title", Text = "Brix" });
 
             Assert.True((bool)Call(form, "CompileModelCode"), CompilerUtils.compilerResponse);
 
-            Assert.Equal(new[] { hidden }, AssemblyUtils.Hidden);
+            Assert.Equal(hidden, AssemblyUtils.Hidden);
             Assert.Empty(AssemblyUtils.Beeps);
         }
 

@@ -179,9 +179,10 @@ namespace ModelBuilder
                         else
                         {
                             // The generated declaration sits inside the rule's own braces, so
-                            // several hide rules can each declare elementNameIndex.
+                            // several hide rules can each declare elementNameIndex. A target the
+                            // preview left out of the arrays (below) is not there to hide.
                             action += "\t\tint elementNameIndex = Array.IndexOf(ElementName, \"" + ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide.ToString() + "\");\r\n";
-                            action += "\t\tHidden[elementNameIndex] = true;\r\n";
+                            action += "\t\tif (elementNameIndex > -1) Hidden[elementNameIndex] = true;\r\n";
 
                             double ruleValue = 0.0d;
                             try
