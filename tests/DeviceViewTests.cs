@@ -150,6 +150,16 @@ namespace Tests
             foreach (TrainingSetRow row in form.currentModel.TrainingSetRows)
                 for (int i = 0; i < 308; i++)
                     Assert.Equal(2 * row.AbsorbanceSpectra[i], row.Spectra[i]);
+
+            // A compile that throws (Prediction1 is no number and a hide rule reads it) turns the
+            // transform off.
+            ScreenRule rule = new ScreenRule { Name = "A_Rule", Action = ScreenRule.ScreenRuleActionType.HideScreenElement };
+            ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide = "B_Title";
+            form.currentModel.ScreenElements.Add(rule);
+            Call(form, "RefreshScreenElementsList");
+            form.currentModel.SimulatedEnvironment.Prediction1 = "abc";
+            WithDialog(open => open.Close(), () => Call(form, "mnuTransformCustom_Click", null, null));
+            Assert.False(form.currentModel.TransformMacroEnabled);
         }
 
         [Fact]

@@ -441,7 +441,7 @@ namespace ModelBuilder
                 }
                 catch
                 {
-                    compileSuccess = true;
+                    compileSuccess = false;
                 }
                 // TransformMacroEnabled keeps the result of the compile and test run.
                 this.currentModel.TransformMacroEnabled = compileSuccess;
