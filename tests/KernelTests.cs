@@ -86,6 +86,20 @@ namespace Tests
         }
 
         [X64Fact]
+        public void GaussianMVDrawsAroundItsMeanVector()
+        {
+            RandGenKernel rng = new RandGenKernel();
+            IntPtr stream = IntPtr.Zero;
+            double[] r = new double[2 * 2000];
+            Assert.Equal(RandomNumberStream.StreamStatus.OK, rng.NewBasicRngStream(ref stream, 0x500000, 7)); // MT19937
+            // Mean (1, -2); the covariance factor diag(0.5, 0.5) in full storage (0).
+            Assert.Equal(0, rng.DoubleGaussianMV(0, stream, 2000, 0, r, 2, 0, new double[] { 1, -2 }, new double[] { 0.5, 0, 0, 0.5 }));
+            rng.DeleteBasicRngStream(ref stream);
+            Assert.Equal(1, Enumerable.Range(0, 2000).Average(i => r[2 * i]), 1);
+            Assert.Equal(-2, Enumerable.Range(0, 2000).Average(i => r[2 * i + 1]), 1);
+        }
+
+        [X64Fact]
         public void VectorExp()
         {
             double[] y = new double[3];

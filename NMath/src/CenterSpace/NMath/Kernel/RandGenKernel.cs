@@ -59,8 +59,8 @@ namespace CenterSpace.NMath.Kernel
     protected static extern unsafe int vsRngGaussianMV( int method,
       IntPtr stream, int n,
       float* x, int dimen,
-      int mstorage, float a,
-      float t );
+      int mstorage, float* a,
+      float* t );
 
     [DllImport( "nmath_native_x64.dll",
       EntryPoint = "vdRngGaussianMV",
@@ -68,8 +68,8 @@ namespace CenterSpace.NMath.Kernel
     protected static extern unsafe int vdRngGaussianMV( int method,
       IntPtr stream, int n,
       double* x, int dimen,
-      int mstorage, double a,
-      double t );
+      int mstorage, double* a,
+      double* t );
 
     [DllImport( "nmath_native_x64.dll",
       EntryPoint = "vsRngExponential",
@@ -470,64 +470,66 @@ namespace CenterSpace.NMath.Kernel
     /// <summary>Compute float normal random values with the specified mean and covariance.</summary>
     public unsafe int FloatGaussianMV( int method, IntPtr stream,
       int n, int startIndex, float[] x, int dimen,
-      int mstorage, float a, float t )
+      int mstorage, float[] a, float[] t )
     {
-      fixed ( float* px = &x[startIndex] )
+      fixed ( float* px = &x[startIndex], pa = a, pt = t )
       {
         if ( NMathConfiguration.LogVerbose )
           NMathConfiguration.Log( "Native call: vsRngGaussianMV" );
 
 
-        // The method argument is ignored here and RNG_OPTIMAL is passed instead. The a and t
-        // values are passed to the native routine as single values.
+        // The method argument is ignored here and RNG_OPTIMAL is passed instead. The mean vector
+        // a and the covariance factor t are passed to the native routine by address.
         return vsRngGaussianMV( (int) Method.RNG_OPTIMAL, stream, n,
-          px, dimen, mstorage, a, t );
+          px, dimen, mstorage, pa, pt );
       }
     }
 
     /// <summary>Compute float normal random values with the specified mean and covariance.</summary>
     public unsafe int FloatGaussianMV( int method, IntPtr stream,
       int n, int startIndex, IntPtr x, int dimen,
-      int mstorage, float a, float t )
+      int mstorage, float[] a, float[] t )
     {
       float* px = ( (float*) x.ToPointer() + startIndex );
 
       if ( NMathConfiguration.LogVerbose )
           NMathConfiguration.Log( "Native call: vsRngGaussianMV" );
 
-      return vsRngGaussianMV( (int) Method.RNG_OPTIMAL, stream, n, px, dimen,
-        mstorage, a, t );
+      fixed ( float* pa = a, pt = t )
+        return vsRngGaussianMV( (int) Method.RNG_OPTIMAL, stream, n, px, dimen,
+          mstorage, pa, pt );
     }
 
     /// <summary>Compute double normal random values with the specified mean and covariance.</summary>
     public unsafe int DoubleGaussianMV( int method, IntPtr stream,
       int n, int startIndex, double[] x,
-      int dimen, int mstorage, double a,
-      double t )
+      int dimen, int mstorage, double[] a,
+      double[] t )
     {
-      fixed ( double* px = &x[startIndex] )
+      fixed ( double* px = &x[startIndex], pa = a, pt = t )
       {
         if ( NMathConfiguration.LogVerbose )
           NMathConfiguration.Log( "Native call: vdRngGaussianMV" );
 
         return vdRngGaussianMV( (int) Method.RNG_OPTIMAL, stream, n,
-          px, dimen, mstorage, a, t );
+          px, dimen, mstorage, pa, pt );
       }
     }
 
     /// <summary>Compute double normal random values with the specified mean and covariance.</summary>
     public unsafe int DoubleGaussianMV( int method, IntPtr stream,
       int n, int startIndex, IntPtr x,
-      int dimen, int mstorage, double a,
-      double t )
+      int dimen, int mstorage, double[] a,
+      double[] t )
     {
       double* px = ( (double*) x.ToPointer() + startIndex );
 
       if ( NMathConfiguration.LogVerbose )
           NMathConfiguration.Log( "Native call: vdRngGaussianMV" );
 
-      return vdRngGaussianMV( (int) Method.RNG_OPTIMAL, stream, n, px,
-        dimen, mstorage, a, t );
+      fixed ( double* pa = a, pt = t )
+        return vdRngGaussianMV( (int) Method.RNG_OPTIMAL, stream, n, px,
+          dimen, mstorage, pa, pt );
     }
 
     /// <summary>Compute float exponentially distributed random values.</summary>
