@@ -222,6 +222,17 @@ namespace Tests
             string head = "," + MeasurementFiles.Created + ",50,100,";
             Assert.Equal("a.msr" + head + "0.5, 1.5, 2.5, 3.5, 0, " + zeros, lines[1]);
             Assert.Equal("b.msr" + head + "0, 4, 5, 6, 7, " + zeros, lines[2]);
+
+            // A custom bin size rebuilds the spectra from reflectance, and each type writes its
+            // own: the absorbance at 306 nm is log10(1 / 4002), from pixel 2.
+            string[] rows = new[] { ExportDataUtils.ExportType.AbsorbanceSpectra, ExportDataUtils.ExportType.FirstDerivativeAbsorbanceSpectra,
+                ExportDataUtils.ExportType.SecondDerivativeAbsorbanceSpectra }.Select(type =>
+            {
+                Assert.True(ExportDataUtils.ExportDataEx(type, true, "bin.csv", dir, null, files, true, true, 3, false));
+                return File.ReadAllText(Path.Combine(dir, "bin.csv")).Split(new[] { "\r\n" }, StringSplitOptions.None)[1];
+            }).ToArray();
+            Assert.Equal(-Math.Log10(4002), double.Parse(rows[0].Split(',')[11]), 5);
+            Assert.Equal(3, rows.Distinct().Count());
         }
 
         [Fact]

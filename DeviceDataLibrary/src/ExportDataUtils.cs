@@ -446,16 +446,27 @@ namespace DeviceDataLibrary
                         Utils.CalculateLinearlyInterpolatedSpectra(m.C0, m.C1, m.C2, m.C3, aCustomBinSize, m.SpectrometerWavelengths, ref NewInterpolatedSpectra, UnsmoothedAbsorbance);
                         
                         float[] NewFirstDerivative = new float[NewInterpolatedSpectra.Length];
+                        float[] NewSecondDerivative = new float[NewInterpolatedSpectra.Length];
                         // The first call fills NewFirstDerivative from the interpolated spectrum,
-                        // and the second overwrites NewInterpolatedSpectra from it. The loop below
-                        // writes NewFirstDerivative, so this order decides which result reaches
-                        // the file.
+                        // and the second fills NewSecondDerivative from it. The loop below writes
+                        // the one the export type asks for.
                         Utils.CalculateSmoothed2ndDerivativeAbsorbanceSpectra(NewFirstDerivative, NewInterpolatedSpectra);
-                        Utils.CalculateSmoothed2ndDerivativeAbsorbanceSpectra2(NewInterpolatedSpectra, NewFirstDerivative);
+                        Utils.CalculateSmoothed2ndDerivativeAbsorbanceSpectra2(NewSecondDerivative, NewFirstDerivative);
 
                         for (int i = 0; i < NewInterpolatedSpectra.Length; i++)
                         {
-                          csv_file.Write(NewFirstDerivative[i].ToString() + ", ");
+                          if (aType == ExportType.AbsorbanceSpectra)
+                          {
+                            csv_file.Write(NewInterpolatedSpectra[i].ToString() + ", ");
+                          }
+                          else if (aType == ExportType.FirstDerivativeAbsorbanceSpectra)
+                          {
+                            csv_file.Write(NewFirstDerivative[i].ToString() + ", ");
+                          }
+                          else
+                          {
+                            csv_file.Write(NewSecondDerivative[i].ToString() + ", ");
+                          }
                         }
                       }
                       else
