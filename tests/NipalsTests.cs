@@ -74,6 +74,7 @@ namespace Tests
                         + r.RegressionCoefficients[1] * x[i, 1] + r.RegressionCoefficients[2] * x[i, 2];
                     Assert.Equal(p, r.PredictedValues[i], 1e-4);
                     press += Math.Pow(y[i] - r.PredictedValues[i], 2);
+                    Assert.Equal(Math.Abs(y[i] - r.PredictedValues[i]), r.IndividualRMSEC[i], 1e-4);
                 }
                 Assert.Equal(press, r.PRESS, 1e-4);
                 Assert.Equal(Math.Sqrt(press / 12), r.RMSEC, 1e-4);

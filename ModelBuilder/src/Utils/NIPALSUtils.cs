@@ -382,9 +382,8 @@ namespace ModelBuilder.Utils
 
                 temp += intercept;
 
-                // Square root of the absolute residual, not of its square; a residual of 4 gives
-                // 2.
-                RetVal.IndividualRMSEC[i] = (float)Math.Sqrt(Math.Abs((double)aReferenceValues[i] - temp));
+                // The root of one squared residual: its absolute value.
+                RetVal.IndividualRMSEC[i] = (float)Math.Abs((double)aReferenceValues[i] - temp);
                 RetVal.PredictedValues[i] = (float)temp;
                 RetVal.ReferenceValues[i] = (float)aReferenceValues[i];
             }
