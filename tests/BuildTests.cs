@@ -101,6 +101,15 @@ namespace Tests
             int y = (int)chart.ChartAreas[0].AxisY.ValueToPixelPosition(point.YValues[0]);
             Call(form, "chartPCGraphsCommon_MouseDown", chart, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             Assert.Equal(new[] { -1, chosen }, Field<int[]>(form, "userSelectedPCs"));
+
+            // On the scores plot, the pointer on a point names its specimen in the title too.
+            Field<ComboBox>(form, "cboAnalysisGraph").SelectedIndex = 6;
+            Chart scores = Field<Chart>(form, "chartScores");
+            point = scores.Series[0].Points[0];
+            x = (int)scores.ChartAreas[0].AxisX.ValueToPixelPosition(point.XValue);
+            y = (int)scores.ChartAreas[0].AxisY.ValueToPixelPosition(point.YValues[0]);
+            Call(form, "chartScores_MouseMove", scores, new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+            Assert.StartsWith("Specimen #1 (S1) \n", form.Text);
             form.Dispose();
         }
     }

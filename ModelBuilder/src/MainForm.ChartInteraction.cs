@@ -231,7 +231,7 @@ namespace ModelBuilder
                         chartScores.Series[0].SmartLabelStyle.MaxMovingDistance = int.MaxValue;
                         chartScores.Series[0].Points[i].Font = new Font(chartScores.Series[0].Points[i].Font.FontFamily, 12, FontStyle.Bold);
                         chartScores.Series[0].Points[i].LabelForeColor = Color.Red;
-                        this.Text = System.DateTime.Now.Ticks + "Specimen " + label + "\n" + xVal + " x " + yVal;
+                        this.Text = "Specimen " + label + "\n" + xVal + " x " + yVal;
                     }
                     else
                     {
